@@ -956,6 +956,7 @@ public class DiamondShop : MonoBehaviour {
 	public static bool FacebookFlag = false;
 
 	//---追加---
+	public enum TapjoyAndCARewardMode{ TapjoyDirect }
 	public enum TapjoyPlace{
 		DiamondShop,
 		NoLife,

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DiamondShop;
+using static DiamondShop;
 using Cross.Android;
 
 /// <summary>

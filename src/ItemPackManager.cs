@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System;
 using Cross;
 using Cross.Android;
-using Cross.Android.Purchasing;
-using UnityEngine.Purchasing;
 using ObveZa.MonoBehaviour.WWW.Json;
 
 /// <summary>
@@ -333,7 +331,7 @@ public class ItemPackManager : MonoBehaviour
   {
     // The purchase is reported to the server with the player's level, stage count and login days.
     // The request is only started, not awaited, and the local flag is set at once.
-    JsonOperation jo = JsonManager.Create ("https://bingo.example/history/insertUserAction_2",
+    var jo = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create ("https://bingo.example/history/insertUserAction_2",
       new string[] { 
                         "device_id", Global.deviceId,
                         "action_category", "700",

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using SimpleSQL;
 
 public class ORMAccessDeviceId : MonoBehaviour

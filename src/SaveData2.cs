@@ -323,7 +323,7 @@ public class SaveData2 : MonoBehaviour
                     break;
                 // 加算タイマー
                 case (int)tbl_data_str_index.addChanceTimer2:
-                    data.addChanceTimer = float.Parse(tbl_data_str[i].Data);
+                    data.addChanceTimer2 = float.Parse(tbl_data_str[i].Data);
                     break;
             }
         }
@@ -478,7 +478,7 @@ public class SaveData2 : MonoBehaviour
                     break;
                 // 加算タイマー
                 case (int)tbl_data_str_index.addChanceTimer2:
-                    oRMAccess.UpdateDataStr(i, instance.data.addChanceTimer.ToString());
+                    oRMAccess.UpdateDataStr(i, instance.data.addChanceTimer2.ToString());
                     break;
             }
         }

@@ -334,7 +334,7 @@ public class StageMapManager : MonoBehaviour
 
 		int stageIndex = WorldManager.GetStageNumber();
 		// On the normal-mode tutorial path, the stage 2 unlock motion is skipped.
-		if (WorldManager.worldMode == WorldManager.WorldMode.Normal && DiamondShop.TitletoTutorial == 1 && stageIndex == 2)
+		if (WorldManager.worldMode == WorldManager.Mode.Normal && DiamondShop.TitletoTutorial == 1 && stageIndex == 2)
 		{
 			return;
 		}

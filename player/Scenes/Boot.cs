@@ -1,0 +1,56 @@
+// The host's part: the boot scene, with the objects that live across scenes.
+using SimpleSQL;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		static void BuildBoot()
+		{
+			Add<StartManager>(Root("StartManager"));
+
+			GameObject scene = Root("SceneManager2");
+			var sceneManager = Add<SceneManager2>(scene);
+			sceneManager.loading = Child(scene, "loading");
+			sceneManager.fadeSprite = Add<UIPanel>(Child(scene, "fadeSprite"));
+			sceneManager.fadeTime = 0.5f;
+
+			var mainManager = Add<MainManager>(Root("MainManager"));
+
+			GameObject db = Root("DBManagerBasic");
+			Add<DBManagerBasic>(db);
+			var oRMAccess = Add<ORMAccess>(db);
+			oRMAccess.dbManager = Database(db, "bingo");
+
+			GameObject dbMst = Root("DBManagerBasicMst");
+			Add<DBManagerBasicMst>(dbMst);
+			var oRMAccessMst = Add<ORMAccessMst>(dbMst);
+			oRMAccessMst.dbManager = Database(dbMst, "bingo_mst");
+
+			GameObject dbOld = Root("DBManagerBasicOld");
+			Add<DBManagerBasicOld>(dbOld);
+			var oRMAccessOld = Add<ORMAccessOld>(dbOld);
+			oRMAccessOld.dbManager = Database(dbOld, "bingo_old");
+
+			GameObject dbDevice = Root("DBManagerBasicDeviceId");
+			Add<DBManagerBasicDeviceId>(dbDevice);
+			Add<ORMAccessDeviceId>(dbDevice).dbManager = Database(dbDevice, "device_id");
+
+			var saveData = Add<SaveData>(Root("SaveData"));
+			saveData.oRMAccess = oRMAccess;
+			saveData.oRMAccessMst = oRMAccessMst;
+
+			var saveData2 = Add<SaveData2>(mainManager.gameObject);
+			saveData2.oRMAccess = oRMAccessOld;
+			typeof(SaveData2).GetField("mainManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(saveData2, mainManager);
+		}
+
+		static SimpleSQLManager Database(GameObject holder, string file)
+		{
+			var manager = Add<SimpleSQLManager>(holder);
+			manager.databaseFile = file;
+			return manager;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// The host's part: the Title scene.
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		static void BuildTitle()
+		{
+			Add<TitleManager>(Root("TitleManager"));
+		}
+	}
+}

@@ -1,0 +1,17 @@
+-- The player's own database (ORMAccess), created in a new data folder.
+CREATE TABLE tbl_data_int (id INTEGER PRIMARY KEY, data INTEGER NOT NULL DEFAULT 0);
+CREATE TABLE tbl_data_str (id INTEGER PRIMARY KEY, data TEXT);
+CREATE TABLE tbl_stage (mode INTEGER NOT NULL, stage_no INTEGER NOT NULL, star INTEGER NOT NULL DEFAULT 0, PRIMARY KEY (mode, stage_no));
+CREATE TABLE tbl_user_item (
+	id INTEGER PRIMARY KEY AUTOINCREMENT,
+	category INTEGER NOT NULL,
+	item_id INTEGER NOT NULL,
+	use_flag INTEGER NOT NULL DEFAULT 1,
+	name TEXT NOT NULL DEFAULT '',
+	state01 INTEGER NOT NULL DEFAULT 0,
+	state02 INTEGER NOT NULL DEFAULT 0,
+	state03 INTEGER NOT NULL DEFAULT 0,
+	state07 INTEGER NOT NULL DEFAULT 0,
+	skill_time INTEGER NOT NULL DEFAULT 0
+);
+CREATE TABLE tbl_user_collection (item_id INTEGER NOT NULL, color INTEGER NOT NULL, num INTEGER NOT NULL DEFAULT 0, PRIMARY KEY (item_id, color));

@@ -1,0 +1,13 @@
+// Stand-in for NGUI's TweenScale (the NGUI kit is not available here).
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	protected override void OnUpdate(float factor)
+	{
+		transform.localScale = from + (to - from) * factor;
+	}
+}
