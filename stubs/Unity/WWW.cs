@@ -10,6 +10,7 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly List<Task> pending = new List<Task>();
 
 		volatile bool done;
 		byte[] body = new byte[0];
@@ -21,7 +22,23 @@ namespace UnityEngine
 		{
 			this.url = url;
 			string target = ServerUrl(url);
-			Task.Run(() => Send(target, form));
+			Task task = Task.Run(() => Send(target, form));
+			lock (pending) pending.Add(task);
+		}
+
+		/// <summary>
+		/// The frame loop waits here for the answers in flight, so that an answer arrives within one
+		/// frame of simulated time whatever the real network takes.
+		/// </summary>
+		internal static void WaitPending()
+		{
+			Task[] tasks;
+			lock (pending)
+			{
+				tasks = pending.ToArray();
+				pending.Clear();
+			}
+			Task.WaitAll(tasks, TimeSpan.FromSeconds(35));
 		}
 
 		public string url { get; private set; }

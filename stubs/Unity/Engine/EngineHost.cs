@@ -78,6 +78,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			WWW.WaitPending();
 			Time.Advance();
 			foreach (MonoBehaviour mb in Live())
 			{
