@@ -90,7 +90,7 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original, Transform parent)
 		{
 			GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
-			if (source == null) return original;
+			if (source == null) return original is Material m ? new Material(m) : original;
 			var map = new Dictionary<Object, Object>();
 			var created = new List<Component>();
 			GameObject copy = CopyTree(source, map, created);
@@ -155,7 +155,7 @@ namespace UnityEngine
 				return copy;
 			}
 			Type t = value.GetType();
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && IsReference(t.GetGenericArguments()[0]))
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var copy = (IList)Activator.CreateInstance(t);
 				foreach (object e in (IList)value) copy.Add(Remap(map, e, false));
