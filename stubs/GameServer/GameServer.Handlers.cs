@@ -68,7 +68,33 @@ public partial class GameServer
 		handlers["billing/reflectPurchase"] = ReflectPurchase;
 		handlers["line/sendMessage"] = CountShare;
 		handlers["twitter/tweet"] = CountShare;
+
+		// CF.User sign-in stand-in (stubs/Unity/SDK/UserManager.cs), used by CFSample
+		handlers["cf/user/register"] = r => CFUserJson(GetPlayer(Guid.NewGuid().ToString("N")));
+		handlers["cf/user/login"] = CFLogin;
 	}
+
+	#region CF.User
+
+	private JsonObject CFUserJson(Player p)
+	{
+		return Obj("result", true, "user", Obj("GenerateId", p.deviceId, "userId", p.userId), "serverDateTime", Now().ToString("yyyy-MM-dd HH:mm:ss"));
+	}
+
+	/// <summary>
+	/// Only an id that registration gave signs in.
+	/// </summary>
+	private JsonObject CFLogin(Request r)
+	{
+		string id = r.Get("generate_id");
+		Player p = id.Length > 0 ? FindPlayer(id) : null;
+		if (p == null || p.bot) {
+			return Obj("result", false, "error", "unknown generate_id");
+		}
+		return CFUserJson(p);
+	}
+
+	#endregion
 
 	#region user
 
