@@ -74,28 +74,6 @@ public partial class GameServer
 		handlers["cf/user/login"] = CFLogin;
 	}
 
-	#region CF.User
-
-	private JsonObject CFUserJson(Player p)
-	{
-		return Obj("result", true, "user", Obj("GenerateId", p.deviceId, "userId", p.userId), "serverDateTime", Now().ToString("yyyy-MM-dd HH:mm:ss"));
-	}
-
-	/// <summary>
-	/// Only an id that registration gave signs in.
-	/// </summary>
-	private JsonObject CFLogin(Request r)
-	{
-		string id = r.Get("generate_id");
-		Player p = id.Length > 0 ? FindPlayer(id) : null;
-		if (p == null || p.bot) {
-			return Obj("result", false, "error", "unknown generate_id");
-		}
-		return CFUserJson(p);
-	}
-
-	#endregion
-
 	#region user
 
 	private JsonObject UserJson(Player p)
@@ -734,6 +712,28 @@ public partial class GameServer
 		string type = r.Get("type");
 		int count = histories.Count(x => x.deviceId == h.deviceId && x.path == h.path && x.time.Date == h.time.Date && x.fields.ContainsKey("type") && x.fields["type"] == type);
 		return Obj("result", true, "count", count, "eof", true);
+	}
+
+	#endregion
+
+	#region CF.User
+
+	private JsonObject CFUserJson(Player p)
+	{
+		return Obj("result", true, "user", Obj("GenerateId", p.deviceId, "userId", p.userId), "serverDateTime", Now().ToString("yyyy-MM-dd HH:mm:ss"));
+	}
+
+	/// <summary>
+	/// Only an id that registration gave signs in.
+	/// </summary>
+	private JsonObject CFLogin(Request r)
+	{
+		string id = r.Get("generate_id");
+		Player p = id.Length > 0 ? FindPlayer(id) : null;
+		if (p == null || p.bot) {
+			return Obj("result", false, "error", "unknown generate_id");
+		}
+		return CFUserJson(p);
 	}
 
 	#endregion
