@@ -7,6 +7,7 @@ namespace Player
 	{
 		static void BuildStageSelect()
 		{
+			BuildDeviceChange(null);
 		}
 	}
 }

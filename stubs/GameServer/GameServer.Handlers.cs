@@ -107,13 +107,17 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// The saved status: every field the game sent, under the names it sent them.
+	/// The saved status: every field the game sent, under the names it sent them; the counters
+	/// (user_stateNN, push_flag, begginer_mission_N, icon_id, user_level) as numbers, as
+	/// MainManager.UserStatusJson maps them, the texts (stars, items, comment) as strings.
 	/// </summary>
 	private JsonObject StatusJson(Player p)
 	{
 		JsonObject o = Obj("result", p.status.Count > 0, "user_id", p.userId, "resisteredId", p.resisteredId, "user_name", p.userName, "country_code", p.countryCode);
 		foreach (KeyValuePair<string, string> kv in p.status) {
-			o[kv.Key] = kv.Value;
+			int n;
+			bool counter = kv.Key.StartsWith("user_state") || kv.Key.StartsWith("begginer_mission_") || kv.Key == "push_flag" || kv.Key == "icon_id" || kv.Key == "user_level";
+			o[kv.Key] = counter && int.TryParse(kv.Value, out n) ? Node(n) : kv.Value;
 		}
 		o["eof"] = true;
 		return o;

@@ -12,4 +12,11 @@ public class UIInput : MonoBehaviour
 		get { return value; }
 		set { this.value = value; }
 	}
+
+	// The text the phone's keyboard hands back once the player has typed into the field (it replaces
+	// what was there); the host sends it with `send FIELD OnInput TEXT`.
+	void OnInput(string input)
+	{
+		value = input ?? "";
+	}
 }
