@@ -1,0 +1,8 @@
+/// <summary>
+/// Ranking lists kept across scenes.
+/// </summary>
+public static class RankingManager
+{
+	// The challenge's badge ranking; ChallengeInfo drops it when the event changes.
+	public static ChallengeInfo.RankListEvent badgeRankList;
+}
