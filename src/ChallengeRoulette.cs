@@ -67,7 +67,9 @@ public class ChallengeRoulette : MonoBehaviour {
 	{
 		// Coins are checked before any state changes. When the balance is short, only the shop
 		// opens.
-		if(SaveData.instance.data.coinNum >= 50){
+		// A paid run's price is taken only in Next, so a retry must leave it in hand.
+		int keep = (DiamondShop.VideoRewardChallenge == 1 || PlayerPrefs.GetInt(ChallengeInfo.ChallengeDailyFreeKey, 0) == 1) ? 0 : priceNum;
+		if(SaveData.instance.data.coinNum >= 50 + keep){
 			ChallengeModeManager.countLottery++;
 			SaveData.instance.data.coinNum -= 50;
 			countItem--;

@@ -23,16 +23,29 @@ namespace Bingo.Tests
 			server.Stop();
 		}
 
-		// The map with its challenge menu only, one stage cleared, the menu opened.
-		void OpenMenu(int coins)
+		int Week { get { return server.WeekId(server.Now()); } }
+
+		// The map with its challenge menu only, one stage cleared.
+		void Start(int coins)
 		{
 			Boot();
 			EngineHost.RegisterScene("StageSelect000", () => Scenes.BuildChallengeMenu(new GameObject("StageSelectManager")));
 			SaveData.instance.data.stageStars.Add(3);
 			SaveData.instance.data.coinNum = coins;
+		}
+
+		static void OpenMenu()
+		{
 			Game.Load("StageSelect000");
 			Game.Send("ChallengeMenu", "Open");
 			Game.Wait(0.5f);
+		}
+
+		static void PlayAndSpin()
+		{
+			Game.Send("ChallengeInfo", "Play");
+			Game.Send("ChallengeInfo", "CloseDialog");
+			Game.Wait(2.5f);
 		}
 
 		static string Text(string name) { return Game.Get<UILabel>(name).text; }
@@ -76,11 +89,10 @@ namespace Bingo.Tests
 		[Fact]
 		public void PaidRunsSheetsBecomeTheEventScoreInTheMenu()
 		{
-			OpenMenu(500);
+			Start(500);
+			OpenMenu();
 			Assert.Equal("x200", Text("coinLabel"));
-			Game.Send("ChallengeInfo", "Play");
-			Game.Send("ChallengeInfo", "CloseDialog");
-			Game.Wait(2.5f);
+			PlayAndSpin();
 			Assert.True(Game.Find("ChallengeRoulette/button") != null);
 			Game.Send("ChallengeRoulette", "Next");
 			Game.Wait(2f);
@@ -96,20 +108,77 @@ namespace Bingo.Tests
 			Assert.Equal("StageSelect000", Game.Scene);
 			Assert.Equal("2", Text("userScore"));
 			Assert.EndsWith("th", Text("userRank"));
-			Assert.Equal(2, server.GetPlayer(Global.deviceId).challenge[server.WeekId(server.Now())].point);
+			Assert.Equal(2, server.GetPlayer(Global.deviceId).challenge[Week].point);
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 
 		[Fact]
 		public void PlayWithoutCoinsOpensCoinWindowAndTakesNothing()
 		{
-			OpenMenu(150);
-			Game.Send("ChallengeInfo", "Play");
-			Game.Send("ChallengeInfo", "CloseDialog");
-			Game.Wait(0.5f);
+			Start(150);
+			OpenMenu();
+			PlayAndSpin();
 			Assert.True(Game.Get<MessageWindow>("coinWindow").openFlag);
 			Assert.Null(Game.Find("ChallengeRoulette/animator"));
 			Assert.Equal(150, SaveData.instance.data.coinNum);
+			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
+		[Fact]
+		public void DailyFreePlayTakesNoCoinsAndIsUsedUp()
+		{
+			Start(0);
+			PlayerPrefs.SetInt(ChallengeInfo.ChallengeDailyFreeKey, 1);
+			OpenMenu();
+			PlayAndSpin();
+			Game.Send("ChallengeRoulette", "Next");
+			Game.Wait(2f);
+			Assert.Equal("Challenge", Game.Scene);
+			Assert.Equal(0, SaveData.instance.data.coinNum);
+			Assert.Equal(0, PlayerPrefs.GetInt(ChallengeInfo.ChallengeDailyFreeKey, 0));
+		}
+
+		[Fact]
+		public void RetryKeepsBackThePriceOfThePaidRun()
+		{
+			Start(270);
+			OpenMenu();
+			PlayAndSpin();
+			Game.Send("ChallengeRoulette", "Retry");
+			Assert.Equal(220, SaveData.instance.data.coinNum);
+			Game.Send("ChallengeRoulette", "Retry");
+			Assert.True(Game.Get<MessageWindow>("coinWindow").openFlag);
+			Game.Send("ChallengeRoulette", "Next");
+			Game.Wait(2f);
+			Assert.Equal(20, SaveData.instance.data.coinNum);
+		}
+
+		[Fact]
+		public void LastWeeksTrophyIsGrantedOnce()
+		{
+			Start(0);
+			server.GetPlayer(Global.deviceId).challenge[Week - 1] = new GameServer.EventEntry() { point = 30, value2 = 60 };
+			OpenMenu();
+			Assert.Equal(3, SaveData.instance.data.my_ChallengeTrophyGoldSmall);
+			Assert.True(server.GetPlayer(Global.deviceId).challenge[Week - 1].rewarded);
+			OpenMenu();
+			Assert.Equal(3, SaveData.instance.data.my_ChallengeTrophyGoldSmall);
+		}
+
+		[Fact]
+		public void MilestonesReachedStartTheRunFurther()
+		{
+			Start(200);
+			SaveData.instance.data.challengeEventId = Week;
+			SaveData.instance.data.challengeEventCount = 10;
+			SaveData.instance.data.challengeEventArrival = 12;
+			OpenMenu();
+			PlayAndSpin();
+			Game.Send("ChallengeRoulette", "Next");
+			Game.Wait(3f);
+			var mode = Game.Get<ChallengeModeManager>("ChallengeModeManager");
+			Assert.Equal(9, mode.stageNumber);
+			Assert.Equal("9", Text("sheetLabel"));
 		}
 	}
 }
