@@ -1,4 +1,5 @@
 // The host's part: the Cage scene.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Player
@@ -7,6 +8,112 @@ namespace Player
 	{
 		static void BuildCage()
 		{
+			var cage = Add<CageManager>(Root("CageManager"));
+			cage.cat = Add<CatManager>(Child(cage.gameObject, "cat"));
+			cage.catOpenWindow = Add<MessageWindow>(Root("CatOpenWindow"));
+			GameObject openBody = Body(cage.catOpenWindow);
+			cage.catStatusWindow = Add<CatStatusWindow>(Root("CatStatusWindow"));
+
+			var buyWindow = BuyWindow();
+
+			var select = Add<CatSelectWindow>(Root("CatSelectWindow"));
+			cage.catSelectWindow = select;
+			select.cageManager = cage;
+			select.window = Add<MessageWindow>(Child(select.gameObject, "window"));
+			select.iconBase = Icon(Body(select.window), cage);
+			LeaveEmpty(select.iconBase, "catSkillSelectWindow", "catSkillUnlockWindow");
+			select.catBuyButton = Add<Cross.Android.BillingControllerCustom>(Child(openBody, "catBuyButton"));
+			select.diamondButton = Add<BuyDiamondButton>(Child(openBody, "diamondButton"));
+			select.diamondButton.buyDiamondWindow = buyWindow;
+			select.valueLabel = Add<UILabel>(Child(openBody, "valueLabel"));
+
+			var unlock = Add<CatSkillUnlockWindow>(Root("CatSkillUnlockWindow"));
+			var skill = Add<CatSkillSelectWindow>(Root("CatSkillSelectWindow"));
+			skill.catSelectWindow = Add<MessageWindow>(Child(skill.gameObject, "window"));
+			skill.iconBase = Icon(Body(skill.catSelectWindow), cage);
+			skill.iconBase.catSkillSelectWindow = skill;
+			skill.iconBase.catSkillUnlockWindow = unlock;
+			skill.catSkillButton = Add<CatSkillButton>(Root("CatSkillButton"));
+			Button(skill.catSkillButton.gameObject, skill.gameObject, "Open");
+
+			var shop = Add<ShopWindow>(Root("ShopWindow"));
+			shop.window = Add<MessageWindow>(Child(shop.gameObject, "window"));
+			var item = Add<ShopItem>(Child(Body(shop.window), "shopItemBase"));
+			shop.shopItemBase = item;
+			item.cageManager = cage;
+			item.shopWindow = shop;
+			item.buyDiamondButton = Add<BuyDiamondButton>(Child(item.gameObject, "buyDiamondButton"));
+			item.buyDiamondButton.buyDiamondWindow = buyWindow;
+			item.useButton = Child(item.gameObject, "useButton");
+			Button(item.useButton, item.gameObject, "Click");
+
+			Button(Root("CatListButton"), select.window.gameObject, "Open");
+			Button(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
+			Button(Root("ShopButton"), shop.gameObject, "Open");
+			Add<TouchMessage>(Root("HomeButton")).nextSceneName = "StageSelect000";
+		}
+
+		/// <summary>The window the scene's BuyDiamondButtons share; a tap on it buys.</summary>
+		static BuyDiamondWindow BuyWindow()
+		{
+			var buyWindow = Add<BuyDiamondWindow>(Root("BuyDiamondWindow"));
+			buyWindow.window = Add<MessageWindow>(Child(buyWindow.gameObject, "window"));
+			buyWindow.plusButton = Child(buyWindow.gameObject, "plusButton");
+			Add<TouchMessage>(buyWindow.plusButton);
+			buyWindow.coinButton = Child(buyWindow.gameObject, "coinButton");
+			Add<TouchMessage>(buyWindow.coinButton);
+			return buyWindow;
+		}
+
+		static CatIcon Icon(GameObject parent, CageManager cage)
+		{
+			var icon = Add<CatIcon>(Child(parent, "iconBase"));
+			icon.cageManager = cage;
+			return icon;
+		}
+
+		/// <summary>A window's body, shown while it is open, for the objects inside the window.</summary>
+		static GameObject Body(MessageWindow window)
+		{
+			window.window = Child(window.gameObject, "window");
+			return window.window;
+		}
+
+		/// <summary>An NGUI button wired in the scene to send one message.</summary>
+		static TouchMessage Button(GameObject go, GameObject target, string method, string param = null)
+		{
+			var touch = Add<TouchMessage>(go);
+			touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = param });
+			return touch;
+		}
+
+		/// <summary>
+		/// References that the scene file leaves empty. The engine stand-in fills every empty
+		/// reference after the builder, so these are emptied again (and their new objects removed)
+		/// when the object wakes, before any Start.
+		/// </summary>
+		static void LeaveEmpty(Component target, params string[] fields)
+		{
+			var empty = Add<EmptyFields>(target.gameObject);
+			empty.target = target;
+			empty.fields = fields;
+		}
+
+		class EmptyFields : MonoBehaviour
+		{
+			internal Component target;
+			internal string[] fields;
+
+			void Awake()
+			{
+				foreach (string name in fields)
+				{
+					var field = target.GetType().GetField(name);
+					var value = field.GetValue(target) as Component;
+					if (value != null && value.transform.parent == target.transform) DestroyImmediate(value.gameObject);
+					field.SetValue(target, null);
+				}
+			}
 		}
 	}
 }
