@@ -35,11 +35,11 @@ public class CollectionManager : MonoBehaviour {
 				item.item1.itemColor = 1;
 				item.item1.itemId = (i+1);
 				collectionList.Add(item.item1);
-				item.item2.gameObject.name = "Item" + (i) + "_2";
+				item.item2.gameObject.name = "Item" + (i+1) + "_2";
 				item.item2.itemColor = 2;
 				item.item2.itemId = (i+1);
 				collectionList.Add(item.item2);
-				item.item3.gameObject.name = "Item" + (i) + "_3";
+				item.item3.gameObject.name = "Item" + (i+1) + "_3";
 				item.item3.itemColor = 3;
 				item.item3.itemId = (i+1);
 				collectionList.Add(item.item3);
