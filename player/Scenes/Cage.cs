@@ -11,17 +11,17 @@ namespace Player
 			var cage = Add<CageManager>(Root("CageManager"));
 			cage.cat = Add<CatManager>(Child(cage.gameObject, "cat"));
 			cage.catOpenWindow = Add<MessageWindow>(Root("CatOpenWindow"));
-			GameObject openBody = Body(cage.catOpenWindow);
+			GameObject openBody = CageBody(cage.catOpenWindow);
 			cage.catStatusWindow = Add<CatStatusWindow>(Root("CatStatusWindow"));
 
-			var buyWindow = BuyWindow();
+			var buyWindow = CageBuyWindow();
 
 			var select = Add<CatSelectWindow>(Root("CatSelectWindow"));
 			cage.catSelectWindow = select;
 			select.cageManager = cage;
 			select.window = Add<MessageWindow>(Child(select.gameObject, "window"));
-			select.iconBase = Icon(Body(select.window), cage);
-			LeaveEmpty(select.iconBase, "catSkillSelectWindow", "catSkillUnlockWindow");
+			select.iconBase = CageIcon(CageBody(select.window), cage);
+			CageLeaveEmpty(select.iconBase, "catSkillSelectWindow", "catSkillUnlockWindow");
 			select.catBuyButton = Add<Cross.Android.BillingControllerCustom>(Child(openBody, "catBuyButton"));
 			select.diamondButton = Add<BuyDiamondButton>(Child(openBody, "diamondButton"));
 			select.diamondButton.buyDiamondWindow = buyWindow;
@@ -30,31 +30,31 @@ namespace Player
 			var unlock = Add<CatSkillUnlockWindow>(Root("CatSkillUnlockWindow"));
 			var skill = Add<CatSkillSelectWindow>(Root("CatSkillSelectWindow"));
 			skill.catSelectWindow = Add<MessageWindow>(Child(skill.gameObject, "window"));
-			skill.iconBase = Icon(Body(skill.catSelectWindow), cage);
+			skill.iconBase = CageIcon(CageBody(skill.catSelectWindow), cage);
 			skill.iconBase.catSkillSelectWindow = skill;
 			skill.iconBase.catSkillUnlockWindow = unlock;
 			skill.catSkillButton = Add<CatSkillButton>(Root("CatSkillButton"));
-			Button(skill.catSkillButton.gameObject, skill.gameObject, "Open");
+			CageButton(skill.catSkillButton.gameObject, skill.gameObject, "Open");
 
 			var shop = Add<ShopWindow>(Root("ShopWindow"));
 			shop.window = Add<MessageWindow>(Child(shop.gameObject, "window"));
-			var item = Add<ShopItem>(Child(Body(shop.window), "shopItemBase"));
+			var item = Add<ShopItem>(Child(CageBody(shop.window), "shopItemBase"));
 			shop.shopItemBase = item;
 			item.cageManager = cage;
 			item.shopWindow = shop;
 			item.buyDiamondButton = Add<BuyDiamondButton>(Child(item.gameObject, "buyDiamondButton"));
 			item.buyDiamondButton.buyDiamondWindow = buyWindow;
 			item.useButton = Child(item.gameObject, "useButton");
-			Button(item.useButton, item.gameObject, "Click");
+			CageButton(item.useButton, item.gameObject, "Click");
 
-			Button(Root("CatListButton"), select.window.gameObject, "Open");
-			Button(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
-			Button(Root("ShopButton"), shop.gameObject, "Open");
+			CageButton(Root("CatListButton"), select.window.gameObject, "Open");
+			CageButton(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
+			CageButton(Root("ShopButton"), shop.gameObject, "Open");
 			Add<TouchMessage>(Root("HomeButton")).nextSceneName = "StageSelect000";
 		}
 
 		/// <summary>The window the scene's BuyDiamondButtons share; a tap on it buys.</summary>
-		static BuyDiamondWindow BuyWindow()
+		static BuyDiamondWindow CageBuyWindow()
 		{
 			var buyWindow = Add<BuyDiamondWindow>(Root("BuyDiamondWindow"));
 			buyWindow.window = Add<MessageWindow>(Child(buyWindow.gameObject, "window"));
@@ -65,7 +65,7 @@ namespace Player
 			return buyWindow;
 		}
 
-		static CatIcon Icon(GameObject parent, CageManager cage)
+		static CatIcon CageIcon(GameObject parent, CageManager cage)
 		{
 			var icon = Add<CatIcon>(Child(parent, "iconBase"));
 			icon.cageManager = cage;
@@ -73,14 +73,14 @@ namespace Player
 		}
 
 		/// <summary>A window's body, shown while it is open, for the objects inside the window.</summary>
-		static GameObject Body(MessageWindow window)
+		static GameObject CageBody(MessageWindow window)
 		{
 			window.window = Child(window.gameObject, "window");
 			return window.window;
 		}
 
 		/// <summary>An NGUI button wired in the scene to send one message.</summary>
-		static TouchMessage Button(GameObject go, GameObject target, string method, string param = null)
+		static TouchMessage CageButton(GameObject go, GameObject target, string method, string param = null)
 		{
 			var touch = Add<TouchMessage>(go);
 			touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = param });
@@ -92,14 +92,14 @@ namespace Player
 		/// reference after the builder, so these are emptied again (and their new objects removed)
 		/// when the object wakes, before any Start.
 		/// </summary>
-		static void LeaveEmpty(Component target, params string[] fields)
+		static void CageLeaveEmpty(Component target, params string[] fields)
 		{
-			var empty = Add<EmptyFields>(target.gameObject);
+			var empty = Add<CageEmptyFields>(target.gameObject);
 			empty.target = target;
 			empty.fields = fields;
 		}
 
-		class EmptyFields : MonoBehaviour
+		class CageEmptyFields : MonoBehaviour
 		{
 			internal Component target;
 			internal string[] fields;

@@ -22,11 +22,11 @@ namespace Player
 			scratch.scratchBase.manager = scratch;
 			scratchPanel.SetActive(false);
 
-			OpenButton(Child(parent, "CollectionButton"), collectionPanel);
-			OpenButton(Child(parent, "ScratchButton"), scratchPanel);
+			PanelButton(Child(parent, "CollectionButton"), collectionPanel);
+			PanelButton(Child(parent, "ScratchButton"), scratchPanel);
 		}
 
-		static void OpenButton(GameObject go, GameObject panel)
+		static void PanelButton(GameObject go, GameObject panel)
 		{
 			var touch = Add<TouchMessage>(go);
 			touch.sendObjectActivate = true;
