@@ -1649,4 +1649,49 @@ public class DiamondShop : MonoBehaviour {
 			public int categoryId;//--カテゴリーIDを追加---
 		}
 	}
+
+	/// <summary>
+	/// Ticket packs ticket1 to ticket6; until the first ticket purchase each gives double.
+	/// </summary>
+	static readonly int[] ticketNumList = { 25, 35, 50, 130, 350, 500 };
+
+	/// <summary>
+	/// Grants a store product after its purchase completed: the item-pack sale's contents, a
+	/// diamond pack's diamonds, a VIP pass (its tier and days) or a ticket pack's tickets.
+	/// </summary>
+	public static void BuySuccess(string productId)
+	{
+		if(productId == ItemPackManager.SaleProductId){
+			ItemPackManager.GetItem();
+			return;
+		}
+
+		DiamondInfo diamondInfo = GetDiamondInfo(productId);
+		if(diamondInfo != null){
+			BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.Diamond, 0, diamondInfo.num);
+		}else if(productId.StartsWith("vip")){
+			int vipId = int.Parse(productId.Substring(3));
+			string[] days = { VipBronzeday, VipSilverday, VipGoldday, VipPlatinumday };
+			SaveData.instance.data.vip_id = vipId;
+			SaveData.instance.vip_remaining_time = LeadingNumber(days[vipId - 1]) * 24 * 60 * 60;
+			BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.Vip1 + (vipId - 1), 0, 1);
+		}else if(productId.StartsWith("ticket")){
+			int ticketId = int.Parse(productId.Substring(6));
+			int num = ticketNumList[ticketId - 1] * (SaveData.instance.data.buyticket <= 0 ? 2 : 1);
+			SaveData.instance.data.buyticket++;
+			BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.buyticket, 0, num);
+		}
+	}
+
+	/// <summary>
+	/// The number a VIP day setting starts with: "7day" gives 7.
+	/// </summary>
+	static int LeadingNumber(string text)
+	{
+		int num = 0;
+		for(int i = 0; i < text.Length && char.IsDigit(text[i]); i++){
+			num = num * 10 + (text[i] - '0');
+		}
+		return num;
+	}
 }

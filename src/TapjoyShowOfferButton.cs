@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using DiamondShop;
+using static DiamondShop;
 
 public class TapjoyShowOfferButton : MonoBehaviour
 {

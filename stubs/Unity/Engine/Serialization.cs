@@ -158,7 +158,15 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var copy = (IList)Activator.CreateInstance(t);
-				foreach (object e in (IList)value) copy.Add(Remap(map, e, false));
+				foreach (object e in (IList)value) copy.Add(Remap(map, e, true));
+				return copy;
+			}
+			// A serialized plain class (a TouchMessage's send target) is copied too, with its references remapped.
+			if (t.IsClass && t != typeof(string) && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object copy = Activator.CreateInstance(t);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (!f.IsInitOnly) f.SetValue(copy, Remap(map, f.GetValue(value), true));
 				return copy;
 			}
 			return value;

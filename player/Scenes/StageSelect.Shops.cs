@@ -1,0 +1,168 @@
+// The host's part: the header's shops on the map (coin shop, diamond shop with VIP passes and tickets, the buy window, the item-pack sale).
+using System.Collections.Generic;
+using System.Reflection;
+using Cross.Android;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The shops under parent (the header; one root "Shops" when null), named after the Header fields
+		/// that hold them: coinShopWindow (CoinShop inside), diamondShopWindow (DiamondShop inside, tabs
+		/// diamondTab/vipTab/ticketTab), lifePointBuyButton (a life for diamonds through buyDiamondWindow,
+		/// whose yesButton buys), the header's plusButton and coinButton that open the diamond and coin
+		/// shops, and ItemPackManager (the item-pack sale).
+		/// </summary>
+		public static void BuildShops(GameObject parent)
+		{
+			GameObject go = parent == null ? Root("Shops") : parent;
+
+			MessageWindow coinShopWindow = Window(go, "coinShopWindow");
+			MessageWindow diamondShopWindow = Window(go, "diamondShopWindow");
+			GameObject plusButton = ShopButton(go, "plusButton", diamondShopWindow.gameObject, "Open", null);
+			GameObject coinButton = ShopButton(go, "coinButton", coinShopWindow.gameObject, "Open", null);
+
+			// Coin shop: the template row is copied once per pack; a row's button sends BuyCoin to its row.
+			var coinShop = Add<CoinShop>(Child(coinShopWindow.window, "CoinShop"));
+			coinShop.CoinShopItemBase = ShopRow(coinShop.gameObject, "CoinShopItemBase", coinShop);
+			ShopButton(coinShop.CoinShopItemBase.gameObject, "button", coinShop.CoinShopItemBase.gameObject, "BuyCoin", null);
+			coinShop.buySuccessWindow = Window(coinShop.gameObject, "buySuccessWindow");
+			coinShop.buySuccessWindow.textMesh = Add<UILabel>(Child(coinShop.buySuccessWindow.window, "text"));
+			coinShop.buySuccessWindow.autoCloseTime = 2f;
+			coinShop.diamondShopWindow = diamondShopWindow;
+			coinShop.tapJoyObject = ShopTapjoyButton(coinShop.gameObject, "tapJoyObject", DiamondShop.TapjoyPlace.CoinShop);
+
+			// Diamond shop: three tabs; each row's button is a store purchase of its product.
+			var diamondShop = Add<DiamondShop>(Child(diamondShopWindow.window, "DiamondShop"));
+			GameObject shop = diamondShop.gameObject;
+			ShopButton(shop, "diamondTab", shop, "OpenShop", "diamond");
+			ShopButton(shop, "vipTab", shop, "OpenShop", "vip");
+			ShopButton(shop, "ticketTab", shop, "OpenShop", "ticket");
+			diamondShop.diamondObj = Child(shop, "diamondObj");
+			diamondShop.vipObj = Child(shop, "vipObj");
+			diamondShop.ticketObj = Child(shop, "ticketObj");
+			diamondShop.vipObj.SetActive(false);
+			diamondShop.ticketObj.SetActive(false);
+			diamondShop.diamondShopItemBase = ShopBillingRow(diamondShop.diamondObj, "DiamondShopItemBase", coinShop);
+			diamondShop.itemPack = ShopBillingRow(diamondShop.diamondObj, "itemPack", coinShop);
+			diamondShop.itemPack.billingControllerCustom.BillingProductId = BillingProductId.starterpack;
+			diamondShop.itemPack.gameObject.SetActive(false);
+			diamondShop.itemPackTimer = Add<UILabel>(Child(diamondShop.itemPack.gameObject, "itemPackTimer"));
+			diamondShop.rewardObject = ShopTapjoyButton(diamondShop.diamondObj, "rewardObject", DiamondShop.TapjoyPlace.DiamondShop);
+			diamondShop.vipItemList = new List<DiamondShopItem>();
+			for (int i = 1; i <= 4; i++)
+			{
+				DiamondShopItem vip = ShopBillingRow(diamondShop.vipObj, "VipItem_" + i, coinShop);
+				vip.vipFlag = true;
+				vip.vipId = i;
+				vip.billingControllerCustom.BillingProductId = BillingProductId.vip1 + (i - 1);
+				diamondShop.vipItemList.Add(vip);
+			}
+			diamondShop.ticketItemList = new List<DiamondShopItem>();
+			for (int i = 1; i <= 6; i++)
+			{
+				DiamondShopItem ticket = ShopBillingRow(diamondShop.ticketObj, "TicketItem_" + i, coinShop);
+				ticket.ticketFlag = true;
+				ticket.ticketId = i;
+				ticket.billingControllerCustom.BillingProductId = BillingProductId.ticket1 + (i - 1);
+				diamondShop.ticketItemList.Add(ticket);
+			}
+			diamondShop.vipHelp = Add<VipHelp>(Child(shop, "vipHelp"));
+			diamondShop.vipHelp.window = Window(diamondShop.vipHelp.gameObject, "window");
+			GameObject help = diamondShop.vipHelp.window.window;
+			diamondShop.vipHelp.bronze = Add<VipHelpItem>(Child(help, "bronze"));
+			diamondShop.vipHelp.silver = Add<VipHelpItem>(Child(help, "silver"));
+			diamondShop.vipHelp.gold = Add<VipHelpItem>(Child(help, "gold"));
+			diamondShop.vipHelp.platinum = Add<VipHelpItem>(Child(help, "platinum"));
+
+			// The buy window for diamonds or coins; BuyDiamondWindow sits on its Yes button.
+			MessageWindow buyWindow = Window(go, "buyDiamondWindow");
+			GameObject yesButton = Child(buyWindow.window, "yesButton");
+			var buyDiamondWindow = Add<BuyDiamondWindow>(yesButton);
+			buyDiamondWindow.window = buyWindow;
+			buyDiamondWindow.yesButton = yesButton;
+			buyDiamondWindow.title = Add<UILabel>(Child(buyWindow.window, "title"));
+			buyDiamondWindow.itemSprite = Add<UISprite>(Child(buyWindow.window, "itemSprite"));
+			buyDiamondWindow.text = Add<UILabel>(Child(buyWindow.window, "text"));
+			buyDiamondWindow.text2 = Add<UILabel>(Child(buyWindow.window, "text2"));
+			buyDiamondWindow.diamondText = Add<UILabel>(Child(buyWindow.window, "diamondText"));
+			buyDiamondWindow.faceBookButton = Child(buyWindow.window, "faceBookButton");
+			buyDiamondWindow.lineButton = Child(buyWindow.window, "lineButton");
+			buyDiamondWindow.facebookButtonLabel = Add<UILabel>(Child(buyDiamondWindow.faceBookButton, "facebookButtonLabel"));
+			buyDiamondWindow.plusButton = plusButton;
+			buyDiamondWindow.coinButton = coinButton;
+			ShopButton(buyWindow.window, "noButton", buyWindow.gameObject, "Close", null);
+
+			var lifePointBuyButton = Add<BuyDiamondButton>(Child(go, "lifePointBuyButton"));
+			lifePointBuyButton.itemType = BuyDiamondButton.ItemType.LifeUp;
+			lifePointBuyButton.buyDiamondWindow = buyDiamondWindow;
+
+			// The item-pack sale: layout k shows k items; its button is a store purchase of the sale's product.
+			var itemPackManager = Add<ItemPackManager>(Child(go, "ItemPackManager"));
+			MessageWindow saleWindow = Window(itemPackManager.gameObject, "window");
+			SetShopField(itemPackManager, "window", saleWindow);
+			SetShopField(itemPackManager, "billingController", Add<BillingControllerCustom>(Child(saleWindow.window, "buyButton")));
+			SetShopField(itemPackManager, "titleLabel", Add<UILabel>(Child(saleWindow.window, "titleLabel")));
+			SetShopField(itemPackManager, "pricebuttonLabel", Add<UILabel>(Child(saleWindow.window, "pricebuttonLabel")));
+			for (int k = 1; k <= 5; k++)
+			{
+				GameObject contents = Child(saleWindow.window, "contentsObject" + k);
+				var slots = new List<ItemContentsBase>();
+				for (int i = 1; i <= k; i++) slots.Add(Add<ItemContentsBase>(Child(contents, "item" + i)));
+				SetShopField(itemPackManager, "contentsObject" + k, contents);
+				SetShopField(itemPackManager, "contentsList" + k, slots);
+			}
+		}
+
+		/// <summary>A button whose tap sends one message, as a TouchMessage wired in a scene does.</summary>
+		static GameObject ShopButton(GameObject parent, string name, GameObject target, string method, string param)
+		{
+			GameObject button = Child(parent, name);
+			var touch = Add<TouchMessage>(button);
+			touch.sendObjects.Add(new TouchMessage.SendObject() { sendObject = target, methodName = method, stringParam = param });
+			return button;
+		}
+
+		/// <summary>
+		/// A shop row. Every row names the coin shop: a row's BuyCoin does nothing without its coin
+		/// pack, and a scene's empty reference would otherwise be filled with a shop of its own.
+		/// </summary>
+		static DiamondShopItem ShopRow(GameObject parent, string name, CoinShop coinShop)
+		{
+			var item = Add<DiamondShopItem>(Child(parent, name));
+			item.itemSprite = Add<UISprite>(Child(item.gameObject, "itemSprite"));
+			item.saleSprite = Add<UISprite>(Child(item.gameObject, "saleSprite"));
+			item.addNumLabel = Add<UILabel>(Child(item.gameObject, "addNumLabel"));
+			item.velueLabel = Add<UILabel>(Child(item.gameObject, "velueLabel"));
+			item.descriptionLabel = Add<UILabel>(Child(item.gameObject, "descriptionLabel"));
+			item.coinShop = coinShop;
+			return item;
+		}
+
+		/// <summary>A diamond shop row: its button carries the store purchase and the product id.</summary>
+		static DiamondShopItem ShopBillingRow(GameObject parent, string name, CoinShop coinShop)
+		{
+			DiamondShopItem item = ShopRow(parent, name, coinShop);
+			GameObject button = Child(item.gameObject, "button");
+			item.buttonSprite = Add<UISprite>(button);
+			item.buttoncolider = Add<BoxCollider>(button);
+			item.billingControllerCustom = Add<BillingControllerCustom>(button);
+			item.buyButtonController = Add<BuyButtonController>(button);
+			return item;
+		}
+
+		static GameObject ShopTapjoyButton(GameObject parent, string name, DiamondShop.TapjoyPlace place)
+		{
+			GameObject button = Child(parent, name);
+			SetShopField(Add<TapjoyShowOfferButton>(button), "tapjoyPlace", place);
+			return button;
+		}
+
+		static void SetShopField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+	}
+}
