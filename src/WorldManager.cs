@@ -87,7 +87,9 @@ public static class WorldManager
 
 	public static string GetStageData(int stageIndex, StageData.DataOffset offset)
 	{
-		if(worldMode == Mode.Difficult)
+		// StageData.data holds the normal world in an older layout with no 25-cell board; until its
+		// rows come in the current layout, a normal stage reads the same row of the difficult table.
+		if(worldMode == Mode.Difficult || StageData.Get(stageIndex, StageData.DataOffset.Blocks).Length < 25)
 		{
 			return DifficultStageData.Get(stageIndex, offset);
 		}
@@ -217,5 +219,13 @@ public static class WorldManager
 			return;
 		}
 		SaveData.instance.Save();
+	}
+
+	/// <summary>
+	/// Mode under its older name: WORLD_MODE is the normal world.
+	/// </summary>
+	public static class WorldMode
+	{
+		public const Mode WORLD_MODE = Mode.Normal;
 	}
 }

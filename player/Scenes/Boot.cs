@@ -44,6 +44,12 @@ namespace Player
 			var saveData2 = Add<SaveData2>(mainManager.gameObject);
 			saveData2.oRMAccess = oRMAccessOld;
 			typeof(SaveData2).GetField("mainManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(saveData2, mainManager);
+
+			// The banner view that stays over every scene; the map and the battles show and close it.
+			GameObject banner = Root("BannerObject");
+			Add<Cross.Android.Ad.AdController>(banner);
+			Add<BannerObject>(banner);
+			Object.DontDestroyOnLoad(banner);
 		}
 
 		static SimpleSQLManager Database(GameObject holder, string file)

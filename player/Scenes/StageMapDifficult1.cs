@@ -1,4 +1,4 @@
-// The host's part: the StageMapDifficult1 scene.
+// The host's part: the StageMapDifficult1 scene, the difficult world's map (loaded over StageSelect000).
 using UnityEngine;
 
 namespace Player
@@ -7,6 +7,7 @@ namespace Player
 	{
 		static void BuildStageMapDifficult1()
 		{
+			BuildStageMap("StageMapDifficult1", true);
 		}
 	}
 }

@@ -1,4 +1,5 @@
-// The host's part: the stage map scene.
+// The host's part: the stage map scene (its map comes in an additive scene: StageMap1, StageMapDifficult1 or StageMapOld).
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Player
@@ -7,6 +8,148 @@ namespace Player
 	{
 		static void BuildStageSelect()
 		{
+			GameObject root = Root("StageSelectManager");
+			var manager = Add<StageSelectManager>(root);
+			Add<StageSelectObjects>(Root("StageSelectObjects"));
+			Add<FreeLifeStarMeter>(Root("FreeLifeStarMeter"));
+
+			// The icons are the map's: the scene leaves these empty until the map starts.
+			manager.targetStageIcon = Empty<StageIcon>();
+			manager.stageIcon = Empty<StageIcon>();
+
+			var header = Add<Header>(Root("Header"));
+			Set(manager, "header", header);
+
+			// The window that opens on Play with no life left: the life purchase window.
+			GameObject noLife = Root("NoLifeWindow");
+			MessageWindow noLifeMessage = Window(noLife);
+			var noLifeBuy = Add<BuyDiamondWindow>(noLife);
+			noLifeBuy.window = noLifeMessage;
+			var noLifeWindow = Add<NoLifeWindow>(noLife);
+			noLifeWindow.noLifeWindow = noLifeMessage.window;
+			noLifeWindow.header = header;
+			manager.noLifeWindow = noLifeWindow;
+			header.noLifeWindow = noLifeWindow;
+			manager.lifePointBuyButton = LifeButton(root, "lifePointBuyButton", noLifeBuy);
+			header.lifePointBuyButton = LifeButton(header.gameObject, "lifePointBuyButton", noLifeBuy);
+
+			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
+			GameObject ready = Child(root, "readyWindow");
+			manager.readyWindow = Window(ready);
+			Transform body = manager.readyWindow.window.transform;
+			Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
+			var stars = new List<UISprite>();
+			for (int i = 0; i < 3; i++) stars.Add(Add<UISprite>(Child(body.gameObject, "readyStar" + (i + 1))));
+			Set(manager, "readyStars", stars);
+			Set(manager, "stageNumLabel", Add<UILabel>(Child(body.gameObject, "stageNumLabel")));
+			Set(manager, "itemSelectLabel", Add<UILabel>(Child(body.gameObject, "itemSelectLabel")));
+			GameObject board = Child(body.gameObject, "board");
+			manager.massSpriteBase = Add<UISprite>(Child(board, "mass"));
+			manager.massSpriteBase.transform.localPosition = new Vector3(-96, 96, 0);
+			manager.treasureWindow = Child(body.gameObject, "treasureWindow");
+			manager.treasureItem = Add<UISprite>(Child(manager.treasureWindow, "treasureItem"));
+			manager.treasureNum = Add<UILabel>(Child(manager.treasureWindow, "treasureNum"));
+			manager.treasureCheck = Add<UISprite>(Child(manager.treasureWindow, "treasureCheck"));
+			manager.playLock = Child(body.gameObject, "playLock");
+			manager.playLockSprite = Add<UISprite>(Child(manager.playLock, "playLockSprite"));
+			manager.playLockCollider = Add<BoxCollider>(manager.playLock);
+			// The stage items, bought through the scene's item window.
+			GameObject itemWindow = Root("diamondItemInfoWindow");
+			manager.diamondItemInfoWindow = Add<BuyDiamondWindow>(itemWindow);
+			manager.diamondItemInfoWindow.window = Window(itemWindow);
+			Set(manager, "doubleCard", Item(body.gameObject, "doubleCard", BuyDiamondButton.ItemType.DoubleCard, manager));
+			manager.rainbowBlock = Item(body.gameObject, "rainbowBlock", BuyDiamondButton.ItemType.Rainbow, manager);
+			manager.bombBlock = Item(body.gameObject, "bombBlock", BuyDiamondButton.ItemType.Bomb, manager);
+			manager.crossBlock = Item(body.gameObject, "crossBlock", BuyDiamondButton.ItemType.Cross, manager);
+			manager.slowBlock = Item(body.gameObject, "slowBlock", BuyDiamondButton.ItemType.Slow, manager);
+			manager.movePlus = Item(body.gameObject, "movePlus", BuyDiamondButton.ItemType.MovePlus, manager);
+			manager.playButton = Child(body.gameObject, "playButton");
+			manager.playButtonCollider = Add<BoxCollider>(manager.playButton);
+			Message(manager.playButton, root, "Play");
+			manager.heart = Add<Heart>(Child(body.gameObject, "heart"));
+			manager.heart.heartSprite = Add<UISprite>(Child(manager.heart.gameObject, "heartSprite"));
+			manager.heart.heartSprite.spriteName = "life";
+			manager.heart.heartSprite.gameObject.SetActive(false);
+			Message(Child(body.gameObject, "closeButton"), ready, "Close");
+
+			// Filters and pieces the scene file keeps hidden until they are used.
+			manager.animeFilter = Hidden(root, "animeFilter");
+			manager.playLockAnimeFilter = Hidden(root, "playLockAnimeFilter");
+
+			// Page buttons: the world's next and previous page, then the map again.
+			manager.nextWorldButton = PageButton(root, "nextWorldButton", "SetNextWorld");
+			manager.prevWorldButton = PageButton(root, "prevWorldButton", "SetPrevWorld");
+
+			// The header's switch between the normal and the difficult world.
+			GameObject difficultButton = Child(header.gameObject, "difficultButton");
+			Set(header, "difficultButton", difficultButton);
+			Message(difficultButton, header.gameObject, "SetDifficultWorld").nextSceneName = "StageSelect000";
+		}
+
+		/// <summary>A MessageWindow on go, with its body as a child named "window".</summary>
+		static MessageWindow Window(GameObject go)
+		{
+			GameObject body = Child(go, "window");
+			var window = Add<MessageWindow>(go);
+			window.window = body;
+			return window;
+		}
+
+		static StageItem Item(GameObject parent, string name, BuyDiamondButton.ItemType type, StageSelectManager manager)
+		{
+			var item = Add<StageItem>(Child(parent, name));
+			item.itemType = type;
+			item.sendObject = manager.gameObject;
+			item.buyButton = Add<BuyDiamondButton>(Child(item.gameObject, "buyButton"));
+			item.buyButton.buyDiamondWindow = manager.diamondItemInfoWindow;
+			return item;
+		}
+
+		static BuyDiamondButton LifeButton(GameObject parent, string name, BuyDiamondWindow window)
+		{
+			var button = Add<BuyDiamondButton>(Child(parent, name));
+			button.itemType = BuyDiamondButton.ItemType.LifeUp;
+			button.buyDiamondWindow = window;
+			return button;
+		}
+
+		/// <summary>A button wired to send method to target when tapped.</summary>
+		static TouchMessage Message(GameObject button, GameObject target, string method, string arg = null)
+		{
+			var message = Add<TouchMessage>(button);
+			message.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = arg });
+			return message;
+		}
+
+		static GameObject PageButton(GameObject root, string name, string method)
+		{
+			GameObject button = Child(root, name);
+			Add<BoxCollider>(button);
+			Message(button, root, method).nextSceneName = "StageSelect000";
+			return button;
+		}
+
+		static GameObject Hidden(GameObject parent, string name)
+		{
+			GameObject go = Child(parent, name);
+			go.SetActive(false);
+			return go;
+		}
+
+		/// <summary>A reference the scene file leaves empty (a destroyed object reads as null, and the
+		/// engine stand-in fills only fields that hold nothing).</summary>
+		static T Empty<T>() where T : Component
+		{
+			var go = new GameObject("empty");
+			T c = go.AddComponent<T>();
+			Object.DestroyImmediate(go);
+			return c;
+		}
+
+		/// <summary>Sets a private [SerializeField] field, as the scene file does.</summary>
+		static void Set(object component, string field, object value)
+		{
+			component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
 		}
 	}
 }
