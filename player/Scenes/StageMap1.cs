@@ -39,6 +39,11 @@ namespace Player
 				icon.transform.localPosition = new Vector3(((i / 5) % 2 == 0 ? i % 5 - 2 : 2 - i % 5) * 160, -900 + (i / 5) * 180, 0);
 				map.stageIconManager.stageIconList.Add(icon);
 			}
+			// A treasure on the map's fifth stage: diamonds for its first clear.
+			StageIcon treasure = map.stageIconManager.stageIconList[4];
+			treasure.treasureFlag = true;
+			treasure.treasureCategory = BuyDiamondWindow.Category.Cash;
+			treasure.treasureNum = 3;
 
 			map.catIcon = Add<CatManager>(Child(root, "catIcon"));
 			map.catIcon.catSprite = Add<UISprite>(map.catIcon.gameObject);

@@ -23,10 +23,18 @@ namespace Player
 			// The window that opens on Play with no life left: the life purchase window.
 			GameObject noLife = Root("NoLifeWindow");
 			MessageWindow noLifeMessage = Window(noLife);
+			GameObject noLifeBody = noLifeMessage.window;
 			var noLifeBuy = Add<BuyDiamondWindow>(noLife);
 			noLifeBuy.window = noLifeMessage;
+			noLifeBuy.title = Add<UILabel>(Child(noLifeBody, "title"));
+			noLifeBuy.itemSprite = Add<UISprite>(Child(noLifeBody, "itemSprite"));
+			noLifeBuy.text = Add<UILabel>(Child(noLifeBody, "text"));
+			noLifeBuy.text2 = Add<UILabel>(Child(noLifeBody, "text2"));
+			noLifeBuy.diamondText = Add<UILabel>(Child(noLifeBody, "diamondText"));
+			noLifeBuy.yesButton = Child(noLifeBody, "yesButton");
 			var noLifeWindow = Add<NoLifeWindow>(noLife);
-			noLifeWindow.noLifeWindow = noLifeMessage.window;
+			noLifeWindow.noLifeWindow = noLifeBody;
+			noLifeWindow.timerLabel = Add<UILabel>(Child(noLifeBody, "timerLabel"));
 			noLifeWindow.header = header;
 			manager.noLifeWindow = noLifeWindow;
 			header.noLifeWindow = noLifeWindow;
@@ -102,6 +110,8 @@ namespace Player
 			item.sendObject = manager.gameObject;
 			item.buyButton = Add<BuyDiamondButton>(Child(item.gameObject, "buyButton"));
 			item.buyButton.buyDiamondWindow = manager.diamondItemInfoWindow;
+			// The check mark shows only once the item is chosen.
+			item.checkSprite = Add<UISprite>(Hidden(item.gameObject, "checkSprite"));
 			return item;
 		}
 
