@@ -5,4 +5,6 @@ public static class RankingManager
 {
 	// The challenge's badge ranking; ChallengeInfo drops it when the event changes.
 	public static ChallengeInfo.RankListEvent badgeRankList;
+	// ステージ選択からランキングを開いた
+	public static bool stageSelectToRankingFlag;
 }
