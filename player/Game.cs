@@ -36,6 +36,7 @@ namespace Player
 			GameObject go = Find(name);
 			if (go == null) return false;
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			EngineHost.ReleaseMouse();
 			EngineHost.Frame();
 			return true;
 		}

@@ -1,4 +1,4 @@
-// The host's part: the Slot scene.
+// The host's part: the Slot scene (the older version's slot machine).
 using UnityEngine;
 
 namespace Player
@@ -7,6 +7,39 @@ namespace Player
 	{
 		static void BuildSlot()
 		{
+			GameObject root = Root("SlotModeManager");
+			var slot = Add<SlotModeManager>(root);
+			slot.noCoinWindow = Child(root, "noCoinWindow");
+			Add<UpdateTimer2>(slot.noCoinWindow);
+
+			GameObject machine = Root("GameSystem");
+			var game = Add<GameSystem>(machine);
+			game.rng1 = Add<Rng>(Child(machine, "rng1"));
+			game.rng2 = Add<Rng>(Child(machine, "rng2"));
+			game.rng3 = Add<Rng>(Child(machine, "rng3"));
+			game.reelLeft = Add<ReelLeft>(Reel(machine, "ReelLeft"));
+			game.reelCenter = Add<ReelCenter>(Reel(machine, "ReelCenter"));
+			game.reelRight = Add<ReelRight>(Reel(machine, "ReelRight"));
+			game.betButton = Button(machine, "betButton", machine, "Bet");
+			game.maxBetButton = Button(machine, "maxBetButton", machine, "MaxBetSpin");
+			game.spinButton = Button(machine, "spinButton", machine, "Spin");
+			game.maxBetspinButton = Button(machine, "maxBetspinButton", machine, "MaxBetSpin");
+		}
+
+		// A reel lies on its side (z 90) and turns about its own up axis.
+		static GameObject Reel(GameObject parent, string name)
+		{
+			GameObject reel = Child(parent, name);
+			reel.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+			return reel;
+		}
+
+		// An NGUI button wired in the scene: a tap sends method to target.
+		static GameObject Button(GameObject parent, string name, GameObject target, string method)
+		{
+			GameObject button = Child(parent, name);
+			Add<TouchMessage>(button).sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method });
+			return button;
 		}
 	}
 }

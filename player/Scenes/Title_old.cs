@@ -1,4 +1,4 @@
-// The host's part: the Title_old scene.
+// The host's part: the Title_old scene (the older version's title).
 using UnityEngine;
 
 namespace Player
@@ -7,6 +7,11 @@ namespace Player
 	{
 		static void BuildTitle_old()
 		{
+			GameObject root = Root("ModeSelectManager");
+			var title = Add<ModeSelectManager>(root);
+			title.stageButton = Add<TouchMessage>(Child(root, "stageButton"));
+			title.stageButton.nextSceneName = "StageSelect000";
+			title.window = Add<MessageWindow>(Child(root, "window"));
 		}
 	}
 }

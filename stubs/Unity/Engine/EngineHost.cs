@@ -115,6 +115,9 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
+		/// <summary>A touch that ends this frame: Input.GetMouseButtonUp(0) is true until the frame ends.</summary>
+		public static void ReleaseMouse() { mouseUp = true; }
+
 		/// <summary>Sends OnApplicationQuit to every script, as the engine does before it exits.</summary>
 		public static void Quit()
 		{

@@ -60,5 +60,11 @@ namespace Cross.Android.Ad
 		{
 			playing = false;
 		}
+
+		public void Play(Action<bool> closed)
+		{
+			playing = true;
+			Show(closed);
+		}
 	}
 }
