@@ -139,8 +139,9 @@ public class PartyBattleBlockManager : MonoBehaviour
 		}
 		if(stageModeManager.zanki <= 0 && !Ended())
 		{
-			// The balls ran out without a line.
+			// The balls ran out without a line: last place.
 			bingoCard.missFlag = true;
+			bingoCard.ranking = 8;
 			stageModeManager.missNum++;
 			stageModeManager.checkEndBingoCard();
 		}

@@ -17,7 +17,7 @@ namespace Player
 				{
 					PartyInfoManager.userStatusItems.UserList.Add(new PartyInfoManager.UserStatus {
 						userName = "Rival" + (i + 1), countryCode = partyCountries[i], profile = "0_" + Random.Range(1, 10),
-						battle_open_time_ave = Random.Range(1000, 4500) });
+						battle_open_time_ave = Random.Range(800, 2500) });
 				}
 			}
 
@@ -27,7 +27,7 @@ namespace Player
 			GameObject card = Root("PartyBattleBlockManager");
 			party.blockManager = Add<PartyBattleBlockManager>(card);
 			party.blockManager.stageModeManager = party;
-			party.blockManager.ballTime = 3f;
+			party.blockManager.ballTime = 2f;
 			party.blockManager.ballLabel = Add<UILabel>(Child(card, "ball"));
 			for(int i = 0; i < 5; i++) party.blockManager.rowLabels.Add(Add<UILabel>(Child(card, "row" + i)));
 
@@ -42,9 +42,9 @@ namespace Player
 			party.countDownWindow = Window(root, "countDownWindow", root, "CountDownClose");
 			party.missWindow = Window(root, "missWindow", root, "EndMiss");
 			party.missWindow.autoCloseTime = 1f;
-			party.buyItemWindow = Window(root, "buyItemWindow", null, null);
+			party.buyItemWindow = Window(root, "buyItemWindow", root, "CloseMenu");
 			Button(party.buyItemWindow.window, "buyButton", root, "BuySkill");
-			Button(party.buyItemWindow.window, "closeButton", root, "CloseMenu");
+			Button(party.buyItemWindow.window, "closeButton", party.buyItemWindow.gameObject, "Close");
 			Button(root, "freeButton", root, "FreeSkill");
 			Button(root, "searchButton", root, "SearchSkill");
 			Button(root, "timeButton", root, "TimeSkill");
@@ -63,7 +63,7 @@ namespace Player
 		{
 			var window = Add<MessageWindow>(Child(parent, name));
 			window.window = Child(window.gameObject, "window");
-			if(target != null) window.closeFinishMethodList.Add(new CallMethod { sendObject = target, methodName = method });
+			window.closeFinishMethodList.Add(new CallMethod { sendObject = target, methodName = method });
 			return window;
 		}
 	}

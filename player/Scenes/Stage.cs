@@ -36,6 +36,7 @@ namespace Player
 			stage.clearLogo = Logo(result, "clearLogo");
 			stage.resultLogo = Logo(result, "resultLogo");
 			stage.gameOverLogo = Logo(result, "gameOverLogo");
+			stage.resultWindow.resultLogo = stage.resultLogo;
 			Button(result, "titleButton", root, "Title");
 			result.SetActive(false);
 		}
