@@ -371,7 +371,7 @@ public class NewPartyBattleBlock : MonoBehaviour
             }
 
             // In Stop mode, digits and the cell sprite are hidden and only the opaque plate shows.
-            if (BattleModeManager.gameMode == BattleModeManager.GameMode.Stop) {
+            if (NewPartyBattleModeManager.gameMode == NewPartyBattleModeManager.GameMode.Stop) {
                 num1_1.gameObject.SetActive (false);
                 num10_1.gameObject.SetActive (false);
                 num1_2.gameObject.SetActive (false);
@@ -415,7 +415,7 @@ public class NewPartyBattleBlock : MonoBehaviour
 
 
 
-            if (BattleModeManager.gameMode == BattleModeManager.GameMode.Stop) {
+            if (NewPartyBattleModeManager.gameMode == NewPartyBattleModeManager.GameMode.Stop) {
                 num1.gameObject.SetActive (false);
                 num10.gameObject.SetActive (false);
                 sprite.gameObject.SetActive (false);

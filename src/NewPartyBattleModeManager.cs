@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Config;
 using ObveZa.Enums;
 using Cross.Android.Ad;
 using ObveZa.MonoBehaviour.WWW.Json;
@@ -499,7 +498,7 @@ public class NewPartyBattleModeManager : MonoBehaviour
 
 			resultWindow.rankingSendFlag = false;
 			SaveData.instance.loginStrokeNum += getcoin;
-			SaveData.instance.loginEatNum    += BattleBlockManager.BingoCardNum * DiamondShop.BingoCardPrice;
+			SaveData.instance.loginEatNum    += NewPartyBattleBlockManager.BingoCardNum * DiamondShop.BingoCardPrice;
 			foreach (var action in clearCallMethodList) action.Send();
 			if (!resultWindow.gameObject.activeSelf) resultWindow.gameObject.SetActive(true);
 			if (!resultWindow.gameObject.activeSelf) resultWindow.gameObject.SetActive(true);
