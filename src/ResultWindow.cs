@@ -1,21 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// The result window of a play: a MessageWindow shown at the end; rankingSendFlag tells whether
-/// the play's score has gone to the ranking.
+/// The result window of a play. It opens with its Window's tween, whose listeners start the
+/// result's animations; rankingSendFlag tells whether the play's score has gone to the ranking.
 /// </summary>
 public class ResultWindow : MonoBehaviour
 {
-	public MessageWindow messageWindow;
+	public Window window;
 	public bool rankingSendFlag;
 
 	public void Open()
 	{
-		messageWindow.Open();
+		window.Open();
 	}
 
 	public void InitOpenAnimation()
 	{
-		messageWindow.Close();
+		window.Init();
 	}
 }

@@ -24,6 +24,7 @@ namespace Player
 			EngineHost.RegisterScene("Stage", BuildStage);
 			EngineHost.RegisterScene("Slot", BuildSlot);
 			EngineHost.RegisterScene("Party", BuildParty);
+			EngineHost.RegisterScene("PartyLobby", BuildPartyLobbyTest);
 		}
 
 		static GameObject Root(string name) { return new GameObject(name); }

@@ -1,0 +1,98 @@
+// The host's part: the party event's lobby on the map (StageSelect000), built under the map's root.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The lobby and its windows. Its buttons are sent as the scene wires them:
+		/// Open, OpenHelp, GetRanking, ChangeRanking, OpenCardSelect, PlayBattle N, GetReward.
+		/// </summary>
+		static void BuildPartyLobby(GameObject parent)
+		{
+			GameObject go = Child(parent, "NewPartyBattleInfoManager");
+			var lobby = Add<NewPartyBattleInfoManager>(go);
+			// The map's shops when it has them.
+			lobby.itemPackManager = parent.GetComponentInChildren<ItemPackManager>(true);
+			lobby.diamondshopWindow = Window(go, "diamondshopWindow");
+			lobby.diamondshop = parent.GetComponentInChildren<DiamondShop>(true) ?? Shop(lobby.diamondshopWindow.window);
+
+			lobby.descriptionWindow = Window(go, "descriptionWindow");
+			// The window's open tween ends in OpenEnd: the weekly reward or the daily tickets.
+			Add<OpenSend>(lobby.descriptionWindow.window).Set(go, "OpenEnd");
+			lobby.rewardWindow = Window(go, "rewardWindow");
+			lobby.rewardWindow.closeFinishMethodList.Add(Call(go, "RewardClose"));
+			lobby.matchingWindow = Window(go, "matchingWindow");
+			lobby.matchingWindow.closeFinishMethodList.Add(Call(go, "PlayPartyGame"));
+
+			lobby.selectCardWindow = Window(go, "selectCardWindow");
+			lobby.bingoCardFilter1 = Child(lobby.selectCardWindow.window, "bingoCardFilter1");
+			lobby.bingoCardFilter2 = Child(lobby.selectCardWindow.window, "bingoCardFilter2");
+			lobby.bingoCardFilter3 = Child(lobby.selectCardWindow.window, "bingoCardFilter3");
+			lobby.bingoCardFilter4 = Child(lobby.selectCardWindow.window, "bingoCardFilter4");
+			foreach (GameObject filter in new[] { lobby.bingoCardFilter1, lobby.bingoCardFilter2, lobby.bingoCardFilter3, lobby.bingoCardFilter4 }) filter.SetActive(false);
+
+			lobby.rankWindow = Window(go, "rankWindow");
+			lobby.userdata = Add<NewPartyRankingIndex>(Child(lobby.rankWindow.window, "userdata"));
+			lobby.rankingIndex = Add<NewPartyRankingIndex>(Child(lobby.rankWindow.window, "rankingIndex"));
+			lobby.rankingIndex.gameObject.SetActive(false);
+
+			lobby.reward1 = Child(go, "reward1");
+			lobby.reward2 = Child(go, "reward2");
+			lobby.reward1.SetActive(false);
+			lobby.reward2.SetActive(false);
+			lobby.pinch_of_relegation = Child(go, "pinch_of_relegation");
+			lobby.pinch_of_relegation.SetActive(false);
+			lobby.partyLoginCheck = Child(go, "partyLoginCheck");
+			lobby.partyLoginCheck.SetActive(false);
+		}
+
+		static MessageWindow Window(GameObject parent, string name)
+		{
+			var window = Add<MessageWindow>(Child(parent, name));
+			window.window = Child(window.gameObject, "window");
+			window.window.SetActive(false);
+			window.textMesh = Add<UILabel>(Child(window.window, "textMesh"));
+			return window;
+		}
+
+		static DiamondShop Shop(GameObject parent)
+		{
+			GameObject go = Child(parent, "diamondshop");
+			var coinShop = Add<CoinShop>(Child(go, "coinShop"));
+			coinShop.CoinShopItemBase = Add<DiamondShopItem>(Child(coinShop.gameObject, "CoinShopItemBase"));
+			coinShop.CoinShopItemBase.coinShop = coinShop;
+			var shop = Add<DiamondShop>(go);
+			shop.diamondShopItemBase = Add<DiamondShopItem>(Child(go, "diamondShopItemBase"));
+			shop.diamondShopItemBase.coinShop = coinShop;
+			shop.itemPack = Add<DiamondShopItem>(Child(go, "itemPack"));
+			shop.itemPack.coinShop = coinShop;
+			return shop;
+		}
+
+		static CallMethod Call(GameObject target, string method)
+		{
+			return new CallMethod() { sendObject = target, methodName = method };
+		}
+	}
+
+	/// <summary>What the scene's open tween does when it ends: a message to the object that opened it.</summary>
+	public class OpenSend : MonoBehaviour
+	{
+		public GameObject target;
+		public string method;
+
+		public void Set(GameObject target, string method)
+		{
+			this.target = target;
+			this.method = method;
+		}
+
+		void OnEnable()
+		{
+			if (target != null) target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Bingo.Tests
+{
+	public class PartyTest : GameTest
+	{
+		readonly GameServer server;
+
+		public PartyTest()
+		{
+			server = GameServer.Start(null);
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+			Boot();
+			Game.Wait(3f);
+			Game.Load("PartyLobby");
+			Game.Wait(1f);
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			server.Stop();
+		}
+
+		static NewPartyBattleInfoManager Lobby { get { return Game.Get<NewPartyBattleInfoManager>("NewPartyBattleInfoManager"); } }
+
+		// Taps every cell of the player's cards whose ball has been called, until the battle's result.
+		static void PlayToResult()
+		{
+			var blocks = Game.Get<NewPartyBattleBlockManager>("NewPartyBattleBlockManager");
+			for (int t = 0; t < 400 && NewPartyBattleModeManager.gameMode != NewPartyBattleModeManager.GameMode.Clear; t++)
+			{
+				var called = blocks.ary2.Take(blocks.pushNum).ToList();
+				foreach (NewPartyBattleBlock cell in blocks.GetComponentsInChildren<NewPartyBattleBlock>())
+					if (!cell.hole && called.Contains(cell.BlockNum)) Game.Tap(cell.transform.parent.name + "/" + cell.name);
+				Game.Wait(0.5f);
+			}
+			Game.Wait(2f);
+		}
+
+		[Fact]
+		public void BattleSendsTheRankPointsAndTheLobbyShowsThem()
+		{
+			// The map's daily login bonus: the first party of the day is free and earns the day's tickets.
+			NewPartyBattleInfoManager.ticketLoginBonusFlag = 1;
+			Assert.Equal("0pt", Lobby.currentScoreLabel.text);
+			Game.Send("NewPartyBattleInfoManager", "Open");
+			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
+			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "1");
+			Game.Wait(7f);
+			Assert.Equal("NewPartyBattle", Game.Scene);
+			Assert.Equal(0, SaveData.instance.data.ticket + SaveData.instance.data.freeticket);
+
+			PlayToResult();
+			var mode = Game.Get<NewPartyBattleModeManager>("NewPartyBattleModeManager");
+			var card = mode.blockManager.bingoCardList[0];
+			Assert.True(card.bingoFlag || card.missFlag);
+			float[] magnification = { 2.0f, 1.5f, 1.2f, 1.0f };
+			float m = card.bingoFlag && card.ranking <= 4 ? magnification[card.ranking - 1] : 1f;
+			int expected = (int)(mode.point * m);
+			Assert.True(expected > 0);
+			Assert.Equal(expected, server.FindPlayer(Global.deviceId).partyScore);
+			Assert.Equal(expected.ToString(), mode.getPointLabel.text);
+
+			Game.Send("NewPartyBattleModeManager", "MoveStageSelect");
+			Game.Wait(2f);
+			Assert.Equal("StageSelect000", Game.Scene);
+			Game.Load("PartyLobby");
+			Game.Wait(1f);
+			Assert.Equal(expected + "pt", Lobby.currentScoreLabel.text);
+			// Back from the battle the lobby opens by itself and gives the day's tickets (1 at rank 0),
+			// and a first rank-up (20 points reach rank 1) adds 2.
+			Assert.Equal(0, NewPartyBattleInfoManager.ticketLoginBonusFlag);
+			Assert.Equal(1 + (expected >= 20 ? 2 : 0), SaveData.instance.data.freeticket);
+			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
+		[Fact]
+		public void TooFewTicketsIsRefusedAndCostsNothing()
+		{
+			SaveData.instance.data.ticket = 1;
+			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
+			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "2");
+			Game.Wait(7f);
+			Assert.Equal("PartyLobby", Game.Scene);
+			Assert.True(Lobby.diamondshopWindow.openFlag);
+			Assert.False(Lobby.matchingWindow.openFlag);
+			Assert.Equal(1, SaveData.instance.data.ticket);
+			Assert.Equal(0, SaveData.instance.data.freeticket);
+		}
+	}
+}
