@@ -92,5 +92,33 @@ namespace Bingo.Tests
 			Assert.Equal(1, SaveData.instance.data.ticket);
 			Assert.Equal(0, SaveData.instance.data.freeticket);
 		}
+
+		[Fact]
+		public void LastWeeksRankRewardIsGivenOnce()
+		{
+			DateTime now = DateTime.Now;
+			var player = server.FindPlayer(Global.deviceId);
+			player.partyRank = 8;
+			player.party[server.WeekId(now)] = new GameServer.EventEntry() { point = 100 };
+			server.Now = () => now.AddDays(7);
+			int diamonds = SaveData.instance.data.diamondPoint;
+			Game.Load("PartyLobby");
+			Game.Wait(1f);
+			Game.Send("NewPartyBattleInfoManager", "Open");
+			Assert.True(Lobby.rewardWindow.openFlag);
+			Assert.Equal("3", Lobby.reward1Label.text);
+			Game.Send("NewPartyBattleInfoManager", "GetReward");
+			Game.Wait(0.5f);
+			Assert.False(Lobby.rewardWindow.openFlag);
+			Assert.Equal(3, SaveData.instance.data.freeticket);
+			Assert.Equal(diamonds + 2, SaveData.instance.data.diamondPoint);
+			Assert.Equal(0, player.partyReward);
+
+			Game.Load("PartyLobby");
+			Game.Wait(1f);
+			Game.Send("NewPartyBattleInfoManager", "Open");
+			Assert.False(Lobby.rewardWindow.openFlag);
+			Assert.Equal(3, SaveData.instance.data.freeticket);
+		}
 	}
 }

@@ -17,5 +17,11 @@ namespace ObveZa.MonoBehaviour.WWW.Json
 		{
 			return new JsonOperation(url, keyValues, success, failure, @finally);
 		}
+
+		// Without it a lone success callback would be taken as the first key.
+		public static JsonOperation Create(string url, Action<JsonOperation> success, params object[] keyValues)
+		{
+			return new JsonOperation(url, keyValues, success, null, null);
+		}
 	}
 }
