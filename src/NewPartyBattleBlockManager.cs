@@ -67,7 +67,7 @@ public class NewPartyBattleBlockManager : MonoBehaviour
 		{
 			countTimerList[i] += Time.deltaTime;
 		}
-		if (pushNum == 0 || ballEnd || NewPartyBattleModeManager.gameMode != NewPartyBattleModeManager.GameMode.Redy)
+		if (ballEnd || NewPartyBattleModeManager.gameMode != NewPartyBattleModeManager.GameMode.Redy)
 		{
 			return;
 		}
