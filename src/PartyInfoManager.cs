@@ -1,24 +1,28 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// What the old party's lobby leaves for the battle: the rivals it matched.
+/// The older party mode's shared state: the key of its daily free play, and the room's players
+/// that its battle plays against.
 /// </summary>
 public static class PartyInfoManager
 {
-	public class UserStatus
+	public const string PartyDailyFreeKey = "PartyDailyFreeKey";
+
+	public static UserStatusItems userStatusItems = new UserStatusItems();
+
+	[Serializable]
+	public class UserStatusItems
+	{
+		public List<UserStatusItem> UserList = new List<UserStatusItem>();
+	}
+
+	[Serializable]
+	public class UserStatusItem
 	{
 		public string userName;
 		public string countryCode;
-		// '_'-separated; the second field is the avatar number
 		public string profile;
-		// ミリ秒
 		public int battle_open_time_ave;
 	}
-
-	public class UserStatusItems
-	{
-		public List<UserStatus> UserList = new List<UserStatus>();
-	}
-
-	public static UserStatusItems userStatusItems;
 }

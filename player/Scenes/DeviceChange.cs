@@ -35,12 +35,5 @@ namespace Player
 			change.errorWindow = Window(go, "errorWindow");
 			change.errorLabel = Add<UILabel>(Child(change.errorWindow.window, "errorLabel"));
 		}
-
-		static MessageWindow Window(GameObject parent, string name)
-		{
-			var window = Add<MessageWindow>(Child(parent, name));
-			window.window = Child(window.gameObject, "window");
-			return window;
-		}
 	}
 }

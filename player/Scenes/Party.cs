@@ -10,12 +10,11 @@ namespace Player
 		static void BuildParty()
 		{
 			// The old party's lobby, which matched the rivals, is not in the game; it is played here.
-			if(PartyInfoManager.userStatusItems == null)
+			if(PartyInfoManager.userStatusItems.UserList.Count == 0)
 			{
-				PartyInfoManager.userStatusItems = new PartyInfoManager.UserStatusItems();
 				for(int i = 0; i < 7; i++)
 				{
-					PartyInfoManager.userStatusItems.UserList.Add(new PartyInfoManager.UserStatus {
+					PartyInfoManager.userStatusItems.UserList.Add(new PartyInfoManager.UserStatusItem {
 						userName = "Rival" + (i + 1), countryCode = partyCountries[i], profile = "0_" + Random.Range(1, 10),
 						battle_open_time_ave = Random.Range(800, 2500) });
 				}

@@ -1,4 +1,5 @@
 // The host's part: one builder a scene, creating its root objects as the scene file would.
+using System.Linq;
 using UnityEngine;
 
 namespace Player
@@ -36,5 +37,19 @@ namespace Player
 		}
 
 		static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
+
+		/// <summary>A component the scene already holds, active or not.</summary>
+		static T InScene<T>() where T : Component
+		{
+			return EngineHost.AllObjects().Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
+		}
+
+		/// <summary>A MessageWindow on a new child, with its body as a child named "window".</summary>
+		static MessageWindow Window(GameObject parent, string name)
+		{
+			var window = Add<MessageWindow>(Child(parent, name));
+			window.window = Child(window.gameObject, "window");
+			return window;
+		}
 	}
 }

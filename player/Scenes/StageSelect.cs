@@ -49,6 +49,7 @@ namespace Player
 			BuildDeviceChange(null);
 			BuildCollection(root);
 			BuildChallengeMenu(root);
+			BuildPartyLobby(root);
 
 			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
 			GameObject ready = Child(root, "readyWindow");
