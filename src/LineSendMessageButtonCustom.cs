@@ -53,7 +53,7 @@ public class LineSendMessageButtonCustom : LineSendMessageButton {
     
   private void LineResult(string result)
   {
-    Cross.LineService.SendMessage (Global.deviceId, type, LineSuccess);
+    Cross.LineService.SendMessage (Global.deviceId, type, LineSuccess, null, null);
   }
     
   private void LineSuccess(Cross.JsonOperation jo)
