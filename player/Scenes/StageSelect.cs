@@ -8,6 +8,7 @@ namespace Player
 		static void BuildStageSelect()
 		{
 			BuildDeviceChange(null);
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 		}
 	}
 }

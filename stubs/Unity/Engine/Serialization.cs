@@ -158,7 +158,15 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var copy = (IList)Activator.CreateInstance(t);
-				foreach (object e in (IList)value) copy.Add(Remap(map, e, false));
+				foreach (object e in (IList)value) copy.Add(Remap(map, e, true));
+				return copy;
+			}
+			if (t.IsClass && t.Assembly != typeof(string).Assembly && t.IsDefined(typeof(SerializableAttribute), false))
+			{
+				// A [Serializable] object is copied with the references in it pointing into the copy.
+				object copy = Activator.CreateInstance(t, true);
+				foreach (FieldInfo f in t.GetFields(AnyInstance))
+					if (!f.IsInitOnly) f.SetValue(copy, Remap(map, f.GetValue(value), f.IsPublic || f.IsDefined(typeof(SerializeField), false)));
 				return copy;
 			}
 			return value;

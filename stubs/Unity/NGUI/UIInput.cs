@@ -6,6 +6,9 @@ public class UIInput : MonoBehaviour
 	public string value = "";
 	public string defaultText = "";
 
+	// The label that shows the text; typing writes to it too.
+	public UILabel label;
+
 	// The older name of value.
 	public string text
 	{
@@ -18,5 +21,6 @@ public class UIInput : MonoBehaviour
 	void OnInput(string input)
 	{
 		value = input ?? "";
+		if (label != null) label.text = value;
 	}
 }
