@@ -46,7 +46,9 @@ namespace Player
 			header.diamondShopWindow = header.transform.Find("diamondShopWindow").GetComponent<MessageWindow>();
 			header.lifePointBuyButton = header.transform.Find("lifePointBuyButton").GetComponent<BuyDiamondButton>();
 			Set(manager, "itemPackManager", header.transform.Find("ItemPackManager").GetComponent<ItemPackManager>());
-			BuildDeviceChange(null);
+			BuildSettings(root);
+			header.helpManager = root.transform.Find("HelpManager").GetComponent<HelpManager>();
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			BuildCollection(root);
 			BuildChallengeMenu(root);
 			BuildPartyLobby(root);

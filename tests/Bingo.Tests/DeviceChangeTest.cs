@@ -24,6 +24,7 @@ namespace Bingo.Tests
 			SaveData.instance.data.stageStars = new List<int>() { 3, 2, 1 };
 			SaveData.instance.Save();
 			Game.Load("StageSelect000");
+			Game.Tap("settingButton");
 			Assert.True(Game.Send("DeviceChangeCode", "DeviceLoadChangeCode"));
 			Game.Wait(0.2f);
 			return Game.Get<DeviceChangeCode>("DeviceChangeCode");
@@ -36,7 +37,8 @@ namespace Bingo.Tests
 			Environment.SetEnvironmentVariable("BINGO_DATA_DIR", newDataDir);
 			Boot();
 			Game.Load("StageSelect000");
-			Game.Send("DeviceChangeCode", "OpenChangeWindow");
+			Game.Tap("settingButton");
+			Game.Tap("enterCodeButton");
 			Game.Send("DeviceChangeCode/changeWindow/window/uiInputInvitationCode", "OnInput", invitation);
 			Game.Send("DeviceChangeCode/changeWindow/window/uiInputChangeCode", "OnInput", code);
 			var change = Game.Get<DeviceChangeCode>("DeviceChangeCode");
