@@ -3,9 +3,6 @@ using System;
 using System.Collections.Generic;
 using Cross.Android.Ad;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using Stores;
-using JsonFx.Json;
 
 
 /// <summary>

@@ -1,0 +1,107 @@
+using System;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Bingo.Tests
+{
+	public class BattleTest : GameTest
+	{
+		readonly GameServer server;
+
+		public BattleTest()
+		{
+			server = GameServer.Start(null);
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			server.Stop();
+		}
+
+		// What the map's PlayBattle(cards) and SceneBattle do: the cards are paid and saved, then Battle loads.
+		static void EnterBattle(int cards)
+		{
+			BattleBlockManager.BingoCardNum = cards;
+			SaveData.instance.data.coinNum -= cards * DiamondShop.BingoCardPrice;
+			SaveData.instance.Save();
+			Game.Load("Battle");
+		}
+
+		// Plays as a quick player: every called number on every card is tapped, and no continue is bought.
+		static void PlayToResult()
+		{
+			var blocks = Game.Get<BattleBlockManager>("BattleBlockManager");
+			var mode = Game.Get<BattleModeManager>("BattleModeManager");
+			for (int i = 0; i < 400 && BattleModeManager.gameMode != BattleModeManager.GameMode.Clear; i++)
+			{
+				for (int card = 1; card <= blocks.bingoCardList.Count; card++)
+				{
+					Game.Send("BattleBlockManager", "SelectCard", card.ToString());
+					foreach (BattleBlock cell in blocks.bingoCardList[card - 1].GetComponentsInChildren<BattleBlock>())
+					{
+						if (!cell.hole && blocks.countNumList.Contains(cell.BlockNum)) Game.Tap(cell.name);
+					}
+				}
+				if (mode.continueWindow.openFlag) Game.Send("BattleModeManager", "ModeResult");
+				Game.Wait(0.5f);
+			}
+			Assert.Equal(BattleModeManager.GameMode.Clear, BattleModeManager.gameMode);
+		}
+
+		[Fact]
+		public void BattlePlayedToEndPaysRankCoinsAndSavesThem()
+		{
+			Boot();
+			UnityEngine.Random.InitState(7);
+			// Slow rivals: the player's bingos come first.
+			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = 5000;
+			SaveData.instance.data.coinNum = 500;
+			EnterBattle(2);
+			Assert.Equal(400, SaveData.instance.data.coinNum);
+			Game.Get<BattleBlockManager>("BattleBlockManager").pushTime = 0.5f;
+
+			PlayToResult();
+			Game.Wait(1f);
+
+			var blocks = Game.Get<BattleBlockManager>("BattleBlockManager");
+			int bingos = blocks.bingoCardList.FindAll(c => c.bingoFlag).Count;
+			Assert.True(bingos > 0);
+			Assert.All(blocks.bingoCardList.FindAll(c => c.bingoFlag), c => Assert.True(c.ranking <= bingos));
+			int paid = bingos * DiamondShop.BattleGetCoin1;
+			Assert.Equal(paid.ToString(), Game.Get<UILabel>("getCoinLabel").text);
+			Assert.Equal(400 + paid, SaveData.instance.data.coinNum);
+			Assert.Equal(bingos, SaveData.instance.data.my_BattleBingoNum);
+			Assert.Equal(paid, server.GetPlayer(Global.deviceId).scores["c3"]);
+			Assert.NotNull(Game.Find("retryButton"));
+			Assert.Equal(0, EngineHost.exceptionCount);
+
+			Game.Boot();
+			Game.Wait(0.2f);
+			Assert.Equal(400 + paid, SaveData.instance.data.coinNum);
+			Assert.Equal(1, SaveData.instance.data.my_BattleNum);
+			Assert.Equal(2, SaveData.instance.data.my_BattleCardNum);
+		}
+
+		[Fact]
+		public void RoomReachingItsBingoLimitEndsTheRoundAndPaysNoCardWithoutBingo()
+		{
+			Boot();
+			// Fast rivals: the room's bingos reach its limit during the countdown.
+			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = 1;
+			SaveData.instance.data.coinNum = 500;
+			EnterBattle(1);
+
+			Game.Wait(5f);
+
+			var mode = Game.Get<BattleModeManager>("BattleModeManager");
+			Assert.Equal(BattleModeManager.GameMode.Clear, BattleModeManager.gameMode);
+			Assert.True(mode.currentBingoNumber >= mode.totalBingoNumber);
+			Assert.Equal("card_notbingo", mode.resultBingoCard1.spriteName);
+			Assert.Equal("0", mode.getCoinLabel.text);
+			Assert.Equal(450, SaveData.instance.data.coinNum);
+		}
+	}
+}
