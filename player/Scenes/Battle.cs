@@ -35,9 +35,12 @@ namespace Player
 				blockManager.bingoCardList.Add(card);
 			}
 
-			// The countdown's end starts the play; the result's end shows the buttons back to the map.
+			// The countdown's end starts the play, closing the skill shop resumes it, and the result's end
+			// shows the buttons back to the map.
 			mode.countDownWindow = Add<MessageWindow>(Child(modeObject, "countDownWindow"));
 			mode.countDownWindow.closeFinishMethodList.Add(new CallMethod { sendObject = modeObject, methodName = "CountDownClose" });
+			mode.buyItemWindow = Add<MessageWindow>(Child(modeObject, "buyItemWindow"));
+			mode.buyItemWindow.closeFinishMethodList.Add(new CallMethod { sendObject = modeObject, methodName = "CloseMenu" });
 			mode.clearCallMethodList.Add(new CallMethod { sendObject = modeObject, methodName = "StartLevelUpAnime" });
 
 			GameObject resultObject = Child(modeObject, "resultWindow");

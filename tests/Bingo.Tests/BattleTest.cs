@@ -103,5 +103,51 @@ namespace Bingo.Tests
 			Assert.Equal("0", mode.getCoinLabel.text);
 			Assert.Equal(450, SaveData.instance.data.coinNum);
 		}
+	
+
+		[Fact]
+		public void BallsRunningOutOfferTheContinueForTenDiamonds()
+		{
+			Boot();
+			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = 5000;
+			SaveData.instance.data.coinNum = 500;
+			SaveData.instance.data.diamondPoint = 5;
+			EnterBattle(1);
+			var mode = Game.Get<BattleModeManager>("BattleModeManager");
+			var blocks = Game.Get<BattleBlockManager>("BattleBlockManager");
+			mode.zanki = 2;
+
+			Game.Wait(9f);
+			Assert.Equal(BattleModeManager.GameMode.End, BattleModeManager.gameMode);
+			Assert.True(mode.continueWindow.openFlag);
+			Assert.Equal(2, blocks.pushNum);
+
+			Game.Send("BattleModeManager", "Continue");
+			Assert.True(mode.diamondWindow.openFlag);
+			Assert.Equal(5, SaveData.instance.data.diamondPoint);
+			Assert.Equal(0, mode.zanki);
+
+			SaveData.instance.data.diamondPoint = 10;
+			Game.Send("BattleModeManager", "Continue");
+			Assert.Equal(0, SaveData.instance.data.diamondPoint);
+			Assert.Equal(65, mode.maxball);
+			Game.Wait(3f);
+			Assert.Equal(BattleModeManager.GameMode.Redy, BattleModeManager.gameMode);
+			Assert.True(blocks.pushNum > 2);
+			Assert.Equal(5, mode.zanki + blocks.pushNum - 2);
+		}
+
+		[Fact(Skip = "needs the map's battle window (StageSelectManager, issue 5)")]
+		public void BattleWithoutCoinsForTheCardsIsRefusedAndCostsNothing()
+		{
+			Boot();
+			SaveData.instance.data.coinNum = 2 * DiamondShop.BingoCardPrice - 1;
+			Game.Load("StageSelect000");
+			Game.Send("StageSelectManager", "OpenBattle");
+			Game.Send("StageSelectManager", "PlayBattle", "2");
+			Game.Wait(10f);
+			Assert.Equal("StageSelect000", Game.Scene);
+			Assert.Equal(2 * DiamondShop.BingoCardPrice - 1, SaveData.instance.data.coinNum);
+		}
 	}
 }
