@@ -39,13 +39,13 @@ namespace Bingo.Tests
 			{
 				for (int card = 1; card <= blocks.bingoCardList.Count; card++)
 				{
-					Game.Send("BattleBlockManager", "SelectCard", card.ToString());
+					Game.Tap("cardButton" + card);
 					foreach (BattleBlock cell in blocks.bingoCardList[card - 1].GetComponentsInChildren<BattleBlock>())
 					{
 						if (!cell.hole && blocks.countNumList.Contains(cell.BlockNum)) Game.Tap(cell.name);
 					}
 				}
-				if (mode.continueWindow.openFlag) Game.Send("BattleModeManager", "ModeResult");
+				if (mode.continueWindow.openFlag) Game.Tap("continueNoButton");
 				Game.Wait(0.5f);
 			}
 			Assert.Equal(BattleModeManager.GameMode.Clear, BattleModeManager.gameMode);
@@ -75,8 +75,12 @@ namespace Bingo.Tests
 			Assert.Equal(400 + paid, SaveData.instance.data.coinNum);
 			Assert.Equal(bingos, SaveData.instance.data.my_BattleBingoNum);
 			Assert.Equal(paid, server.GetPlayer(Global.deviceId).scores["c3"]);
-			Assert.NotNull(Game.Find("retryButton"));
 			Assert.Equal(0, EngineHost.exceptionCount);
+
+			Assert.True(Game.Tap("retryButton"));
+			Game.Wait(2f);
+			Assert.Equal("StageSelect000", Game.Scene);
+			Assert.True(StageSelectManager.BattleWindowOpen);
 
 			Game.Boot();
 			Game.Wait(0.2f);
@@ -122,13 +126,14 @@ namespace Bingo.Tests
 			Assert.True(mode.continueWindow.openFlag);
 			Assert.Equal(2, blocks.pushNum);
 
-			Game.Send("BattleModeManager", "Continue");
+			Game.Tap("continueYesButton");
 			Assert.True(mode.diamondWindow.openFlag);
 			Assert.Equal(5, SaveData.instance.data.diamondPoint);
 			Assert.Equal(0, mode.zanki);
 
+			Game.Tap("diamondCloseButton");
 			SaveData.instance.data.diamondPoint = 10;
-			Game.Send("BattleModeManager", "Continue");
+			Game.Tap("continueYesButton");
 			Assert.Equal(0, SaveData.instance.data.diamondPoint);
 			Assert.Equal(65, mode.maxball);
 			Game.Wait(3f);
