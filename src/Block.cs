@@ -1,5 +1,9 @@
-public class Block : UnityEngine.MonoBehaviour
+using UnityEngine;
+
+/// <summary>
+/// A cell of the old stage card; the scenes only read its shared mute setting.
+/// </summary>
+public class Block : MonoBehaviour
 {
-	// Mutes the cells' sounds.
-	public static bool muteFlag;
+	public static bool muteFlag = false;
 }

@@ -1,28 +1,32 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// The player's level meter on a result. Only what the battle's result uses is here so far:
-/// AddHaveStar adds stars to the meter and then calls callMethod.
+/// The level meter of the result window: the stars held toward the next level, and the call made
+/// when its animation ends.
 /// </summary>
 public class LevelMeter : MonoBehaviour
 {
-	[Serializable]
-	public class Callback
+	public LevelMeterCall callMethod = new LevelMeterCall();
+	public int haveStar;
+
+	public void AddHaveStar(int star)
+	{
+		haveStar += star;
+		callMethod.Send();
+	}
+
+	[System.Serializable]
+	public class LevelMeterCall
 	{
 		public GameObject target;
 		public string methodName;
-	}
 
-	public Callback callMethod = new Callback();
-	public int haveStar;
-
-	public void AddHaveStar(int num)
-	{
-		haveStar += num;
-		if (callMethod.target != null && !string.IsNullOrEmpty(callMethod.methodName))
+		public void Send()
 		{
-			callMethod.target.SendMessage(callMethod.methodName, SendMessageOptions.DontRequireReceiver);
+			if (target != null && !string.IsNullOrEmpty(methodName))
+			{
+				target.SendMessage(methodName, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 }

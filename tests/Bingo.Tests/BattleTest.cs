@@ -21,9 +21,11 @@ namespace Bingo.Tests
 			server.Stop();
 		}
 
-		// What the map's PlayBattle(cards) and SceneBattle do: the cards are paid and saved, then Battle loads.
-		static void EnterBattle(int cards)
+		// What the map's PlayBattle(cards) and SceneBattle do: the cards are paid and saved, then Battle
+		// loads. The rivals open a cell every bingoSecond / 10 seconds.
+		static void EnterBattle(int cards, int bingoSecond)
 		{
+			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = bingoSecond;
 			BattleBlockManager.BingoCardNum = cards;
 			SaveData.instance.data.coinNum -= cards * DiamondShop.BingoCardPrice;
 			SaveData.instance.Save();
@@ -56,11 +58,11 @@ namespace Bingo.Tests
 		{
 			Boot();
 			UnityEngine.Random.InitState(7);
-			// Slow rivals: the player's bingos come first.
-			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = 5000;
 			SaveData.instance.data.coinNum = 500;
-			EnterBattle(2);
-			Assert.Equal(400, SaveData.instance.data.coinNum);
+			// Slow rivals: the player's bingos come first.
+			EnterBattle(2, 5000);
+			int left = 500 - 2 * DiamondShop.BingoCardPrice;
+			Assert.Equal(left, SaveData.instance.data.coinNum);
 			Game.Get<BattleBlockManager>("BattleBlockManager").pushTime = 0.5f;
 
 			PlayToResult();
@@ -72,7 +74,7 @@ namespace Bingo.Tests
 			Assert.All(blocks.bingoCardList.FindAll(c => c.bingoFlag), c => Assert.True(c.ranking <= bingos));
 			int paid = bingos * DiamondShop.BattleGetCoin1;
 			Assert.Equal(paid.ToString(), Game.Get<UILabel>("getCoinLabel").text);
-			Assert.Equal(400 + paid, SaveData.instance.data.coinNum);
+			Assert.Equal(left + paid, SaveData.instance.data.coinNum);
 			Assert.Equal(bingos, SaveData.instance.data.my_BattleBingoNum);
 			Assert.Equal(paid, server.GetPlayer(Global.deviceId).scores["c3"]);
 			Assert.Equal(0, EngineHost.exceptionCount);
@@ -84,7 +86,7 @@ namespace Bingo.Tests
 
 			Game.Boot();
 			Game.Wait(0.2f);
-			Assert.Equal(400 + paid, SaveData.instance.data.coinNum);
+			Assert.Equal(left + paid, SaveData.instance.data.coinNum);
 			Assert.Equal(1, SaveData.instance.data.my_BattleNum);
 			Assert.Equal(2, SaveData.instance.data.my_BattleCardNum);
 		}
@@ -93,10 +95,10 @@ namespace Bingo.Tests
 		public void RoomReachingItsBingoLimitEndsTheRoundAndPaysNoCardWithoutBingo()
 		{
 			Boot();
-			// Fast rivals: the room's bingos reach its limit during the countdown.
-			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = 1;
 			SaveData.instance.data.coinNum = 500;
-			EnterBattle(1);
+			// Fast rivals: the room's bingos reach its limit during the countdown.
+			EnterBattle(1, 1);
+			int left = SaveData.instance.data.coinNum;
 
 			Game.Wait(5f);
 
@@ -105,7 +107,7 @@ namespace Bingo.Tests
 			Assert.True(mode.currentBingoNumber >= mode.totalBingoNumber);
 			Assert.Equal("card_notbingo", mode.resultBingoCard1.spriteName);
 			Assert.Equal("0", mode.getCoinLabel.text);
-			Assert.Equal(450, SaveData.instance.data.coinNum);
+			Assert.Equal(left, SaveData.instance.data.coinNum);
 		}
 	
 
@@ -113,10 +115,9 @@ namespace Bingo.Tests
 		public void BallsRunningOutOfferTheContinueForTenDiamonds()
 		{
 			Boot();
-			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = 5000;
 			SaveData.instance.data.coinNum = 500;
 			SaveData.instance.data.diamondPoint = 5;
-			EnterBattle(1);
+			EnterBattle(1, 5000);
 			var mode = Game.Get<BattleModeManager>("BattleModeManager");
 			var blocks = Game.Get<BattleBlockManager>("BattleBlockManager");
 			mode.zanki = 2;
@@ -146,13 +147,15 @@ namespace Bingo.Tests
 		public void BattleWithoutCoinsForTheCardsIsRefusedAndCostsNothing()
 		{
 			Boot();
-			SaveData.instance.data.coinNum = 2 * DiamondShop.BingoCardPrice - 1;
 			Game.Load("StageSelect000");
-			Game.Send("StageSelectManager", "OpenBattle");
-			Game.Send("StageSelectManager", "PlayBattle", "2");
+			int coins = 2 * DiamondShop.BingoCardPrice - 1;
+			SaveData.instance.data.coinNum = coins;
+			Game.Tap("battleButton");
+			Game.Tap("battleCard2");
 			Game.Wait(10f);
 			Assert.Equal("StageSelect000", Game.Scene);
-			Assert.Equal(2 * DiamondShop.BingoCardPrice - 1, SaveData.instance.data.coinNum);
+			Assert.Equal(coins, SaveData.instance.data.coinNum);
+			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 	}
 }
