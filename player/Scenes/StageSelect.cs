@@ -52,6 +52,13 @@ namespace Player
 			BuildCollection(root);
 			BuildChallengeMenu(root);
 			BuildPartyLobby(root);
+			// The battle window: 1 to 4 cards paid here, then the connect window's end loads Battle.
+			Message(Child(root, "battleButton"), root, "OpenBattle");
+			manager.battleWindow = Window(Child(root, "battleWindow"));
+			for (int i = 1; i <= 4; i++) Message(Child(manager.battleWindow.window, "battleCard" + i), root, "PlayBattle", i.ToString());
+			Message(Child(manager.battleWindow.window, "battleCloseButton"), manager.battleWindow.gameObject, "Close");
+			manager.connectWindow = Window(Child(root, "connectWindow"));
+			manager.connectWindow.closeFinishMethodList.Add(new CallMethod { sendObject = root, methodName = "SceneBattle" });
 
 			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
 			GameObject ready = Child(root, "readyWindow");
