@@ -1,8 +1,5 @@
 using UnityEngine;
-using SimpleJSON;
 using ObveZa.MonoBehaviour.WWW.Json;
-using js;
-using js.connect.statistics;
 
 /// <summary>
 /// Gives hearts after an AdColony video and reports each reward to the server as action category

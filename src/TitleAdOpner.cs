@@ -2,8 +2,6 @@ using UnityEngine;
 using Cross;
 using Cross.Android;
 using Cross.Android.Ad;
-using Cross.Android.Network;
-using DarkTonic.MasterAudio;
 
 public class TitleAdOpner : MonoBehaviour
 {

@@ -59,6 +59,7 @@ namespace Player
 			endButton.SetActive(false);
 			mode.resultEndButtonList.Add(endButton);
 			mode.rankUpWindow = Window(root, "rankUpWindow");
+			BuildRankUpTicketVideo(mode.rankUpWindow);
 			mode.getFirstRankUpRewardWindow = Window(root, "getFirstRankUpRewardWindow");
 		}
 	}

@@ -8,6 +8,7 @@ namespace Player
 		static void BuildTitle()
 		{
 			Add<TitleManager>(Root("TitleManager"));
+			Add<TitleAdOpner>(Root("TitleAdOpner"));
 		}
 	}
 }
