@@ -59,6 +59,7 @@ namespace Player
 			Message(Child(manager.battleWindow.window, "battleCloseButton"), manager.battleWindow.gameObject, "Close");
 			manager.connectWindow = Window(Child(root, "connectWindow"));
 			manager.connectWindow.closeFinishMethodList.Add(new CallMethod { sendObject = root, methodName = "SceneBattle" });
+			BuildAds(root);
 
 			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
 			GameObject ready = Child(root, "readyWindow");
