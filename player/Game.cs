@@ -30,11 +30,16 @@ namespace Player
 
 		public static GameObject Find(string name) { return EngineHost.Find(name, true); }
 
-		/// <summary>What NGUI does when an object is tapped: OnClick to that object, then a frame.</summary>
+		/// <summary>
+		/// What NGUI does when an object is tapped: OnClick to that object, then a frame. An object
+		/// whose collider is switched off can't be hit.
+		/// </summary>
 		public static bool Tap(string name)
 		{
 			GameObject go = Find(name);
 			if (go == null) return false;
+			Collider collider = go.GetComponent<Collider>();
+			if (collider != null && !collider.enabled) return false;
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			EngineHost.ReleaseMouse();
 			EngineHost.Frame();
@@ -83,7 +88,7 @@ namespace Player
 					output.WriteLine("scene " + Scene);
 					break;
 				case "tap":
-					if (w.Length < 2 || !Tap(w[1])) output.WriteLine("no active object " + (w.Length > 1 ? w[1] : ""));
+					if (w.Length < 2 || !Tap(w[1])) output.WriteLine("no active object to tap: " + (w.Length > 1 ? w[1] : ""));
 					break;
 				case "send":
 					if (w.Length < 3 || !Send(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null))
