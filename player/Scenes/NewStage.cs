@@ -1,12 +1,112 @@
 // The host's part: the NewStage scene.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Player
 {
 	public static partial class Scenes
 	{
+		/// <summary>
+		/// The stage: the mode manager with its windows and buttons, the block manager with two
+		/// cards of 25 cells (the second one for the double card) and the ball badge. The cards are
+		/// dealt on load; each cell is then named after its number (Block37, BlockFree).
+		/// </summary>
 		static void BuildNewStage()
 		{
+			GameObject root = Root("NewStageModeManager");
+			var mode = Add<NewStageModeManager>(root);
+			mode.maxball = 50;
+			mode.star1Num = 1;
+			mode.star2Num = 2;
+			mode.star3Num = 3;
+
+			GameObject blockRoot = Root("NewBlockManager");
+			var blocks = Add<NewBlockManager>(blockRoot);
+			mode.blockManager = blocks;
+			blocks.stageModeManager = mode;
+			blocks.ballManager1 = Add<NewBallManager>(Child(blockRoot, "Ball"));
+			for (int c = 1; c <= 2; c++)
+			{
+				GameObject card = Child(blockRoot, "Card" + c);
+				for (int y = 0; y < 5; y++)
+				{
+					for (int x = 0; x < 5; x++)
+					{
+						var cell = Add<NewBlock>(Child(card, "Block" + y + x));
+						cell.blockmanager = blocks;
+						cell.transform.localPosition = new Vector3(x * 80f - 160f, 160f - y * 80f, 0f);
+					}
+				}
+				blocks.cardList.Add(card);
+			}
+
+			mode.startWindow = StageWindow(root, "startWindow", 2f, root, "StartClose");
+			StageButton(mode.startWindow.window, "startButton", mode.startWindow.gameObject, "Close");
+			mode.countDownWindow = StageWindow(root, "countDownWindow", 0f, root, "CountDownClose");
+			mode.bingoLogo = StageWindow(root, "bingoLogo", 1f, root, "EndBingo");
+			mode.missWindow = StageWindow(root, "missWindow", 1f, root, "EndMiss");
+
+			mode.continueWindow = StageWindow(root, "continueWindow", 0f, null, null);
+			mode.continueTicketButton = StageButton(mode.continueWindow.window, "continueTicketButton", root, "Continue");
+			mode.continueDiamondButton = StageButton(mode.continueWindow.window, "continueDiamondButton", root, "Continue");
+			StageButton(mode.continueWindow.window, "continueCloseButton", root, "ModeResult");
+			Add<ContinueFilter>(Child(mode.continueWindow.window, "continueFilter"));
+
+			mode.buyItemWindow = StageWindow(root, "buyItemWindow", 0f, null, null);
+			StageButton(mode.buyItemWindow.window, "buyButton", root, "BuySkill");
+			var cancel = StageButton(mode.buyItemWindow.window, "buyCancelButton", root, "CloseMenu");
+			StageSend(cancel, mode.buyItemWindow.gameObject, "Close");
+			mode.freeSprite = Add<UISprite>(StageButton(root, "freeSkillButton", root, "FreeSkill"));
+			mode.searchSprite = Add<UISprite>(StageButton(root, "searchSkillButton", root, "SearchSkill"));
+			mode.timeSprite = Add<UISprite>(StageButton(root, "timeSkillButton", root, "TimeSkill"));
+
+			// The result: stars, level meter and end buttons; the window's open tween starts the stars.
+			GameObject result = Child(root, "resultWindow");
+			mode.resultWindow = Add<ResultWindow>(result);
+			var window = Add<Window>(Child(result, "window"));
+			window.openCloseTime = 0.3f;
+			window.sendGameObjects = new List<Window.SendGameObject> { new Window.SendGameObject { gameObject = root, openCompleteSendMethod = "StartLevelUpAnime" } };
+			mode.resultWindow.window = window;
+			mode.starManager = Add<StarManager>(Child(window.gameObject, "starManager"));
+			for (int i = 1; i <= 3; i++) mode.starManager.starList.Add(Add<UISprite>(Child(mode.starManager.gameObject, "star" + i)));
+			mode.starManager.finishCallMethod = new CallMethod { sendObject = root, methodName = "EndLevelUpAnime" };
+			mode.levelMeter = Add<LevelMeter>(Child(window.gameObject, "levelMeter"));
+			mode.levelMeter.notStart = true;
+			mode.levelMeter.gameObject.SetActive(false);
+			mode.retryButton = StageButton(window.gameObject, "retryButton", root, "Retry");
+			mode.retrySameButton = StageButton(window.gameObject, "retrySameButton", root, "RetrySameStage");
+			mode.dailyMissionRetryButton = Child(window.gameObject, "dailyMissionRetryButton");
+			Add<UnityAdsButtonDailyMission>(mode.dailyMissionRetryButton).stageModeManager = mode;
+			mode.dailyMissionRetryButton.SetActive(false);
+			mode.resultEndButtonList = new List<GameObject> { mode.retryButton, mode.retrySameButton };
+			result.SetActive(false);
+
+			mode.levelUpManager = Add<LevelUpManager>(Child(root, "levelUpManager"));
+			mode.levelUpManager.levelUpWindow = StageWindow(mode.levelUpManager.gameObject, "levelUpWindow", 0f, root, "CloseLevelUpAnime");
+			StageButton(mode.levelUpManager.levelUpWindow.window, "levelUpOkButton", mode.levelUpManager.gameObject, "Close");
+		}
+
+		static MessageWindow StageWindow(GameObject parent, string name, float autoClose, GameObject target, string method)
+		{
+			var window = Add<MessageWindow>(Child(parent, name));
+			window.window = Child(window.gameObject, "window");
+			window.autoCloseTime = autoClose;
+			if (target != null) window.closeFinishMethodList.Add(new CallMethod { sendObject = target, methodName = method });
+			return window;
+		}
+
+		/// <summary>A button as the scene wires it: a tap sends the method to the target.</summary>
+		static GameObject StageButton(GameObject parent, string name, GameObject target, string method)
+		{
+			GameObject button = Child(parent, name);
+			Add<TouchMessage>(button);
+			StageSend(button, target, method);
+			return button;
+		}
+
+		static void StageSend(GameObject button, GameObject target, string method)
+		{
+			button.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method });
 		}
 	}
 }
