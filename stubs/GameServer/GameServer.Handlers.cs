@@ -363,6 +363,12 @@ public partial class GameServer
 	{
 		Player p = GetPlayer(r.DeviceId);
 		string c = "c" + r.Int("category_id", 3);
+		// Category 1 (RankingManager.SetScoreNewVersion) sends totals: the stars of every world and the cleared stages.
+		if (c == "c1") {
+			p.scores[c] = r.Int("user_score");
+			p.scores[c + "_2"] = r.Int("user_score2");
+			return UserRank(p, c);
+		}
 		p.scores[c] = Score(p, c) + r.Int("user_score");
 		p.scores[c + "_2"] = Score(p, c + "_2") + r.Int("user_score2");
 		p.scores[c + "_n"] = Score(p, c + "_n") + 1;

@@ -72,6 +72,7 @@ namespace Bingo.Tests
 			Assert.True(SaveData.instance.GetStageCoinNum(1, stars) > 0);
 			Assert.Equal(2, WorldManager.GetStageNumber());
 			Assert.Equal(1, server.HistoryCount(Global.deviceId, "history/insertUserAction2_2"));
+			Assert.Equal(stars, server.GetPlayer(Global.deviceId).scores["c1"]);
 
 			if (levelUp) Assert.True(Game.Tap("levelUpOkButton"));
 			Game.Wait(1f);
