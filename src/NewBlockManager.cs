@@ -40,8 +40,6 @@ public class NewBlockManager : MonoBehaviour {
 	public string defaultBlocks = "000000000000f000000000000";
 	public int defaultLevel = 3;
 
-	private int tutorialStep;
-
 	private const int NumberMax = 75;
 
 	public bool TutorialFlg {
@@ -256,7 +254,6 @@ public class NewBlockManager : MonoBehaviour {
 		ballManager1.num = ary2[pushNum];
 		pushNum++;
 		stageModeManager.zanki--;
-		stageModeManager.drawball++;
 		ballManager1.ChangeSprite();
 		ballManager1.PushAnimation();
 		pushTimer = 0f;
@@ -389,9 +386,7 @@ public class NewBlockManager : MonoBehaviour {
 		}
 	}
 
+	// No screen of this game enters Mode.Tutorial, so the tutorial has no steps to advance.
 	public void TutorialNext() {
-		if (TutorialFlg) {
-			tutorialStep++;
-		}
 	}
 }
