@@ -1,29 +1,38 @@
 using UnityEngine;
 
 /// <summary>
-/// The result window of a play. It opens with its Window's tween, whose listeners start the
-/// result's animations, and shows the logo the mode manager picks (clear, result or game over)
-/// with the score; rankingSendFlag tells whether the play's score has gone to the ranking.
+/// The result window of a play: it opens with the window's tween, whose finish the scene hands on
+/// (the stars and the level meter), and shows the logo the mode manager picks (clear, result or
+/// game over) with the score.
 /// </summary>
-public class ResultWindow : MonoBehaviour
-{
+public class ResultWindow : MonoBehaviour {
+
 	public Window window;
+
+	// リトライボタンのロゴ
+	public UISprite retryLogo;
+
 	public UISprite resultLogo;
 	public Score score;
+
+	// ランキングを送るか
 	public bool rankingSendFlag;
 
-	public void Open()
-	{
-		gameObject.SetActive(true);
+	public void Open() {
+		if (!gameObject.activeSelf) {
+			gameObject.SetActive(true);
+		}
 		window.Open();
-		if(resultLogo != null)
-		{
+		if (resultLogo != null) {
 			resultLogo.gameObject.SetActive(true);
 		}
 	}
 
-	public void InitOpenAnimation()
-	{
+	/// <summary>
+	/// Closed again at once, so that the next result opens it with its tween.
+	/// </summary>
+	public void InitOpenAnimation() {
+		window.openFlag = false;
 		window.Init();
 	}
 }

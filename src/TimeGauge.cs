@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The time gauge of a stage; the cards only hold a reference to it.
+/// The gauge of the time left for the ball on show.
 /// </summary>
-public class TimeGauge : MonoBehaviour
-{
+public class TimeGauge : MonoBehaviour {
+
+	public UISprite gauge;
 }
