@@ -241,7 +241,7 @@ public class RivalEventManager : MonoBehaviour
 			case 1:
 				geItemIcon1.gameObject.SetActive(true);
 				geItemNumLabel1.gameObject.SetActive(true);
-				BuyDiamondWindow.SetSpriteName(geItemIcon1, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[0].incentive_type);
+				BuyDiamondWindow.SetSpriteName(geItemIcon1, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[0].incentive_type, 0);
 				geItemNumLabel1.text = "x" + rivalList[selectNum].incentive_list[0].incentive_volume;
 
 				geItemIcon2.gameObject.SetActive(false);
@@ -256,9 +256,9 @@ public class RivalEventManager : MonoBehaviour
 				geItemNumLabel2.gameObject.SetActive(true);
 				geItemIcon3.gameObject.SetActive(true);
 				geItemNumLabel3.gameObject.SetActive(true);
-				BuyDiamondWindow.SetSpriteName(geItemIcon2, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[0].incentive_type);
+				BuyDiamondWindow.SetSpriteName(geItemIcon2, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[0].incentive_type, 0);
 				geItemNumLabel2.text = "x" + rivalList[selectNum].incentive_list[0].incentive_volume;
-				BuyDiamondWindow.SetSpriteName(geItemIcon3, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[1].incentive_type);
+				BuyDiamondWindow.SetSpriteName(geItemIcon3, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[1].incentive_type, 0);
 				geItemNumLabel3.text = "x" + rivalList[selectNum].incentive_list[1].incentive_volume;
 				break;
 			case 3:
@@ -268,11 +268,11 @@ public class RivalEventManager : MonoBehaviour
 				geItemNumLabel2.gameObject.SetActive(true);
 				geItemIcon3.gameObject.SetActive(true);
 				geItemNumLabel3.gameObject.SetActive(true);
-				BuyDiamondWindow.SetSpriteName(geItemIcon1, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[0].incentive_type);
+				BuyDiamondWindow.SetSpriteName(geItemIcon1, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[0].incentive_type, 0);
 				geItemNumLabel1.text = "x" + rivalList[selectNum].incentive_list[0].incentive_volume;
-				BuyDiamondWindow.SetSpriteName(geItemIcon2, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[1].incentive_type);
+				BuyDiamondWindow.SetSpriteName(geItemIcon2, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[1].incentive_type, 0);
 				geItemNumLabel2.text = "x" + rivalList[selectNum].incentive_list[1].incentive_volume;
-				BuyDiamondWindow.SetSpriteName(geItemIcon3, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[2].incentive_type);
+				BuyDiamondWindow.SetSpriteName(geItemIcon3, (BuyDiamondWindow.Category)rivalList[selectNum].incentive_list[2].incentive_type, 0);
 				geItemNumLabel3.text = "x" + rivalList[selectNum].incentive_list[2].incentive_volume;
 				break;
 		}
