@@ -50,6 +50,7 @@ namespace Player
 			BuildCollection(root);
 			BuildChallengeMenu(root);
 			BuildPartyLobby(root);
+			BuildRewards(root);
 
 			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
 			GameObject ready = Child(root, "readyWindow");
