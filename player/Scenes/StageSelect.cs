@@ -60,6 +60,7 @@ namespace Player
 			manager.connectWindow = Window(Child(root, "connectWindow"));
 			manager.connectWindow.closeFinishMethodList.Add(new CallMethod { sendObject = root, methodName = "SceneBattle" });
 			BuildAds(root);
+			BuildRewards(root);
 
 			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
 			GameObject ready = Child(root, "readyWindow");

@@ -23,10 +23,12 @@ namespace Bingo.Tests
 
 		// The map's battle window: the cards are paid there, and the connect window's end loads Battle.
 		// The rivals open a cell every bingoSecond / 10 seconds (set after the map has read the server's).
+		// The coins are set once the map has given the day's login bonus.
 		static void EnterBattle(int cards, int bingoSecond)
 		{
 			Game.Load("StageSelect000");
-			Game.Wait(0.2f);
+			Game.Wait(1f);
+			SaveData.instance.data.coinNum = 500;
 			DiamondShop.BingoSecondMIN = DiamondShop.BingoSecondMAX = bingoSecond;
 			Game.Tap("battleButton");
 			Game.Tap("battleCard" + cards);
@@ -60,7 +62,6 @@ namespace Bingo.Tests
 		{
 			Boot();
 			UnityEngine.Random.InitState(7);
-			SaveData.instance.data.coinNum = 500;
 			// Slow rivals: the player's bingos come first.
 			EnterBattle(2, 5000);
 			int left = 500 - 2 * DiamondShop.BingoCardPrice;
@@ -97,7 +98,6 @@ namespace Bingo.Tests
 		public void RoomReachingItsBingoLimitEndsTheRoundAndPaysNoCardWithoutBingo()
 		{
 			Boot();
-			SaveData.instance.data.coinNum = 500;
 			// Fast rivals: the room's bingos reach its limit during the countdown.
 			EnterBattle(1, 1);
 			int left = SaveData.instance.data.coinNum;
@@ -117,7 +117,6 @@ namespace Bingo.Tests
 		public void BallsRunningOutOfferTheContinueForTenDiamonds()
 		{
 			Boot();
-			SaveData.instance.data.coinNum = 500;
 			SaveData.instance.data.diamondPoint = 5;
 			EnterBattle(1, 5000);
 			var mode = Game.Get<BattleModeManager>("BattleModeManager");
@@ -150,6 +149,7 @@ namespace Bingo.Tests
 		{
 			Boot();
 			Game.Load("StageSelect000");
+			Game.Wait(1f);
 			int coins = 2 * DiamondShop.BingoCardPrice - 1;
 			SaveData.instance.data.coinNum = coins;
 			Game.Tap("battleButton");

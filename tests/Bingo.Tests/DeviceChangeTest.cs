@@ -54,16 +54,17 @@ namespace Bingo.Tests
 			Assert.True(old.codeWindow.GetWindowActiveInHierarchy());
 			string invitation = old.invitationCodeLabel.text;
 			Assert.Equal(server.FindPlayer(Global.deviceId).resisteredId, invitation);
+			int coins = SaveData.instance.data.coinNum;
 
 			Redeem(invitation, old.changeCodeLabel.text);
 			Assert.Equal("Title", Game.Scene);
-			Assert.Equal(4321, SaveData.instance.data.coinNum);
+			Assert.Equal(coins, SaveData.instance.data.coinNum);
 			Assert.Equal(new List<int>() { 3, 2, 1 }, SaveData.instance.data.stageStars);
 			Assert.Equal(invitation, SaveData.instance.data.resisteredId);
 			Assert.Equal(0, UnityEngine.EngineHost.exceptionCount);
 
 			Game.Boot();
-			Assert.Equal(4321, SaveData.instance.data.coinNum);
+			Assert.Equal(coins, SaveData.instance.data.coinNum);
 		}
 
 		[Theory]
@@ -83,7 +84,7 @@ namespace Bingo.Tests
 			Assert.Equal("StageSelect000", Game.Scene);
 			Assert.True(change.errorWindow.GetWindowActiveInHierarchy());
 			Assert.Equal(MainManager.Japanese() ? japanese : english, change.errorLabel.text);
-			Assert.Equal(0, SaveData.instance.data.coinNum);
+			Assert.Equal(100, SaveData.instance.data.coinNum);
 		}
 
 		public override void Dispose()

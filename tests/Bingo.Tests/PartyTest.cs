@@ -83,6 +83,7 @@ namespace Bingo.Tests
 		public void TooFewTicketsIsRefusedAndCostsNothing()
 		{
 			SaveData.instance.data.ticket = 1;
+			NewPartyBattleInfoManager.ticketLoginBonusFlag = 0;
 			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
 			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "2");
 			Game.Wait(7f);

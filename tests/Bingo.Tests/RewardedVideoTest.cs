@@ -126,6 +126,7 @@ namespace Bingo.Tests
 		[Fact]
 		public void ChallengeVideoGivesAFreePlay()
 		{
+			PlayerPrefs.SetInt(ChallengeInfo.ChallengeDailyFreeKey, 0);
 			Game.Send("ChallengeMenu", "Open");
 			Assert.True(Game.Get<BoxCollider>("UnityAdsButtonChallenge").enabled);
 			Assert.True(Game.Tap("UnityAdsButtonChallenge"));
