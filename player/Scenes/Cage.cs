@@ -8,6 +8,7 @@ namespace Player
 	{
 		static void BuildCage()
 		{
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			var cage = Add<CageManager>(Root("CageManager"));
 			cage.cat = Add<CatManager>(Child(cage.gameObject, "cat"));
 			cage.catOpenWindow = Add<MessageWindow>(Root("CatOpenWindow"));

@@ -9,6 +9,7 @@ namespace Player
 
 		static void BuildParty()
 		{
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			// The old party's lobby, which matched the rivals, is not in the game; it is played here.
 			if(PartyInfoManager.userStatusItems.UserList.Count == 0)
 			{

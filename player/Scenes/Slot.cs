@@ -7,6 +7,7 @@ namespace Player
 	{
 		static void BuildSlot()
 		{
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			GameObject root = Root("SlotModeManager");
 			var slot = Add<SlotModeManager>(root);
 			slot.noCoinWindow = Child(root, "noCoinWindow");

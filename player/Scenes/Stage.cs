@@ -7,6 +7,7 @@ namespace Player
 	{
 		static void BuildStage()
 		{
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			GameObject root = Root("StageModeManager");
 			var stage = Add<StageModeManager>(root);
 

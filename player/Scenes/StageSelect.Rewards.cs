@@ -142,6 +142,7 @@ namespace Player
 			roulette.countUpLabel.frontString = "x";
 			roulette.countUpLabel.intFlag = true;
 			roulette.video_Button = Child(first, name + "VideoButton");
+			Add<UnityAdsButtonRoulet>(roulette.video_Button).rouletteManager = roulette;
 			roulette.close_Button = Child(first, name + "VideoCloseButton");
 			Message(roulette.close_Button, roulette.getItemWindowfirst.gameObject, "Close")
 				.sendObjects.Add(new TouchMessage.SendObject { sendObject = go, methodName = "EnterItem" });

@@ -7,6 +7,7 @@ namespace Player
 	{
 		static void BuildTitle_old()
 		{
+			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			GameObject root = Root("ModeSelectManager");
 			var title = Add<ModeSelectManager>(root);
 			title.stageButton = Add<TouchMessage>(Child(root, "stageButton"));
