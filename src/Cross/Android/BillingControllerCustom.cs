@@ -24,7 +24,7 @@ namespace Cross.Android {
 			if (!paid) {
 				return;
 			}
-			JsonManager.Create("https://bingo.example/billing/reflectPurchase", null, null, null
+			JsonManager.Create(Url.ReflectPurchase, null, null, null
 				, "device_id", Global.deviceId
 				, "product_id", productId
 			).Start();
