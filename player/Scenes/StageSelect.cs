@@ -19,6 +19,9 @@ namespace Player
 
 			var header = Add<Header>(Root("Header"));
 			Set(manager, "header", header);
+			// The header's go-home button: its tap loads the scene the header names (Cage).
+			header.sceneMoveButton = Child(header.gameObject, "sceneMoveButton");
+			header.SceneMoveButtonMessage = Add<TouchMessage>(header.sceneMoveButton);
 
 			// The window that opens on Play with no life left: the life purchase window.
 			GameObject noLife = Root("NoLifeWindow");

@@ -13,6 +13,19 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
+		public void MapsGoHomeButtonOpensTheCage()
+		{
+			Boot();
+			SaveData.instance.data.stageStars.Add(3);
+			Game.Wait(1f);
+			Game.Tap("TitleManager");
+			Game.Wait(3f);
+			Assert.True(Game.Tap("sceneMoveButton"));
+			Game.Wait(3f);
+			Assert.Equal("Cage", Game.Scene);
+		}
+
+		[Fact]
 		public void DogListSwitchesTheDogPicksAPairAndASkillDog()
 		{
 			Boot();
