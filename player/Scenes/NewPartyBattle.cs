@@ -8,7 +8,7 @@ namespace Player
 	{
 		/// <summary>
 		/// The party battle: cards Card1-Card4 of cells c1-c25 (tap a cell whose ball was called), the ball
-		/// badges, the ranking, the windows. The result's end button is sent MoveStageSelect.
+		/// badges, the ranking, the windows. The result's end button sends MoveStageSelect.
 		/// </summary>
 		static void BuildNewPartyBattle()
 		{
@@ -57,6 +57,7 @@ namespace Player
 			result.SetActive(false);
 			GameObject endButton = Child(result, "resultEndButton");
 			endButton.SetActive(false);
+			Add<TouchMessage>(endButton).sendObjects.Add(new TouchMessage.SendObject { sendObject = root, methodName = "MoveStageSelect" });
 			mode.resultEndButtonList.Add(endButton);
 			mode.rankUpWindow = Window(root, "rankUpWindow");
 			BuildRankUpTicketVideo(mode.rankUpWindow);
