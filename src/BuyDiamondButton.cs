@@ -94,13 +94,14 @@ public class BuyDiamondButton : MonoBehaviour
 
 	static List<Item> CreateItemList()
 	{
+		// The buy window drops the line breaks, so an English line ends in a space.
 		List<Item> list = new List<Item>();
 		list.Add(new Item(BuyDiamondWindow.Category.MovePlus, 1, 2, CurrencyType.Cash, "move_plus"
-			, "ムーブプラス", "Move Plus", "タッチできる回数が\n増えるよ", "More touches\nin the stage"));
+			, "ムーブプラス", "Move Plus", "タッチできる回数が\n増えるよ", "More touches \nin the stage"));
 		for(int i = 1; i <= CatNum; ++i)
 		{
 			list.Add(new Item(BuyDiamondWindow.Category.Cat, i, CatPrice, CurrencyType.Cash, string.Empty
-				, "わんこ" + i, "Dog" + i, "新しいわんこを\n迎えるよ", "A new dog\ncomes to your cage", i));
+				, "わんこ" + i, "Dog" + i, "新しいわんこを\n迎えるよ", "A new dog \ncomes to your cage", i));
 		}
 		foreach(BuyDiamondWindow.Category category in FurnitureOrder)
 		{
@@ -109,31 +110,31 @@ public class BuyDiamondButton : MonoBehaviour
 				list.Add(new Item(category, grade, FurniturePrice[grade - 1], CurrencyType.Coin
 					, BuyDiamondWindow.GetShopItemSpriteName(category, grade)
 					, FurnitureName(category, true) + grade, FurnitureName(category, false) + grade
-					, "グレード" + grade + "の\n" + FurnitureName(category, true), "Grade " + grade + "\n" + FurnitureName(category, false)));
+					, "グレード" + grade + "の\n" + FurnitureName(category, true), "Grade " + grade + " \n" + FurnitureName(category, false)));
 			}
 		}
 		list.Add(new Item(BuyDiamondWindow.Category.LifeUp, 5, 10, CurrencyType.Cash, "life"
-			, "ライフ", "Lives", "ライフが5つ\n回復するよ", "Get 5 lives\nright now"));
+			, "ライフ", "Lives", "ライフが5つ\n回復するよ", "Get 5 lives \nright now"));
 		list.Add(new Item(BuyDiamondWindow.Category.LifeLimitPlus, 1, 30, CurrencyType.Cash, "add_life"
-			, "ライフ上限アップ", "Life Limit Up", "ライフの上限が\n1つ増えるよ", "Hold one more\nlife"));
+			, "ライフ上限アップ", "Life Limit Up", "ライフの上限が\n1つ増えるよ", "Hold one more \nlife"));
 		list.Add(new Item(BuyDiamondWindow.Category.ContinueTicket, 1, 10, CurrencyType.Cash, "moves_up"
-			, "コンティニュー", "Continue", "ボールが5つ\n増えるよ", "Get 5 more\nballs"));
+			, "コンティニュー", "Continue", "ボールが5つ\n増えるよ", "Get 5 more \nballs"));
 		list.Add(new Item(BuyDiamondWindow.Category.EventContinueTicket, 1, 10, CurrencyType.Cash, "continue_event"
-			, "イベントコンティニュー", "Event Continue", "イベントで続きから\n遊べるよ", "Continue in\nthe event"));
+			, "イベントコンティニュー", "Event Continue", "イベントで続きから\n遊べるよ", "Continue in \nthe event"));
 		list.Add(new Item(BuyDiamondWindow.Category.Hammer, 1, 5, CurrencyType.Cash, "skill_1_on"
-			, "ハンマー", "Hammer", "好きなマスを\n1つ開けるよ", "Open any\none cell"));
+			, "ハンマー", "Hammer", "好きなマスを\n1つ開けるよ", "Open any \none cell"));
 		list.Add(new Item(BuyDiamondWindow.Category.Rainbow, 1, 3, CurrencyType.Cash, "skill_3_on"
-			, "レインボー", "Rainbow", "どの数字にもなる\nマスが出るよ", "A cell that\nmatches any number"));
+			, "レインボー", "Rainbow", "どの数字にもなる\nマスが出るよ", "A cell that \nmatches any number"));
 		list.Add(new Item(BuyDiamondWindow.Category.Bomb, 1, 3, CurrencyType.Cash, "skill_2_on"
-			, "ボム", "Bomb", "まわりのマスを\nまとめて開けるよ", "Opens the cells\naround it"));
+			, "ボム", "Bomb", "まわりのマスを\nまとめて開けるよ", "Opens the cells \naround it"));
 		list.Add(new Item(BuyDiamondWindow.Category.Cross, 1, 3, CurrencyType.Cash, "block_14_1"
-			, "クロス", "Cross", "縦と横のマスを\n開けるよ", "Opens its row\nand column"));
+			, "クロス", "Cross", "縦と横のマスを\n開けるよ", "Opens its row \nand column"));
 		list.Add(new Item(BuyDiamondWindow.Category.Slow, 1, 2, CurrencyType.Cash, "slow"
-			, "スロー", "Slow", "ボールが\nゆっくり出るよ", "Balls come\nmore slowly"));
+			, "スロー", "Slow", "ボールが\nゆっくり出るよ", "Balls come \nmore slowly"));
 		list.Add(new Item(BuyDiamondWindow.Category.Shuffle, 1, 3, CurrencyType.Cash, "shuffle"
-			, "シャッフル", "Shuffle", "カードを\n入れかえるよ", "Shuffle\nthe card"));
+			, "シャッフル", "Shuffle", "カードを\n入れかえるよ", "Shuffle \nthe card"));
 		list.Add(new Item(BuyDiamondWindow.Category.DoubleCard, 1, 5, CurrencyType.Cash, "double_card"
-			, "ダブルカード", "Double Card", "カード2枚で\n遊べるよ", "Play with\ntwo cards"));
+			, "ダブルカード", "Double Card", "カード2枚で\n遊べるよ", "Play with \ntwo cards"));
 		return list;
 	}
 
