@@ -7,7 +7,7 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The entry form (invitation id and code), the issued code and the error message, each in its
+		/// The entry form (invitation id and code, sent by its executeButton), the issued code and the error message, each in its
 		/// own window; the labels sit inside the window that shows them.
 		/// </summary>
 		static void BuildDeviceChange(GameObject parent)
@@ -21,6 +21,7 @@ namespace Player
 			change.uiInputChangeCode = Add<UIInput>(Child(form, "uiInputChangeCode"));
 			change.exampleInvitationLabel = Add<UILabel>(Child(form, "exampleInvitationLabel"));
 			change.exampleChangeLabel = Add<UILabel>(Child(form, "exampleChangeLabel"));
+			SettingsButton(form, "executeButton", go, "DeviceExecuteDeviceChange");
 
 			change.codeWindow = Window(go, "codeWindow");
 			GameObject code = change.codeWindow.window;

@@ -25,7 +25,7 @@ namespace Bingo.Tests
 			SaveData.instance.Save();
 			Game.Load("StageSelect000");
 			Game.Tap("settingButton");
-			Assert.True(Game.Send("DeviceChangeCode", "DeviceLoadChangeCode"));
+			Assert.True(Game.Tap("issueCodeButton"));
 			Game.Wait(0.2f);
 			return Game.Get<DeviceChangeCode>("DeviceChangeCode");
 		}
@@ -42,7 +42,7 @@ namespace Bingo.Tests
 			Game.Send("DeviceChangeCode/changeWindow/window/uiInputInvitationCode", "OnInput", invitation);
 			Game.Send("DeviceChangeCode/changeWindow/window/uiInputChangeCode", "OnInput", code);
 			var change = Game.Get<DeviceChangeCode>("DeviceChangeCode");
-			Game.Send("DeviceChangeCode", "DeviceExecuteDeviceChange");
+			Assert.True(Game.Tap("executeButton"));
 			Game.Wait(2f);
 			return change;
 		}
