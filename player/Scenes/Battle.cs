@@ -33,27 +33,25 @@ namespace Player
 					Add<BattleBlock>(Child(card.gameObject, "cell" + i)).blockmanager = blockManager;
 				}
 				blockManager.bingoCardList.Add(card);
-				BattleButton(blockObject, "cardButton" + c, blockObject, "SelectCard", c.ToString());
+				Button(blockObject, "cardButton" + c, blockObject, "SelectCard", c.ToString());
 			}
 
-			BattleButton(modeObject, "freeButton", modeObject, "FreeSkill");
-			BattleButton(modeObject, "searchButton", modeObject, "SearchSkill");
-			BattleButton(modeObject, "timeButton", modeObject, "TimeSkill");
+			Button(modeObject, "freeButton", modeObject, "FreeSkill");
+			Button(modeObject, "searchButton", modeObject, "SearchSkill");
+			Button(modeObject, "timeButton", modeObject, "TimeSkill");
 
 			// The countdown's end starts the play, closing the skill shop resumes it, and the result's end
 			// shows the buttons back to the map.
-			mode.countDownWindow = BattleWindow(modeObject, "countDownWindow");
-			mode.countDownWindow.closeFinishMethodList.Add(new CallMethod { sendObject = modeObject, methodName = "CountDownClose" });
-			mode.buyItemWindow = BattleWindow(modeObject, "buyItemWindow");
-			mode.buyItemWindow.closeFinishMethodList.Add(new CallMethod { sendObject = modeObject, methodName = "CloseMenu" });
-			BattleButton(mode.buyItemWindow.window, "buyYesButton", modeObject, "BuySkill");
-			BattleButton(mode.buyItemWindow.window, "buyNoButton", mode.buyItemWindow.gameObject, "Close");
-			mode.continueWindow = BattleWindow(modeObject, "continueWindow");
-			BattleButton(mode.continueWindow.window, "continueYesButton", modeObject, "Continue");
-			BattleButton(mode.continueWindow.window, "continueNoButton", modeObject, "ModeResult");
-			mode.diamondWindow = BattleWindow(modeObject, "diamondWindow");
-			BattleButton(mode.diamondWindow.window, "diamondCloseButton", mode.diamondWindow.gameObject, "Close");
-			mode.clearCallMethodList.Add(new CallMethod { sendObject = modeObject, methodName = "StartLevelUpAnime" });
+			mode.countDownWindow = Window(modeObject, "countDownWindow", modeObject, "CountDownClose");
+			mode.buyItemWindow = Window(modeObject, "buyItemWindow", modeObject, "CloseMenu");
+			Button(mode.buyItemWindow.window, "buyYesButton", modeObject, "BuySkill");
+			Button(mode.buyItemWindow.window, "buyNoButton", mode.buyItemWindow.gameObject, "Close");
+			mode.continueWindow = Window(modeObject, "continueWindow");
+			Button(mode.continueWindow.window, "continueYesButton", modeObject, "Continue");
+			Button(mode.continueWindow.window, "continueNoButton", modeObject, "ModeResult");
+			mode.diamondWindow = Window(modeObject, "diamondWindow");
+			Button(mode.diamondWindow.window, "diamondCloseButton", mode.diamondWindow.gameObject, "Close");
+			mode.clearCallMethodList.Add(Call(modeObject, "StartLevelUpAnime"));
 
 			GameObject resultObject = Child(modeObject, "resultWindow");
 			resultObject.SetActive(false);
@@ -66,30 +64,12 @@ namespace Player
 			mode.resultBingoCard3 = Add<UISprite>(Child(window.gameObject, "resultBingoCard3"));
 			mode.resultBingoCard4 = Add<UISprite>(Child(window.gameObject, "resultBingoCard4"));
 			mode.getCoinLabel = Add<UILabel>(Child(window.gameObject, "getCoinLabel"));
-			mode.resultEndButtonList.Add(BattleButton(window.gameObject, "retryButton", modeObject, "Retry"));
-			mode.resultEndButtonList.Add(BattleButton(window.gameObject, "stageBackButton", modeObject, "StageBack"));
+			mode.resultEndButtonList.Add(Button(window.gameObject, "retryButton", modeObject, "Retry"));
+			mode.resultEndButtonList.Add(Button(window.gameObject, "stageBackButton", modeObject, "StageBack"));
 			foreach (GameObject button in mode.resultEndButtonList)
 			{
 				button.SetActive(false);
 			}
-		}
-
-		/// <summary>A MessageWindow named name with its body as a child named "window".</summary>
-		static MessageWindow BattleWindow(GameObject parent, string name)
-		{
-			GameObject go = Child(parent, name);
-			GameObject body = Child(go, "window");
-			var window = Add<MessageWindow>(go);
-			window.window = body;
-			return window;
-		}
-
-		/// <summary>A button that sends method (with arg) to target when tapped.</summary>
-		static GameObject BattleButton(GameObject parent, string name, GameObject target, string method, string arg = null)
-		{
-			GameObject button = Child(parent, name);
-			Add<TouchMessage>(button).sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = arg });
-			return button;
 		}
 	}
 }

@@ -43,7 +43,7 @@ namespace Player
 
 			var saveData2 = Add<SaveData2>(mainManager.gameObject);
 			saveData2.oRMAccess = oRMAccessOld;
-			typeof(SaveData2).GetField("mainManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(saveData2, mainManager);
+			Set(saveData2, "mainManager", mainManager);
 
 			// The banner view that stays over every scene; the map and the battles show and close it.
 			GameObject banner = Root("BannerObject");

@@ -11,8 +11,8 @@ namespace Player
 			Add<AndroidBackButtonCustom>(Root("AndroidBackButton"));
 			var cage = Add<CageManager>(Root("CageManager"));
 			cage.cat = Add<CatManager>(Child(cage.gameObject, "cat"));
-			cage.catOpenWindow = Add<MessageWindow>(Root("CatOpenWindow"));
-			GameObject openBody = CageBody(cage.catOpenWindow);
+			cage.catOpenWindow = Window(Root("CatOpenWindow"));
+			GameObject openBody = cage.catOpenWindow.window;
 			cage.catStatusWindow = Add<CatStatusWindow>(Root("CatStatusWindow"));
 
 			var buyWindow = CageBuyWindow();
@@ -20,8 +20,8 @@ namespace Player
 			var select = Add<CatSelectWindow>(Root("CatSelectWindow"));
 			cage.catSelectWindow = select;
 			select.cageManager = cage;
-			select.window = Add<MessageWindow>(Child(select.gameObject, "window"));
-			select.iconBase = CageIcon(CageBody(select.window), cage);
+			select.window = Window(select.gameObject, "window");
+			select.iconBase = CageIcon(select.window.window, cage);
 			CageLeaveEmpty(select.iconBase, "catSkillSelectWindow", "catSkillUnlockWindow");
 			select.catBuyButton = Add<Cross.Android.BillingControllerCustom>(Child(openBody, "catBuyButton"));
 			select.diamondButton = Add<BuyDiamondButton>(Child(openBody, "diamondButton"));
@@ -30,27 +30,27 @@ namespace Player
 
 			var unlock = Add<CatSkillUnlockWindow>(Root("CatSkillUnlockWindow"));
 			var skill = Add<CatSkillSelectWindow>(Root("CatSkillSelectWindow"));
-			skill.catSelectWindow = Add<MessageWindow>(Child(skill.gameObject, "window"));
-			skill.iconBase = CageIcon(CageBody(skill.catSelectWindow), cage);
+			skill.catSelectWindow = Window(skill.gameObject, "window");
+			skill.iconBase = CageIcon(skill.catSelectWindow.window, cage);
 			skill.iconBase.catSkillSelectWindow = skill;
 			skill.iconBase.catSkillUnlockWindow = unlock;
 			skill.catSkillButton = Add<CatSkillButton>(Root("CatSkillButton"));
-			CageButton(skill.catSkillButton.gameObject, skill.gameObject, "Open");
+			Message(skill.catSkillButton.gameObject, skill.gameObject, "Open");
 
 			var shop = Add<ShopWindow>(Root("ShopWindow"));
-			shop.window = Add<MessageWindow>(Child(shop.gameObject, "window"));
-			var item = Add<ShopItem>(Child(CageBody(shop.window), "shopItemBase"));
+			shop.window = Window(shop.gameObject, "window");
+			var item = Add<ShopItem>(Child(shop.window.window, "shopItemBase"));
 			shop.shopItemBase = item;
 			item.cageManager = cage;
 			item.shopWindow = shop;
 			item.buyDiamondButton = Add<BuyDiamondButton>(Child(item.gameObject, "buyDiamondButton"));
 			item.buyDiamondButton.buyDiamondWindow = buyWindow;
 			item.useButton = Child(item.gameObject, "useButton");
-			CageButton(item.useButton, item.gameObject, "Click");
+			Message(item.useButton, item.gameObject, "Click");
 
-			CageButton(Root("CatListButton"), select.window.gameObject, "Open");
-			CageButton(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
-			CageButton(Root("ShopButton"), shop.gameObject, "Open");
+			Message(Root("CatListButton"), select.window.gameObject, "Open");
+			Message(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
+			Message(Root("ShopButton"), shop.gameObject, "Open");
 			Add<TouchMessage>(Root("HomeButton")).nextSceneName = "StageSelect000";
 		}
 
@@ -71,21 +71,6 @@ namespace Player
 			var icon = Add<CatIcon>(Child(parent, "iconBase"));
 			icon.cageManager = cage;
 			return icon;
-		}
-
-		/// <summary>A window's body, shown while it is open, for the objects inside the window.</summary>
-		static GameObject CageBody(MessageWindow window)
-		{
-			window.window = Child(window.gameObject, "window");
-			return window.window;
-		}
-
-		/// <summary>An NGUI button wired in the scene to send one message.</summary>
-		static TouchMessage CageButton(GameObject go, GameObject target, string method, string param = null)
-		{
-			var touch = Add<TouchMessage>(go);
-			touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = param });
-			return touch;
 		}
 
 		/// <summary>

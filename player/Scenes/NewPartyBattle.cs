@@ -43,8 +43,7 @@ namespace Player
 				row.SetActive(false);
 			}
 
-			mode.countDownWindow = Window(root, "countDownWindow");
-			mode.countDownWindow.closeFinishMethodList.Add(Call(root, "CountDownClose"));
+			mode.countDownWindow = Window(root, "countDownWindow", root, "CountDownClose");
 			mode.bingoLogo = Window(root, "bingoLogo");
 			mode.bingoLogo.autoCloseTime = 1.5f;
 			mode.bingoLogo.closeFinishMethodList.Add(Call(root, "EndBingo"));
@@ -55,9 +54,8 @@ namespace Player
 			mode.resultWindow.window.openCloseTime = 0.3f;
 			mode.resultWindow.window.sendGameObjects = new List<Window.SendGameObject>() { new Window.SendGameObject() { gameObject = root, openCompleteSendMethod = "StartLevelUpAnime" } };
 			result.SetActive(false);
-			GameObject endButton = Child(result, "resultEndButton");
-			endButton.SetActive(false);
-			Add<TouchMessage>(endButton).sendObjects.Add(new TouchMessage.SendObject { sendObject = root, methodName = "MoveStageSelect" });
+			GameObject endButton = Hidden(result, "resultEndButton");
+			Message(endButton, root, "MoveStageSelect");
 			mode.resultEndButtonList.Add(endButton);
 			mode.rankUpWindow = Window(root, "rankUpWindow");
 			BuildRankUpTicketVideo(mode.rankUpWindow);

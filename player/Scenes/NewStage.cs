@@ -40,25 +40,27 @@ namespace Player
 				blocks.cardList.Add(card);
 			}
 
-			mode.startWindow = StageWindow(root, "startWindow", 2f, root, "StartClose");
-			StageButton(mode.startWindow.window, "startButton", mode.startWindow.gameObject, "Close");
-			mode.countDownWindow = StageWindow(root, "countDownWindow", 0f, root, "CountDownClose");
-			mode.bingoLogo = StageWindow(root, "bingoLogo", 1f, root, "EndBingo");
-			mode.missWindow = StageWindow(root, "missWindow", 1f, root, "EndMiss");
+			mode.startWindow = Window(root, "startWindow", root, "StartClose");
+			mode.startWindow.autoCloseTime = 2f;
+			Button(mode.startWindow.window, "startButton", mode.startWindow.gameObject, "Close");
+			mode.countDownWindow = Window(root, "countDownWindow", root, "CountDownClose");
+			mode.bingoLogo = Window(root, "bingoLogo", root, "EndBingo");
+			mode.bingoLogo.autoCloseTime = 1f;
+			mode.missWindow = Window(root, "missWindow", root, "EndMiss");
+			mode.missWindow.autoCloseTime = 1f;
 
-			mode.continueWindow = StageWindow(root, "continueWindow", 0f, null, null);
-			mode.continueTicketButton = StageButton(mode.continueWindow.window, "continueTicketButton", root, "Continue");
-			mode.continueDiamondButton = StageButton(mode.continueWindow.window, "continueDiamondButton", root, "Continue");
-			StageButton(mode.continueWindow.window, "continueCloseButton", root, "ModeResult");
+			mode.continueWindow = Window(root, "continueWindow");
+			mode.continueTicketButton = Button(mode.continueWindow.window, "continueTicketButton", root, "Continue");
+			mode.continueDiamondButton = Button(mode.continueWindow.window, "continueDiamondButton", root, "Continue");
+			Button(mode.continueWindow.window, "continueCloseButton", root, "ModeResult");
 			Add<ContinueFilter>(Child(mode.continueWindow.window, "continueFilter"));
 
-			mode.buyItemWindow = StageWindow(root, "buyItemWindow", 0f, null, null);
-			StageButton(mode.buyItemWindow.window, "buyButton", root, "BuySkill");
-			var cancel = StageButton(mode.buyItemWindow.window, "buyCancelButton", root, "CloseMenu");
-			StageSend(cancel, mode.buyItemWindow.gameObject, "Close");
-			mode.freeSprite = Add<UISprite>(StageButton(root, "freeSkillButton", root, "FreeSkill"));
-			mode.searchSprite = Add<UISprite>(StageButton(root, "searchSkillButton", root, "SearchSkill"));
-			mode.timeSprite = Add<UISprite>(StageButton(root, "timeSkillButton", root, "TimeSkill"));
+			mode.buyItemWindow = Window(root, "buyItemWindow");
+			Button(mode.buyItemWindow.window, "buyButton", root, "BuySkill");
+			Send(Message(Child(mode.buyItemWindow.window, "buyCancelButton"), root, "CloseMenu"), mode.buyItemWindow.gameObject, "Close");
+			mode.freeSprite = Add<UISprite>(Button(root, "freeSkillButton", root, "FreeSkill"));
+			mode.searchSprite = Add<UISprite>(Button(root, "searchSkillButton", root, "SearchSkill"));
+			mode.timeSprite = Add<UISprite>(Button(root, "timeSkillButton", root, "TimeSkill"));
 
 			// The result: stars, level meter and end buttons; the window's open tween starts the stars.
 			GameObject result = Child(root, "resultWindow");
@@ -69,12 +71,12 @@ namespace Player
 			mode.resultWindow.window = window;
 			mode.starManager = Add<StarManager>(Child(window.gameObject, "starManager"));
 			for (int i = 1; i <= 3; i++) mode.starManager.starList.Add(Add<UISprite>(Child(mode.starManager.gameObject, "star" + i)));
-			mode.starManager.finishCallMethod = new CallMethod { sendObject = root, methodName = "EndLevelUpAnime" };
+			mode.starManager.finishCallMethod = Call(root, "EndLevelUpAnime");
 			mode.levelMeter = Add<LevelMeter>(Child(window.gameObject, "levelMeter"));
 			mode.levelMeter.notStart = true;
 			mode.levelMeter.gameObject.SetActive(false);
-			mode.retryButton = StageButton(window.gameObject, "retryButton", root, "Retry");
-			mode.retrySameButton = StageButton(window.gameObject, "retrySameButton", root, "RetrySameStage");
+			mode.retryButton = Button(window.gameObject, "retryButton", root, "Retry");
+			mode.retrySameButton = Button(window.gameObject, "retrySameButton", root, "RetrySameStage");
 			mode.dailyMissionRetryButton = Child(window.gameObject, "dailyMissionRetryButton");
 			Add<UnityAdsButtonDailyMission>(mode.dailyMissionRetryButton).stageModeManager = mode;
 			mode.dailyMissionRetryButton.SetActive(false);
@@ -82,31 +84,8 @@ namespace Player
 			result.SetActive(false);
 
 			mode.levelUpManager = Add<LevelUpManager>(Child(root, "levelUpManager"));
-			mode.levelUpManager.levelUpWindow = StageWindow(mode.levelUpManager.gameObject, "levelUpWindow", 0f, root, "CloseLevelUpAnime");
-			StageButton(mode.levelUpManager.levelUpWindow.window, "levelUpOkButton", mode.levelUpManager.gameObject, "Close");
-		}
-
-		static MessageWindow StageWindow(GameObject parent, string name, float autoClose, GameObject target, string method)
-		{
-			var window = Add<MessageWindow>(Child(parent, name));
-			window.window = Child(window.gameObject, "window");
-			window.autoCloseTime = autoClose;
-			if (target != null) window.closeFinishMethodList.Add(new CallMethod { sendObject = target, methodName = method });
-			return window;
-		}
-
-		/// <summary>A button as the scene wires it: a tap sends the method to the target.</summary>
-		static GameObject StageButton(GameObject parent, string name, GameObject target, string method)
-		{
-			GameObject button = Child(parent, name);
-			Add<TouchMessage>(button);
-			StageSend(button, target, method);
-			return button;
-		}
-
-		static void StageSend(GameObject button, GameObject target, string method)
-		{
-			button.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method });
+			mode.levelUpManager.levelUpWindow = Window(mode.levelUpManager.gameObject, "levelUpWindow", root, "CloseLevelUpAnime");
+			Button(mode.levelUpManager.levelUpWindow.window, "levelUpOkButton", mode.levelUpManager.gameObject, "Close");
 		}
 	}
 }

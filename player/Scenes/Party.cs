@@ -57,14 +57,5 @@ namespace Player
 			foreach(GameObject button in party.resultEndButtonList) button.SetActive(false);
 			result.SetActive(false);
 		}
-
-		// A MessageWindow whose closing sends method to target.
-		static MessageWindow Window(GameObject parent, string name, GameObject target, string method)
-		{
-			var window = Add<MessageWindow>(Child(parent, name));
-			window.window = Child(window.gameObject, "window");
-			window.closeFinishMethodList.Add(new CallMethod { sendObject = target, methodName = method });
-			return window;
-		}
 	}
 }

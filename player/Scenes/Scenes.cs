@@ -44,12 +44,71 @@ namespace Player
 			return EngineHost.AllObjects().Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
 		}
 
-		/// <summary>A MessageWindow on a new child, with its body as a child named "window".</summary>
-		static MessageWindow Window(GameObject parent, string name)
+		/// <summary>A MessageWindow on go, with its body as a child named "window".</summary>
+		static MessageWindow Window(GameObject go)
 		{
-			var window = Add<MessageWindow>(Child(parent, name));
-			window.window = Child(window.gameObject, "window");
+			GameObject body = Child(go, "window");
+			var window = Add<MessageWindow>(go);
+			window.window = body;
 			return window;
+		}
+
+		/// <summary>A MessageWindow on a new child named name; its closing sends method to target when one is given.</summary>
+		static MessageWindow Window(GameObject parent, string name, GameObject target = null, string method = null)
+		{
+			MessageWindow window = Window(Child(parent, name));
+			if (target != null) window.closeFinishMethodList.Add(Call(target, method));
+			return window;
+		}
+
+		/// <summary>A MessageWindow on a new child whose body starts hidden.</summary>
+		static MessageWindow ClosedWindow(GameObject parent, string name)
+		{
+			MessageWindow window = Window(parent, name);
+			window.window.SetActive(false);
+			return window;
+		}
+
+		static CallMethod Call(GameObject target, string method)
+		{
+			return new CallMethod() { sendObject = target, methodName = method };
+		}
+
+		/// <summary>A button wired to send method (with arg) to target when tapped.</summary>
+		static TouchMessage Message(GameObject button, GameObject target, string method, string arg = null)
+		{
+			return Send(Add<TouchMessage>(button), target, method, arg);
+		}
+
+		/// <summary>One more message the button sends when tapped.</summary>
+		static TouchMessage Send(TouchMessage message, GameObject target, string method, string arg = null)
+		{
+			message.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = arg });
+			return message;
+		}
+
+		/// <summary>A new child named name, a button that sends method (with arg) to target.</summary>
+		static GameObject Button(GameObject parent, string name, GameObject target, string method, string arg = null)
+		{
+			GameObject button = Child(parent, name);
+			Message(button, target, method, arg);
+			return button;
+		}
+
+		static GameObject Hidden(GameObject parent, string name)
+		{
+			GameObject go = Child(parent, name);
+			go.SetActive(false);
+			return go;
+		}
+
+		/// <summary>Sets a private [SerializeField] field (its own or a base class's), as the scene file does.</summary>
+		static void Set(object component, string field, object value)
+		{
+			System.Type t = component.GetType();
+			System.Reflection.FieldInfo f = null;
+			for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+			f.SetValue(component, value);
 		}
 	}
 }

@@ -34,13 +34,5 @@ namespace Player
 			reel.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
 			return reel;
 		}
-
-		// An NGUI button wired in the scene: a tap sends method to target.
-		static GameObject Button(GameObject parent, string name, GameObject target, string method)
-		{
-			GameObject button = Child(parent, name);
-			Add<TouchMessage>(button).sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method });
-			return button;
-		}
 	}
 }

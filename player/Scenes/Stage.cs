@@ -11,19 +11,16 @@ namespace Player
 			GameObject root = Root("StageModeManager");
 			var stage = Add<StageModeManager>(root);
 
-			stage.messageWindow = Add<MessageWindow>(Child(root, "messageWindow"));
-			stage.messageWindow.window = Child(stage.messageWindow.gameObject, "window");
+			stage.messageWindow = Window(root, "messageWindow");
 			Add<UpdateTimer>(Child(stage.messageWindow.window, "UpdateTimer"));
 
-			stage.betWindow = Add<MessageWindow>(Child(root, "betWindow"));
-			stage.betWindow.window = Child(stage.betWindow.gameObject, "window");
+			stage.betWindow = Window(root, "betWindow");
 			Button(stage.betWindow.window, "minusButton", root, "Minus");
 			Button(stage.betWindow.window, "plusButton", root, "Plus");
 			Button(stage.betWindow.window, "playButton", root, "Play");
 
 			stage.score = Add<Score>(Child(root, "score"));
-			stage.bingoLogo = Child(root, "bingoLogo");
-			stage.bingoLogo.SetActive(false);
+			stage.bingoLogo = Hidden(root, "bingoLogo");
 
 			GameObject card = Root("BlockManager");
 			stage.blockManager = Add<BlockManager>(card);

@@ -11,19 +11,17 @@ namespace Player
 		/// </summary>
 		public static void BuildChallengeMenu(GameObject parent)
 		{
-			GameObject menuObject = Child(parent, "ChallengeMenu");
-			var menu = Add<MessageWindow>(menuObject);
-			menu.window = Child(menuObject, "window");
+			MessageWindow menu = Window(parent, "ChallengeMenu");
 			menu.openFlag = ChallengeModeManager.playEnd;
 			menu.window.SetActive(menu.openFlag);
 
 			var info = Add<ChallengeInfo>(Child(menu.window, "ChallengeInfo"));
-			info.coinWindow = ChallengeWindow(menu.window, "coinWindow");
+			info.coinWindow = ClosedWindow(menu.window, "coinWindow");
 
 			var rankingbase = Add<ChallengeRankingIndex>(Child(info.gameObject, "rankingbase"));
-			rankingbase.profileWindow = ChallengeWindow(menu.window, "profileWindow");
+			rankingbase.profileWindow = ClosedWindow(menu.window, "profileWindow");
 			rankingbase.profile = Add<MyPage>(Child(rankingbase.profileWindow.window, "profile"));
-			rankingbase.errorWindow = ChallengeWindow(menu.window, "errorWindow");
+			rankingbase.errorWindow = ClosedWindow(menu.window, "errorWindow");
 			info.rankingbase = rankingbase;
 
 			var roulette = Add<ChallengeRoulette>(Child(menu.window, "ChallengeRoulette"));
@@ -31,20 +29,10 @@ namespace Player
 			roulette.animator.stateName = "Lottery_machine";
 			roulette.animator.stateLength = 2f;
 			roulette.animator.gameObject.SetActive(false);
-			roulette.button = Child(roulette.gameObject, "button");
-			roulette.button.SetActive(false);
-			roulette.filter = Child(roulette.gameObject, "filter");
-			roulette.filter.SetActive(false);
+			roulette.button = Hidden(roulette.gameObject, "button");
+			roulette.filter = Hidden(roulette.gameObject, "filter");
 			roulette.coinShopWindow = info.coinWindow;
 			info.roulette = roulette;
-		}
-
-		static MessageWindow ChallengeWindow(GameObject parent, string name)
-		{
-			var window = Add<MessageWindow>(Child(parent, name));
-			window.window = Child(window.gameObject, "window");
-			window.window.SetActive(false);
-			return window;
 		}
 	}
 }

@@ -28,10 +28,8 @@ namespace Player
 
 		static void PanelButton(GameObject go, GameObject panel)
 		{
-			var touch = Add<TouchMessage>(go);
-			touch.sendObjectActivate = true;
 			// Opening is the panel's activation; the managers fill themselves in OnEnable.
-			touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = panel, methodName = string.Empty });
+			Message(go, panel, string.Empty).sendObjectActivate = true;
 		}
 	}
 }

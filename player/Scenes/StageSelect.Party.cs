@@ -22,10 +22,8 @@ namespace Player
 			lobby.descriptionWindow = Window(go, "descriptionWindow");
 			// The window's open tween ends in OpenEnd: the weekly reward or the daily tickets.
 			Add<OpenSend>(lobby.descriptionWindow.window).Set(go, "OpenEnd");
-			lobby.rewardWindow = Window(go, "rewardWindow");
-			lobby.rewardWindow.closeFinishMethodList.Add(Call(go, "RewardClose"));
-			lobby.matchingWindow = Window(go, "matchingWindow");
-			lobby.matchingWindow.closeFinishMethodList.Add(Call(go, "PlayPartyGame"));
+			lobby.rewardWindow = Window(go, "rewardWindow", go, "RewardClose");
+			lobby.matchingWindow = Window(go, "matchingWindow", go, "PlayPartyGame");
 
 			lobby.selectCardWindow = Window(go, "selectCardWindow");
 			lobby.bingoCardFilter1 = Child(lobby.selectCardWindow.window, "bingoCardFilter1");
@@ -43,10 +41,8 @@ namespace Player
 			lobby.reward2 = Child(go, "reward2");
 			lobby.reward1.SetActive(false);
 			lobby.reward2.SetActive(false);
-			lobby.pinch_of_relegation = Child(go, "pinch_of_relegation");
-			lobby.pinch_of_relegation.SetActive(false);
-			lobby.partyLoginCheck = Child(go, "partyLoginCheck");
-			lobby.partyLoginCheck.SetActive(false);
+			lobby.pinch_of_relegation = Hidden(go, "pinch_of_relegation");
+			lobby.partyLoginCheck = Hidden(go, "partyLoginCheck");
 		}
 
 
@@ -62,11 +58,6 @@ namespace Player
 			shop.itemPack = Add<DiamondShopItem>(Child(go, "itemPack"));
 			shop.itemPack.coinShop = coinShop;
 			return shop;
-		}
-
-		static CallMethod Call(GameObject target, string method)
-		{
-			return new CallMethod() { sendObject = target, methodName = method };
 		}
 	}
 

@@ -125,8 +125,7 @@ namespace Player
 			roulette.targetBase = target;
 
 			// The prize: its window's close shrinks the wheel away (EndAnime, then EndFinish).
-			roulette.getItemWindow = Window(go, name + "GetItemWindow");
-			roulette.getItemWindow.closeFinishMethodList.Add(Call(go, "EndAnime"));
+			roulette.getItemWindow = Window(go, name + "GetItemWindow", go, "EndAnime");
 			roulette.getItemSprite = Add<UISprite>(Child(roulette.getItemWindow.window, name + "GetItemSprite"));
 			roulette.getItemNumLabel = Add<UILabel>(Child(roulette.getItemWindow.window, name + "GetItemNum"));
 			Message(Child(roulette.getItemWindow.window, name + "GetItemCloseButton"), roulette.getItemWindow.gameObject, "Close");
@@ -144,8 +143,7 @@ namespace Player
 			roulette.video_Button = Child(first, name + "VideoButton");
 			Add<UnityAdsButtonRoulet>(roulette.video_Button).rouletteManager = roulette;
 			roulette.close_Button = Child(first, name + "VideoCloseButton");
-			Message(roulette.close_Button, roulette.getItemWindowfirst.gameObject, "Close")
-				.sendObjects.Add(new TouchMessage.SendObject { sendObject = go, methodName = "EnterItem" });
+			Send(Message(roulette.close_Button, roulette.getItemWindowfirst.gameObject, "Close"), go, "EnterItem");
 			return roulette;
 		}
 

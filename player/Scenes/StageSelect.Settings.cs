@@ -20,7 +20,7 @@ namespace Player
 
 			GameObject settingObject = Child(parent, "Setting");
 			var setting = Add<Setting>(settingObject);
-			setting.window = SettingsWindow(settingObject, "settingWindow");
+			setting.window = ClosedWindow(settingObject, "settingWindow");
 			setting.nameInputWindow = nameInput;
 			GameObject body = setting.window.window;
 			SettingsText(body, "title", "設定", "Settings", false);
@@ -73,8 +73,8 @@ namespace Player
 			setting.helpLabel = SettingsSprite(helpRow, "helpLabel", "");
 			SettingsButton(helpRow, "helpButton", help.gameObject, "OpenHelp");
 			GameObject contactRow = SettingsRow(setting, body, "contactRow", false);
-			SettingsSet(setting, "desLabel", Add<UILabel>(Child(contactRow, "desLabel")));
-			SettingsSet(setting, "contactIDLabel", Add<UILabel>(Child(contactRow, "contactIDLabel")));
+			Set(setting, "desLabel", Add<UILabel>(Child(contactRow, "desLabel")));
+			Set(setting, "contactIDLabel", Add<UILabel>(Child(contactRow, "contactIDLabel")));
 			SettingsButton(contactRow, "contactButton", contact.gameObject, "Open");
 			GameObject device = SettingsRow(setting, body, "deviceChangeRow", false);
 			setting.deviceChangeCodeTitleLabel = Add<UILabel>(Child(device, "deviceChangeCodeTitleLabel"));
@@ -93,9 +93,9 @@ namespace Player
 			// The LINE talk button: a share today within the limit gives a chance.
 			var line = Add<LineSendMessageButtonCustom>(Child(parent, "lineButton"));
 			line.message = "BINGOで遊びませんか？";
-			SettingsSet(line, "limit", 3);
+			Set(line, "limit", 3);
 			line.buttonLabel = Add<UILabel>(Child(line.gameObject, "buttonLabel"));
-			line.errorWindow = SettingsWindow(parent, "lineErrorWindow");
+			line.errorWindow = ClosedWindow(parent, "lineErrorWindow");
 			line.errorLabel = Add<UILabel>(Child(line.errorWindow.window, "errorLabel"));
 		}
 
@@ -103,7 +103,7 @@ namespace Player
 		{
 			GameObject go = Child(parent, "NameInputWindow");
 			var nameInput = Add<NameInputWindow>(go);
-			nameInput.window = SettingsWindow(go, "nameWindow");
+			nameInput.window = ClosedWindow(go, "nameWindow");
 			nameInput.catHelpManager = help;
 			GameObject body = nameInput.window.window;
 			nameInput.titleText = Add<UILabel>(Child(body, "titleText"));
@@ -120,8 +120,7 @@ namespace Player
 		{
 			GameObject go = Child(parent, "HelpManager");
 			var help = Add<HelpManager>(go);
-			help.helpPaper = Child(go, "helpPaper");
-			help.helpPaper.SetActive(false);
+			help.helpPaper = Hidden(go, "helpPaper");
 			GameObject paper = Child(help.helpPaper, "paper");
 			help.resourcesBytesLoader = Add<ResourcesBytesLoader>(paper);
 			help.resourcesBytesLoader.material = new Material();
@@ -147,36 +146,36 @@ namespace Player
 					spriteNameJp = pages[i] + "jp_", spriteNameEn = pages[i] + "en_", paperMax = pageCount[i],
 				});
 			}
-			SettingsSet(help, "tabColorOff", new Color(0.5f, 0.5f, 0.5f, 1f));
+			Set(help, "tabColorOff", new Color(0.5f, 0.5f, 0.5f, 1f));
 			return help;
 		}
 
 		static MessageWindow BuildContact(GameObject parent)
 		{
-			MessageWindow window = SettingsWindow(parent, "contactWindow");
+			MessageWindow window = ClosedWindow(parent, "contactWindow");
 			GameObject body = window.window;
 			var contact = Add<ContactManager>(Child(body, "ContactManager"));
 			var popupList = Add<UIPopupList>(Child(body, "popupList"));
-			SettingsSet(contact, "popupList", popupList);
-			SettingsSet(contact, "popupLabel", Add<UILabel>(Child(popupList.gameObject, "popupLabel")));
+			Set(contact, "popupList", popupList);
+			Set(contact, "popupLabel", Add<UILabel>(Child(popupList.gameObject, "popupLabel")));
 			var gmailInput = Add<UIInput>(Child(body, "gmailInput"));
 			gmailInput.label = Add<UILabel>(Child(gmailInput.gameObject, "gmailLabel"));
 			gmailInput.label.text = MainManager.Japanese(true) ? "例：etc@gmail.com" : "e.g.：etc@gmail.com";
-			SettingsSet(contact, "gmailInput", gmailInput);
-			SettingsSet(contact, "gmailLabel", gmailInput.label);
-			SettingsSet(contact, "desLabel", Add<UILabel>(Child(body, "desLabel")));
+			Set(contact, "gmailInput", gmailInput);
+			Set(contact, "gmailLabel", gmailInput.label);
+			Set(contact, "desLabel", Add<UILabel>(Child(body, "desLabel")));
 			var errorLabel = Add<UILabel>(Child(body, "errorLabel"));
-			SettingsSet(contact, "errorLabel", errorLabel);
-			SettingsSet(contact, "errorTween", Add<TweenScale>(errorLabel.gameObject));
+			Set(contact, "errorLabel", errorLabel);
+			Set(contact, "errorTween", Add<TweenScale>(errorLabel.gameObject));
 			GameObject yes = SettingsButton(body, "yesButton", contact.gameObject, "OpenMailer").gameObject;
-			SettingsSet(contact, "yesCollider", Add<BoxCollider>(yes));
+			Set(contact, "yesCollider", Add<BoxCollider>(yes));
 			SettingsButton(body, "closeButton", window.gameObject, "Close");
 			return window;
 		}
 
 		static void BuildMyPage(GameObject parent)
 		{
-			MessageWindow window = SettingsWindow(parent, "myPageWindow");
+			MessageWindow window = ClosedWindow(parent, "myPageWindow");
 			var myPage = Add<MyPage>(Child(window.window, "MyPage"));
 			myPage.myprofile = true;
 			SettingsProfile(myPage);
@@ -194,7 +193,7 @@ namespace Player
 				myPage.avatarIconList.Add(icon);
 			}
 			TouchMessage open = SettingsButton(parent, "myPageButton", window.gameObject, "Open");
-			open.sendObjects.Add(new TouchMessage.SendObject { sendObject = myPage.gameObject, methodName = "OpenMypage" });
+			Send(open, myPage.gameObject, "OpenMypage");
 			SettingsButton(window.window, "closeButton", window.gameObject, "Close");
 		}
 
@@ -206,20 +205,20 @@ namespace Player
 		{
 			GameObject go = Child(parent, "GroupManager");
 			var group = Add<GroupManager>(go);
-			MessageWindow window = SettingsWindow(parent, "groupWindow");
+			MessageWindow window = ClosedWindow(parent, "groupWindow");
 			GameObject button = SettingsButton(parent, "groupButton", window.gameObject, "Open").gameObject;
-			SettingsSet(group, "buttonObj", button);
-			SettingsSet(group, "timeLimit", Add<UILabel>(Child(button, "timeLimit")));
-			SettingsSet(group, "timeLimit2", Add<UILabel>(Child(window.window, "timeLimit2")));
-			SettingsSet(group, "notparticipathong", Add<UILabel>(Child(window.window, "notparticipathong")));
+			Set(group, "buttonObj", button);
+			Set(group, "timeLimit", Add<UILabel>(Child(button, "timeLimit")));
+			Set(group, "timeLimit2", Add<UILabel>(Child(window.window, "timeLimit2")));
+			Set(group, "notparticipathong", Add<UILabel>(Child(window.window, "notparticipathong")));
 			var panel = Add<UIPanel>(Child(window.window, "dragPanel"));
-			SettingsSet(group, "dragPanel", panel);
+			Set(group, "dragPanel", panel);
 
-			MessageWindow profileWindow = SettingsWindow(parent, "profileWindow");
+			MessageWindow profileWindow = ClosedWindow(parent, "profileWindow");
 			var profile = Add<MyPage>(Child(profileWindow.window, "profile"));
 			SettingsProfile(profile);
 			SettingsButton(profileWindow.window, "closeButton", profileWindow.gameObject, "Close");
-			MessageWindow errorWindow = SettingsWindow(parent, "profileErrorWindow");
+			MessageWindow errorWindow = ClosedWindow(parent, "profileErrorWindow");
 
 			var row = Add<GroupRankingIndex>(Child(panel.gameObject, "rankingbase"));
 			row.avatarIcon = Add<UISprite>(Child(row.gameObject, "avatarIcon"));
@@ -228,13 +227,12 @@ namespace Player
 			row.rankingLabel = Add<UILabel>(Child(row.gameObject, "rankingLabel"));
 			row.sheetLabel = Add<UILabel>(Child(row.gameObject, "sheetLabel"));
 			row.timeLabel = Add<UILabel>(Child(row.gameObject, "timeLabel"));
-			row.myFrame = Child(row.gameObject, "myFrame");
-			row.myFrame.SetActive(false);
+			row.myFrame = Hidden(row.gameObject, "myFrame");
 			row.profile = profile;
 			row.profileWindow = profileWindow;
 			row.errorWindow = errorWindow;
 			SettingsButton(row.gameObject, null, row.gameObject, "LoadProfile");
-			SettingsSet(group, "rankingbase", row);
+			Set(group, "rankingbase", row);
 		}
 
 		/// <summary>The profile's labels, in the window that shows it.</summary>
@@ -244,14 +242,6 @@ namespace Player
 			page.nationalFlag = Add<UISprite>(Child(page.gameObject, "nationalFlag"));
 			foreach (var f in typeof(MyPage).GetFields())
 				if (f.FieldType == typeof(UILabel)) f.SetValue(page, Add<UILabel>(Child(page.gameObject, f.Name)));
-		}
-
-		static MessageWindow SettingsWindow(GameObject parent, string name)
-		{
-			var window = Add<MessageWindow>(Child(parent, name));
-			window.window = Child(window.gameObject, "window");
-			window.window.SetActive(false);
-			return window;
 		}
 
 		/// <summary>One row of the list, placed below the row before it.</summary>
@@ -291,18 +281,7 @@ namespace Player
 		{
 			GameObject button = name == null ? parent : Child(parent, name);
 			Add<BoxCollider>(button);
-			var message = Add<TouchMessage>(button);
-			message.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method });
-			return message;
-		}
-
-		/// <summary>Sets a private [SerializeField] field, as the scene file does.</summary>
-		static void SettingsSet(object component, string field, object value)
-		{
-			System.Type t = component.GetType();
-			System.Reflection.FieldInfo f = null;
-			for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			f.SetValue(component, value);
+			return Message(button, target, method);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // The host's part: the header's shops on the map (coin shop, diamond shop with VIP passes and tickets, the buy window, the item-pack sale).
 using System.Collections.Generic;
-using System.Reflection;
 using Cross.Android;
 using UnityEngine;
 
@@ -21,13 +20,13 @@ namespace Player
 
 			MessageWindow coinShopWindow = Window(go, "coinShopWindow");
 			MessageWindow diamondShopWindow = Window(go, "diamondShopWindow");
-			GameObject plusButton = ShopButton(go, "plusButton", diamondShopWindow.gameObject, "Open", null);
-			GameObject coinButton = ShopButton(go, "coinButton", coinShopWindow.gameObject, "Open", null);
+			GameObject plusButton = Button(go, "plusButton", diamondShopWindow.gameObject, "Open");
+			GameObject coinButton = Button(go, "coinButton", coinShopWindow.gameObject, "Open");
 
 			// Coin shop: the template row is copied once per pack; a row's button sends BuyCoin to its row.
 			var coinShop = Add<CoinShop>(Child(coinShopWindow.window, "CoinShop"));
 			coinShop.CoinShopItemBase = ShopRow(coinShop.gameObject, "CoinShopItemBase", coinShop);
-			ShopButton(coinShop.CoinShopItemBase.gameObject, "button", coinShop.CoinShopItemBase.gameObject, "BuyCoin", null);
+			Button(coinShop.CoinShopItemBase.gameObject, "button", coinShop.CoinShopItemBase.gameObject, "BuyCoin");
 			coinShop.buySuccessWindow = Window(coinShop.gameObject, "buySuccessWindow");
 			coinShop.buySuccessWindow.textMesh = Add<UILabel>(Child(coinShop.buySuccessWindow.window, "text"));
 			coinShop.buySuccessWindow.autoCloseTime = 2f;
@@ -37,9 +36,9 @@ namespace Player
 			// Diamond shop: three tabs; each row's button is a store purchase of its product.
 			var diamondShop = Add<DiamondShop>(Child(diamondShopWindow.window, "DiamondShop"));
 			GameObject shop = diamondShop.gameObject;
-			ShopButton(shop, "diamondTab", shop, "OpenShop", "diamond");
-			ShopButton(shop, "vipTab", shop, "OpenShop", "vip");
-			ShopButton(shop, "ticketTab", shop, "OpenShop", "ticket");
+			Button(shop, "diamondTab", shop, "OpenShop", "diamond");
+			Button(shop, "vipTab", shop, "OpenShop", "vip");
+			Button(shop, "ticketTab", shop, "OpenShop", "ticket");
 			diamondShop.diamondObj = Child(shop, "diamondObj");
 			diamondShop.vipObj = Child(shop, "vipObj");
 			diamondShop.ticketObj = Child(shop, "ticketObj");
@@ -93,7 +92,7 @@ namespace Player
 			buyDiamondWindow.facebookButtonLabel = Add<UILabel>(Child(buyDiamondWindow.faceBookButton, "facebookButtonLabel"));
 			buyDiamondWindow.plusButton = plusButton;
 			buyDiamondWindow.coinButton = coinButton;
-			ShopButton(buyWindow.window, "noButton", buyWindow.gameObject, "Close", null);
+			Button(buyWindow.window, "noButton", buyWindow.gameObject, "Close");
 
 			var lifePointBuyButton = Add<BuyDiamondButton>(Child(go, "lifePointBuyButton"));
 			lifePointBuyButton.itemType = BuyDiamondButton.ItemType.LifeUp;
@@ -102,27 +101,18 @@ namespace Player
 			// The item-pack sale: layout k shows k items; its button is a store purchase of the sale's product.
 			var itemPackManager = Add<ItemPackManager>(Child(go, "ItemPackManager"));
 			MessageWindow saleWindow = Window(itemPackManager.gameObject, "window");
-			SetShopField(itemPackManager, "window", saleWindow);
-			SetShopField(itemPackManager, "billingController", Add<BillingControllerCustom>(Child(saleWindow.window, "buyButton")));
-			SetShopField(itemPackManager, "titleLabel", Add<UILabel>(Child(saleWindow.window, "titleLabel")));
-			SetShopField(itemPackManager, "pricebuttonLabel", Add<UILabel>(Child(saleWindow.window, "pricebuttonLabel")));
+			Set(itemPackManager, "window", saleWindow);
+			Set(itemPackManager, "billingController", Add<BillingControllerCustom>(Child(saleWindow.window, "buyButton")));
+			Set(itemPackManager, "titleLabel", Add<UILabel>(Child(saleWindow.window, "titleLabel")));
+			Set(itemPackManager, "pricebuttonLabel", Add<UILabel>(Child(saleWindow.window, "pricebuttonLabel")));
 			for (int k = 1; k <= 5; k++)
 			{
 				GameObject contents = Child(saleWindow.window, "contentsObject" + k);
 				var slots = new List<ItemContentsBase>();
 				for (int i = 1; i <= k; i++) slots.Add(Add<ItemContentsBase>(Child(contents, "item" + i)));
-				SetShopField(itemPackManager, "contentsObject" + k, contents);
-				SetShopField(itemPackManager, "contentsList" + k, slots);
+				Set(itemPackManager, "contentsObject" + k, contents);
+				Set(itemPackManager, "contentsList" + k, slots);
 			}
-		}
-
-		/// <summary>A button whose tap sends one message, as a TouchMessage wired in a scene does.</summary>
-		static GameObject ShopButton(GameObject parent, string name, GameObject target, string method, string param)
-		{
-			GameObject button = Child(parent, name);
-			var touch = Add<TouchMessage>(button);
-			touch.sendObjects.Add(new TouchMessage.SendObject() { sendObject = target, methodName = method, stringParam = param });
-			return button;
 		}
 
 		/// <summary>
@@ -156,13 +146,8 @@ namespace Player
 		static GameObject ShopTapjoyButton(GameObject parent, string name, DiamondShop.TapjoyPlace place)
 		{
 			GameObject button = Child(parent, name);
-			SetShopField(Add<TapjoyShowOfferButton>(button), "tapjoyPlace", place);
+			Set(Add<TapjoyShowOfferButton>(button), "tapjoyPlace", place);
 			return button;
-		}
-
-		static void SetShopField(object target, string name, object value)
-		{
-			target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 		}
 	}
 }

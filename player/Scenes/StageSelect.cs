@@ -57,17 +57,16 @@ namespace Player
 			BuildPartyLobby(root);
 			// The battle window: 1 to 4 cards paid here, then the connect window's end loads Battle.
 			Message(Child(root, "battleButton"), root, "OpenBattle");
-			manager.battleWindow = Window(Child(root, "battleWindow"));
+			manager.battleWindow = Window(root, "battleWindow");
 			for (int i = 1; i <= 4; i++) Message(Child(manager.battleWindow.window, "battleCard" + i), root, "PlayBattle", i.ToString());
 			Message(Child(manager.battleWindow.window, "battleCloseButton"), manager.battleWindow.gameObject, "Close");
-			manager.connectWindow = Window(Child(root, "connectWindow"));
-			manager.connectWindow.closeFinishMethodList.Add(new CallMethod { sendObject = root, methodName = "SceneBattle" });
+			manager.connectWindow = Window(root, "connectWindow", root, "SceneBattle");
 			BuildAds(root);
 			BuildRewards(root);
 
 			// The ready window: goals (stars), the board preview, the treasure, the double card and Play.
-			GameObject ready = Child(root, "readyWindow");
-			manager.readyWindow = Window(ready);
+			manager.readyWindow = Window(root, "readyWindow");
+			GameObject ready = manager.readyWindow.gameObject;
 			Transform body = manager.readyWindow.window.transform;
 			Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 			var stars = new List<UISprite>();
@@ -118,15 +117,6 @@ namespace Player
 			Message(difficultButton, header.gameObject, "SetDifficultWorld").nextSceneName = "StageSelect000";
 		}
 
-		/// <summary>A MessageWindow on go, with its body as a child named "window".</summary>
-		static MessageWindow Window(GameObject go)
-		{
-			GameObject body = Child(go, "window");
-			var window = Add<MessageWindow>(go);
-			window.window = body;
-			return window;
-		}
-
 		static StageItem Item(GameObject parent, string name, BuyDiamondButton.ItemType type, StageSelectManager manager)
 		{
 			var item = Add<StageItem>(Child(parent, name));
@@ -147,27 +137,12 @@ namespace Player
 			return button;
 		}
 
-		/// <summary>A button wired to send method to target when tapped.</summary>
-		static TouchMessage Message(GameObject button, GameObject target, string method, string arg = null)
-		{
-			var message = Add<TouchMessage>(button);
-			message.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = arg });
-			return message;
-		}
-
 		static GameObject PageButton(GameObject root, string name, string method)
 		{
 			GameObject button = Child(root, name);
 			Add<BoxCollider>(button);
 			Message(button, root, method).nextSceneName = "StageSelect000";
 			return button;
-		}
-
-		static GameObject Hidden(GameObject parent, string name)
-		{
-			GameObject go = Child(parent, name);
-			go.SetActive(false);
-			return go;
 		}
 
 		/// <summary>A reference the scene file leaves empty (a destroyed object reads as null, and the
@@ -178,12 +153,6 @@ namespace Player
 			T c = go.AddComponent<T>();
 			Object.DestroyImmediate(go);
 			return c;
-		}
-
-		/// <summary>Sets a private [SerializeField] field, as the scene file does.</summary>
-		static void Set(object component, string field, object value)
-		{
-			component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
 		}
 	}
 }
