@@ -23,9 +23,7 @@ public partial class GameServer
 
 		// Service.cs, MainManager
 		handlers["user/updateUserStatus"] = UpdateUserStatus;
-		handlers["user/loadUserStatusJewel12b"] = LoadUserStatus;
-		handlers["user/loadUserStatusJewel12c"] = LoadUserStatus;
-		handlers["user/loadUserStatusJewel12d"] = LoadUserStatus;
+		handlers["user/loadUserStatusJewel12d"] = r => StatusJson(GetPlayer(r.DeviceId));
 		handlers["device/loadChangeCode"] = LoadChangeCode;
 		handlers["device/executeDeviceChange"] = ExecuteDeviceChange;
 
@@ -41,15 +39,11 @@ public partial class GameServer
 		handlers["user/UpdateHardStar"] = UpdateHardStar;
 
 		handlers["battle/updateUserScore2"] = UpdateUserScore;
-		handlers["battle/loadUserRank2"] = r => UserRank(GetPlayer(r.DeviceId), "c" + r.Int("category_id", 3));
-		handlers["battle/loadRankingList"] = LoadRankingList;
 		handlers["battle/insertUserScore"] = InsertUserScore;
 
 		handlers["battle_3/loadEventInfo2"] = LoadChallengeInfo;
-		handlers["battle_3/loadEventUserRank"] = LoadChallengeUserRank;
 		handlers["battle_3/insertUserScore"] = InsertChallengeScore;
 		handlers["battle_3/getReward"] = r => Rewarded(GetPlayer(r.DeviceId).challenge, WeekId(Now()) - 1);
-		handlers["battle_3/loadDateTime"] = r => Obj("result", true, "serverTime", Now().ToString("yyyy-MM-dd HH:mm:ss"), "eof", true);
 
 		handlers["party/loadPartyInfo"] = LoadPartyInfo;
 		handlers["party/getreward"] = PartyGetReward;
@@ -62,7 +56,7 @@ public partial class GameServer
 		handlers["group/UpdateUserData"] = GroupUserData;
 		handlers["group/updateUserDataPoint"] = GroupPoint;
 
-		foreach (string path in new string[] { "history/insertUserLogin", "history/insertUserAction", "history/insertUserAction_2", "history/insertUserAction2", "history/insertUserAction2_2", "history/insertUserPurchase", "history/insertUserItems", "history/insertCommonHistory", "history/addStageHistoryPlay", "history/updateStageHistoryContinue", "history/updateUserDailyHistory", "facebook/insertFacebook" }) {
+		foreach (string path in new string[] { "history/insertUserAction", "history/insertUserAction_2", "history/insertUserAction2_2", "history/insertUserItems", "history/insertCommonHistory", "history/addStageHistoryPlay", "history/updateStageHistoryContinue", "history/updateUserDailyHistory", "facebook/insertFacebook" }) {
 			handlers[path] = InsertHistory;
 		}
 		handlers["billing/reflectPurchase"] = ReflectPurchase;
@@ -145,11 +139,6 @@ public partial class GameServer
 		return o;
 	}
 
-	private JsonObject LoadUserStatus(Request r)
-	{
-		return StatusJson(GetPlayer(r.DeviceId));
-	}
-
 	/// <summary>
 	/// DeviceChangeCode.ChangeCode: a nine-digit code valid for seven days, with the invitation id it goes with.
 	/// </summary>
@@ -220,14 +209,12 @@ public partial class GameServer
 		o["rival_event_id"] = p.rivalEventId;
 
 		int lastWeek = WeekId(Now()) - 1;
-		EventEntry c = Entry(p.challenge, p, lastWeek, 25, false);
-		bool challenge = c != null && !c.rewarded && c.point > 0;
-		o["challenge_oldUserRank"] = challenge ? RankOf(Ranking(x => x.challenge, lastWeek, 25), p) : -1;
-		o["challenge_oldUserPoint"] = challenge ? c.point : -1;
+		int challengeRank = UnrewardedRank(x => x.challenge, p, lastWeek, 25);
+		o["challenge_oldUserRank"] = challengeRank > 0 ? challengeRank : -1;
+		o["challenge_oldUserPoint"] = challengeRank > 0 ? p.challenge[lastWeek].point : -1;
 
-		EventEntry g = Entry(p.group, p, lastWeek, 30, false);
-		int groupRank = g != null && !g.rewarded && g.point > 0 ? RankOf(Ranking(x => x.group, lastWeek, 30), p) : -1;
-		o["group_oldUserRank"] = groupRank;
+		int groupRank = UnrewardedRank(x => x.group, p, lastWeek, 30);
+		o["group_oldUserRank"] = groupRank > 0 ? groupRank : -1;
 		o["group_incentive"] = GroupIncentive(groupRank);
 		return o;
 	}
@@ -359,8 +346,6 @@ public partial class GameServer
 	{
 		Player p = GetPlayer(r.DeviceId);
 		p.hardStar = r.Int("star");
-		p.starData = r.Get("star_data");
-		p.starData2 = r.Get("star_data2");
 		return Obj("result", true, "star", p.hardStar, "eof", true);
 	}
 
@@ -402,26 +387,12 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Top 100 of a score category, with the asking player's own row.
-	/// </summary>
-	private JsonObject LoadRankingList(Request r)
-	{
-		Player p = GetPlayer(r.DeviceId);
-		string key = "c" + r.Int("category_id", 3);
-		List<Player> ranking = ScoreRanking(key);
-		return Obj("selfRankDto", RankRow(p, ranking.IndexOf(p) + 1, Score(p, key), Score(p, key + "_2")),
-			"eventRankList", Node(ranking.Take(100).Select((x, i) => RankRow(x, i + 1, Score(x, key), Score(x, key + "_2")))), "eof", true);
-	}
-
-	/// <summary>
 	/// The older slot/bet screens' score: user_value01 is the current point total.
 	/// </summary>
 	private JsonObject InsertUserScore(Request r)
 	{
 		Player p = GetPlayer(r.DeviceId);
 		p.scores["point"] = r.Int("user_value01");
-		p.scores["bets"] = Score(p, "bets") + r.Int("user_value04");
-		p.scores["games"] = Score(p, "games") + r.Int("user_value03");
 		return Obj("result", true, "userRank", ScoreRanking("point").IndexOf(p) + 1, "eof", true);
 	}
 
@@ -454,9 +425,7 @@ public partial class GameServer
 
 		int rank = RankOf(ranking, p);
 		EventEntry mine = Entry(p.challenge, p, week, 25, false);
-		int lastWeek = week - 1;
-		EventEntry old = Entry(p.challenge, p, lastWeek, 25, false);
-		int oldRank = old != null && !old.rewarded && old.point > 0 ? RankOf(Ranking(x => x.challenge, lastWeek, 25), p) : 0;
+		int oldRank = UnrewardedRank(x => x.challenge, p, week - 1, 25);
 		if (mine != null || oldRank > 0) {
 			JsonObject self = RankRow(p, rank, mine != null ? mine.point : 0, mine != null ? mine.value2 : 0);
 			self["oldUserRank"] = oldRank;
@@ -471,19 +440,6 @@ public partial class GameServer
 			o["rivalBedId"] = 1;
 		}
 		return o;
-	}
-
-	/// <summary>
-	/// ChallengeInfo.RankListEvent for this week, or last week with last_week=1.
-	/// </summary>
-	private JsonObject LoadChallengeUserRank(Request r)
-	{
-		Player p = GetPlayer(r.DeviceId);
-		int week = WeekId(Now()) - (r.Int("last_week") == 1 ? 1 : 0);
-		List<KeyValuePair<Player, EventEntry>> ranking = Ranking(x => x.challenge, week, 25);
-		EventEntry mine = Entry(p.challenge, p, week, 25, false);
-		return Obj("selfRankDto", mine == null ? null : RankRow(p, RankOf(ranking, p), mine.point, mine.value2),
-			"eventRankList", Node(ranking.Take(100).Select((x, i) => RankRow(x.Key, i + 1, x.Value.point, x.Value.value2))), "eof", true);
 	}
 
 	/// <summary>

@@ -47,8 +47,6 @@ public partial class GameServer
 		public Dictionary<string, string> status = new Dictionary<string, string>();
 		public string profile;
 		public int hardStar;
-		public string starData = string.Empty;
-		public string starData2 = string.Empty;
 		public Dictionary<string, int> scores = new Dictionary<string, int>();
 		public List<Present> presents = new List<Present>();
 		public List<Present> presentHistory = new List<Present>();
@@ -312,6 +310,15 @@ public partial class GameServer
 			}
 		}
 		return list.OrderByDescending(x => x.Value.point).ThenBy(x => x.Value.value2).ThenBy(x => x.Value.updated).ToList();
+	}
+
+	/// <summary>
+	/// The player's rank in that week while its reward is not yet taken; 0 when there is none.
+	/// </summary>
+	private int UnrewardedRank(Func<Player, Dictionary<int, EventEntry>> select, Player p, int week, int botScale)
+	{
+		EventEntry e = Entry(select(p), p, week, botScale, false);
+		return e != null && !e.rewarded && e.point > 0 ? RankOf(Ranking(select, week, botScale), p) : 0;
 	}
 
 	private static int RankOf(List<KeyValuePair<Player, EventEntry>> ranking, Player p)
