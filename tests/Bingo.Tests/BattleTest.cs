@@ -1,26 +1,11 @@
-using System;
 using Player;
 using UnityEngine;
 using Xunit;
 
 namespace Bingo.Tests
 {
-	public class BattleTest : GameTest
+	public class BattleTest : ServerTest
 	{
-		readonly GameServer server;
-
-		public BattleTest()
-		{
-			server = GameServer.Start(null);
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			server.Stop();
-		}
-
 		// The map's battle window: the cards are paid there, and the connect window's end loads Battle.
 		// The rivals open a cell every bingoSecond / 10 seconds (set after the map has read the server's).
 		// The coins are set once the map has given the day's login bonus.

@@ -5,22 +5,12 @@ using Xunit;
 
 namespace Bingo.Tests
 {
-	public class ChallengeTest : GameTest
+	public class ChallengeTest : ServerTest
 	{
-		readonly GameServer server;
-
 		public ChallengeTest()
 		{
-			server = GameServer.Start(null);
 			// A Wednesday: the event is open (Sunday is the records day).
 			server.Now = () => new DateTime(2024, 5, 15, 12, 0, 0);
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			server.Stop();
 		}
 
 		int Week { get { return server.WeekId(server.Now()); } }

@@ -6,15 +6,9 @@ using Xunit;
 
 namespace Bingo.Tests
 {
-	public class DeviceChangeTest : GameTest
+	public class DeviceChangeTest : ServerTest
 	{
-		readonly GameServer server = GameServer.Start(null);
 		readonly string newDataDir = Path.Combine(Path.GetTempPath(), "bingo-test-" + Guid.NewGuid().ToString("N"));
-
-		public DeviceChangeTest()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		}
 
 		/// <summary>The old phone: some progress, then the window's button saves it and shows a code.</summary>
 		DeviceChangeCode IssueCode()
@@ -90,8 +84,6 @@ namespace Bingo.Tests
 		public override void Dispose()
 		{
 			base.Dispose();
-			server.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 			try { Directory.Delete(newDataDir, true); } catch (IOException) { }
 		}
 	}

@@ -33,4 +33,22 @@ namespace Bingo.Tests
 			try { Directory.Delete(dataDir, true); } catch (IOException) { }
 		}
 	}
+
+	/// <summary>A game test with the server stand-in running and GAME_SERVER_URL pointing at it.</summary>
+	public abstract class ServerTest : GameTest
+	{
+		protected readonly GameServer server = GameServer.Start(null);
+
+		protected ServerTest()
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			server.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		}
+	}
 }

@@ -6,24 +6,14 @@ using Xunit;
 
 namespace Bingo.Tests
 {
-	public class PartyTest : GameTest
+	public class PartyTest : ServerTest
 	{
-		readonly GameServer server;
-
 		public PartyTest()
 		{
-			server = GameServer.Start(null);
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 			Boot();
 			Game.Wait(3f);
 			Game.Load("StageSelect000");
 			Game.Wait(1f);
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			server.Stop();
 		}
 
 		static NewPartyBattleInfoManager Lobby { get { return Game.Get<NewPartyBattleInfoManager>("NewPartyBattleInfoManager"); } }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -8,13 +7,10 @@ using Xunit;
 namespace Bingo.Tests
 {
 	/// <summary>The video buttons on the map and in the party battle, over the rewarded-video stand-in.</summary>
-	public class RewardedVideoTest : GameTest
+	public class RewardedVideoTest : ServerTest
 	{
-		readonly GameServer server = GameServer.Start(null);
-
 		public RewardedVideoTest()
 		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 			Boot();
 			Game.Wait(3f);
 			Game.Load("StageSelect000");
@@ -25,7 +21,6 @@ namespace Bingo.Tests
 		{
 			Advertisement.nextResult = ShowResult.Finished;
 			base.Dispose();
-			server.Stop();
 		}
 
 		static SaveData.Data Save { get { return SaveData.instance.data; } }

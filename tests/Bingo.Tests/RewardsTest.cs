@@ -8,22 +8,14 @@ using Xunit;
 namespace Bingo.Tests
 {
 	/// <summary>The rewards on the map: login bonus, last period's rewards, roulettes, rival chests, beginner missions, gifts, notices.</summary>
-	public class RewardsTest : GameTest
+	public class RewardsTest : ServerTest
 	{
-		readonly GameServer server = GameServer.Start(null);
 		DateTime today = new DateTime(2024, 5, 7, 10, 0, 0);
 
 		public RewardsTest()
 		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 			server.Now = () => today;
 			Boot();
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			server.Stop();
 		}
 
 		static SaveData.Data Save { get { return SaveData.instance.data; } }

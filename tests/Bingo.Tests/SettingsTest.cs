@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Player;
 using UnityEngine;
@@ -7,15 +6,8 @@ using Xunit;
 namespace Bingo.Tests
 {
 	/// <summary>The map's settings, name, help, contact, my page, group ranking, LINE button and back key.</summary>
-	public class SettingsTest : GameTest
+	public class SettingsTest : ServerTest
 	{
-		readonly GameServer server = GameServer.Start(null);
-
-		public SettingsTest()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		}
-
 		/// <summary>The map with its settings.</summary>
 		void Map(int stages = 0, bool japanese = false)
 		{
@@ -206,8 +198,6 @@ namespace Bingo.Tests
 			AndroidJavaClass.appsInstalled = true;
 			AndroidBackButtonCustom.NormalRankingFlag = false;
 			base.Dispose();
-			server.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using CF.Purchase;
 using Player;
@@ -8,13 +7,10 @@ using Xunit;
 namespace Bingo.Tests
 {
 	/// <summary>The header's shops, built under a temporary root as the map builds them under its header.</summary>
-	public class ShopsTest : GameTest
+	public class ShopsTest : ServerTest
 	{
-		readonly GameServer server = GameServer.Start(null);
-
 		public ShopsTest()
 		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 			Boot();
 			EngineHost.RegisterScene("ShopsTest", () => Scenes.BuildShops(null));
 			Game.Load("ShopsTest");
@@ -196,8 +192,6 @@ namespace Bingo.Tests
 		{
 			PurchaseManager.paid = false;
 			base.Dispose();
-			server.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		}
 	}
 }

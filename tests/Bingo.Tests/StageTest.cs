@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -6,22 +5,12 @@ using Xunit;
 
 namespace Bingo.Tests
 {
-	public class StageTest : GameTest
+	public class StageTest : ServerTest
 	{
-		readonly GameServer server;
-
 		public StageTest()
 		{
-			server = GameServer.Start(null);
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
 			Boot();
 			UnityEngine.Random.InitState(6);
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			server.Stop();
 		}
 
 		static NewStageModeManager Mode { get { return Game.Get<NewStageModeManager>("NewStageModeManager"); } }

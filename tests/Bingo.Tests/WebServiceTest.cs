@@ -1,4 +1,3 @@
-using System;
 using Cross.WebService;
 using Player;
 using UnityEngine;
@@ -6,21 +5,8 @@ using Xunit;
 
 namespace Bingo.Tests
 {
-	public class WebServiceTest : GameTest
+	public class WebServiceTest : ServerTest
 	{
-		readonly GameServer server = GameServer.Start(null);
-
-		public WebServiceTest()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-		}
-
-		public override void Dispose()
-		{
-			server.Stop();
-			base.Dispose();
-		}
-
 		[Fact]
 		public void RegisterThenLoginReturnsTheSameUser()
 		{
