@@ -10,7 +10,6 @@ using UnityEngine;
 public class BattleBlockManager : MonoBehaviour
 {
 	private const int Size = 5;
-	private const int BallMax = 75;
 
 	// The cards bought on the map for the next battle.
 	public static int BingoCardNum = 1;
@@ -30,7 +29,7 @@ public class BattleBlockManager : MonoBehaviour
 	public int selectBingoCardNum = 1;
 
 	// The call order; the first pushNum entries have been called.
-	public int[] ary2 = new int[BallMax];
+	public int[] ary2 = new int[BingoNumbers.BallMax];
 	public int pushNum;
 
 	// Each called number and the seconds since it was called.
@@ -61,17 +60,7 @@ public class BattleBlockManager : MonoBehaviour
 			blocksList.Add(Deal(bingoCardList[i]));
 		}
 
-		for (int i = 0; i < BallMax; i++)
-		{
-			ary2[i] = i + 1;
-		}
-		for (int i = BallMax - 1; i > 0; i--)
-		{
-			int j = Random.Range(0, i + 1);
-			int tmp = ary2[i];
-			ary2[i] = ary2[j];
-			ary2[j] = tmp;
-		}
+		ary2 = BingoNumbers.CallOrder();
 
 		SelectCard("1");
 	}
@@ -85,11 +74,7 @@ public class BattleBlockManager : MonoBehaviour
 		BattleBlock[] blocks = card.GetComponentsInChildren<BattleBlock>(true);
 		for (int x = 0; x < Size; x++)
 		{
-			List<int> numbers = new List<int>();
-			for (int n = 1; n <= 15; n++)
-			{
-				numbers.Add(x * 15 + n);
-			}
+			List<int> numbers = BingoNumbers.Column(x);
 			for (int y = 0; y < Size; y++)
 			{
 				BattleBlock block = blocks[y * Size + x];
@@ -102,9 +87,7 @@ public class BattleBlockManager : MonoBehaviour
 					block.name = "free";
 					continue;
 				}
-				int index = Random.Range(0, numbers.Count);
-				block.BlockNum = numbers[index];
-				numbers.RemoveAt(index);
+				block.BlockNum = numbers[y];
 				block.name = block.BlockNum.ToString();
 			}
 		}
@@ -144,7 +127,7 @@ public class BattleBlockManager : MonoBehaviour
 	/// </summary>
 	public void Push()
 	{
-		if (pushNum >= BallMax || stageModeManager.zanki <= 0)
+		if (pushNum >= BingoNumbers.BallMax || stageModeManager.zanki <= 0)
 		{
 			BattleModeManager.gameMode = BattleModeManager.GameMode.End;
 			return;

@@ -59,17 +59,11 @@ public class BlockManager : MonoBehaviour
 	{
 		for(int x = 0; x < 5; x++)
 		{
-			List<int> column = new List<int>();
-			for(int n = x * 15 + 1; n <= x * 15 + 15; n++)
-			{
-				column.Add(n);
-			}
+			List<int> column = BingoNumbers.Column(x);
 			for(int y = 0; y < 5; y++)
 			{
-				int pick = Random.Range(0, column.Count);
 				blocks[x, y] = new Cell();
-				blocks[x, y].number = column[pick];
-				column.RemoveAt(pick);
+				blocks[x, y].number = column[y];
 			}
 		}
 		blocks[2, 2].number = 0;

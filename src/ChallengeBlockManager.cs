@@ -24,8 +24,6 @@ public class ChallengeBlockManager : MonoBehaviour
 	public int[] ary2 = new int[0];
 	public int pushNum;
 
-	public const int ballMax = 75;
-
 	// Gimmicks a sheet deals: each can still be punched, so every line stays reachable.
 	static readonly ChallengeBlock.BlockType[] gimmickTypes = new ChallengeBlock.BlockType[] {
 		ChallengeBlock.BlockType.Double, ChallengeBlock.BlockType.Glass, ChallengeBlock.BlockType.Close,
@@ -60,16 +58,16 @@ public class ChallengeBlockManager : MonoBehaviour
 		stageModeManager.clearMath = 0;
 		stageModeManager.ballTimer = 0f;
 
-		ary2 = Shuffle(Range(1, ballMax)).ToArray();
+		ary2 = BingoNumbers.CallOrder();
 		pushNum = 0;
 		ballManager1.num = 0;
 		lineDone = new bool[12];
 
 		// Cells are picked in a random order: the free ones first, then the gimmicks.
-		List<int> order = Shuffle(Range(0, 25));
+		List<int> order = BingoNumbers.Shuffle(BingoNumbers.Range(0, 25));
 		for (int x = 0; x < 5; x++)
 		{
-			List<int> column = Shuffle(Range(x * 15 + 1, 15));
+			List<int> column = BingoNumbers.Shuffle(BingoNumbers.Range(x * 15 + 1, 15));
 			for (int y = 0; y < 5; y++)
 			{
 				ChallengeBlock block = blocks[y, x];
@@ -205,32 +203,10 @@ public class ChallengeBlockManager : MonoBehaviour
 		{
 			nums.Add(block.BlockNum);
 		}
-		nums = Shuffle(nums);
+		nums = BingoNumbers.Shuffle(nums);
 		for (int i = 0; i < open.Count; i++)
 		{
 			open[i].BlockNum = nums[i];
 		}
-	}
-
-	static List<int> Range(int start, int count)
-	{
-		List<int> list = new List<int>();
-		for (int i = 0; i < count; i++)
-		{
-			list.Add(start + i);
-		}
-		return list;
-	}
-
-	static List<int> Shuffle(List<int> list)
-	{
-		for (int i = list.Count - 1; i > 0; i--)
-		{
-			int j = Random.Range(0, i + 1);
-			int t = list[i];
-			list[i] = list[j];
-			list[j] = t;
-		}
-		return list;
 	}
 }

@@ -40,7 +40,6 @@ public class NewBlockManager : MonoBehaviour {
 	public string defaultBlocks = "000000000000f000000000000";
 	public int defaultLevel = 3;
 
-	private const int NumberMax = 75;
 
 	public bool TutorialFlg {
 		get { return WorldManager.worldMode == WorldManager.Mode.Tutorial; }
@@ -148,7 +147,7 @@ public class NewBlockManager : MonoBehaviour {
 	/// </summary>
 	void DealCard(NewBlock[,] card, string board, List<int> cardNumbers) {
 		for (int x = 0; x < 5; x++) {
-			List<int> column = Shuffle(Range(x * 15 + 1, 15));
+			List<int> column = BingoNumbers.Shuffle(BingoNumbers.Range(x * 15 + 1, 15));
 			for (int y = 0; y < 5; y++) {
 				NewBlock block = card[y, x];
 				char ch = board[y * 5 + x];
@@ -201,39 +200,21 @@ public class NewBlockManager : MonoBehaviour {
 		}
 	}
 
-	static List<int> Range(int from, int count) {
-		List<int> list = new List<int>();
-		for (int i = 0; i < count; i++) {
-			list.Add(from + i);
-		}
-		return list;
-	}
-
-	static List<int> Shuffle(List<int> list) {
-		for (int i = list.Count - 1; i > 0; i--) {
-			int j = Random.Range(0, i + 1);
-			int temp = list[i];
-			list[i] = list[j];
-			list[j] = temp;
-		}
-		return list;
-	}
-
 	/// <summary>
 	/// All 75 numbers. The stage's level sets how often a card number comes: every level-th ball
 	/// while card numbers remain, so a higher level is harder.
 	/// </summary>
 	static int[] MakeCallOrder(List<int> cardNumbers, int level) {
-		List<int> onCard = Shuffle(new List<int>(cardNumbers));
+		List<int> onCard = BingoNumbers.Shuffle(new List<int>(cardNumbers));
 		List<int> offCard = new List<int>();
-		for (int n = 1; n <= NumberMax; n++) {
+		for (int n = 1; n <= BingoNumbers.BallMax; n++) {
 			if (!cardNumbers.Contains(n)) {
 				offCard.Add(n);
 			}
 		}
-		Shuffle(offCard);
-		int[] order = new int[NumberMax];
-		for (int i = 0; i < NumberMax; i++) {
+		BingoNumbers.Shuffle(offCard);
+		int[] order = new int[BingoNumbers.BallMax];
+		for (int i = 0; i < BingoNumbers.BallMax; i++) {
 			List<int> from = (i % Mathf.Max(1, level) == 0 && onCard.Count > 0) || offCard.Count == 0 ? onCard : offCard;
 			order[i] = from[0];
 			from.RemoveAt(0);
@@ -378,7 +359,7 @@ public class NewBlockManager : MonoBehaviour {
 					numbers.Add(block.BlockNum);
 				}
 			}
-			Shuffle(numbers);
+			BingoNumbers.Shuffle(numbers);
 			for (int i = 0; i < closed.Count; i++) {
 				closed[i].BlockNum = numbers[i];
 				closed[i].gameObject.name = "Block" + numbers[i];

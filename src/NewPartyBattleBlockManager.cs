@@ -13,7 +13,6 @@ public class NewPartyBattleBlockManager : MonoBehaviour
 
 	// Seconds between two balls; the rivals' play is timed on the same pace.
 	public const float PushTime = 3.0f;
-	public const int BallMax = 75;
 	public const int CardSize = 5;
 
 	public NewPartyBattleModeManager stageModeManager;
@@ -37,7 +36,7 @@ public class NewPartyBattleBlockManager : MonoBehaviour
 
 	void Awake()
 	{
-		ary2 = NewCallOrder();
+		ary2 = BingoNumbers.CallOrder();
 		selectBingoCardNum = BingoCardNum;
 		for (int c = bingoCardList.Count - 1; c >= BingoCardNum; c--)
 		{
@@ -210,36 +209,13 @@ public class NewPartyBattleBlockManager : MonoBehaviour
 		int[,] card = new int[CardSize, CardSize];
 		for (int x = 0; x < CardSize; x++)
 		{
-			List<int> column = new List<int>();
-			for (int n = 1; n <= 15; n++)
-			{
-				column.Add(x * 15 + n);
-			}
+			List<int> column = BingoNumbers.Column(x);
 			for (int y = 0; y < CardSize; y++)
 			{
-				int pick = Random.Range(0, column.Count);
-				card[y, x] = column[pick];
-				column.RemoveAt(pick);
+				card[y, x] = column[y];
 			}
 		}
 		card[CardSize / 2, CardSize / 2] = 0;
 		return card;
-	}
-
-	public static int[] NewCallOrder()
-	{
-		int[] order = new int[BallMax];
-		for (int i = 0; i < BallMax; i++)
-		{
-			order[i] = i + 1;
-		}
-		for (int i = BallMax - 1; i > 0; i--)
-		{
-			int j = Random.Range(0, i + 1);
-			int t = order[i];
-			order[i] = order[j];
-			order[j] = t;
-		}
-		return order;
 	}
 }

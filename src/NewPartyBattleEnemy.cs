@@ -24,7 +24,7 @@ public class NewPartyBattleEnemy
 		this.name = name;
 		this.avatar = avatar;
 		int[,] card = NewPartyBattleBlockManager.NewCard();
-		int[] order = NewPartyBattleBlockManager.NewCallOrder();
+		int[] order = BingoNumbers.CallOrder();
 		int size = NewPartyBattleBlockManager.CardSize;
 		bool[,] open = new bool[size, size];
 		open[size / 2, size / 2] = true;

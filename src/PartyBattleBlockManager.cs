@@ -25,16 +25,10 @@ public class PartyBattleBlockManager : MonoBehaviour
 		{
 			for(int x = 0; x < 5; x++)
 			{
-				List<int> column = new List<int>();
-				for(int n = x * 15 + 1; n <= x * 15 + 15; n++)
-				{
-					column.Add(n);
-				}
+				List<int> column = BingoNumbers.Column(x);
 				for(int y = 0; y < 5; y++)
 				{
-					int pick = Random.Range(0, column.Count);
-					numbers[x * 5 + y] = column[pick];
-					column.RemoveAt(pick);
+					numbers[x * 5 + y] = column[y];
 				}
 			}
 			numbers[12] = 0;
