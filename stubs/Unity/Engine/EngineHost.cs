@@ -95,7 +95,7 @@ namespace UnityEngine
 			mouseUp = false;
 		}
 
-		public static void EndOfFrame()
+		static void EndOfFrame()
 		{
 			foreach (var d in destroyQueue.ToArray())
 			{
@@ -303,7 +303,7 @@ namespace UnityEngine
 			try
 			{
 				object result = m.Invoke(mb, args);
-				if (result is IEnumerator routine) StartCoroutine(mb, routine, m.Name);
+				if (result is IEnumerator routine) StartCoroutine(mb, routine);
 			}
 			catch (TargetInvocationException e) { LogException(e.InnerException); }
 		}
@@ -320,7 +320,6 @@ namespace UnityEngine
 		{
 			public string methodName;
 			public float due;
-			public float repeat;
 		}
 
 		static void RunInvocations(MonoBehaviour mb)
@@ -328,17 +327,16 @@ namespace UnityEngine
 			foreach (Invocation inv in mb.invocations.ToArray())
 			{
 				if (inv.due > Time.time) continue;
-				if (inv.repeat > 0f) inv.due += inv.repeat;
-				else mb.invocations.Remove(inv);
+				mb.invocations.Remove(inv);
 				Invoke(mb, inv.methodName, null);
 			}
 		}
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
-			var co = new Coroutine(mb, routine, methodName);
+			var co = new Coroutine(mb, routine);
 			if (!Alive(mb))
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
@@ -371,7 +369,7 @@ namespace UnityEngine
 				return;
 			}
 			object y = co.routine.Current;
-			if (y is IEnumerator nested) y = StartCoroutine(co.owner, nested, null);
+			if (y is IEnumerator nested) y = StartCoroutine(co.owner, nested);
 			co.waitFor = y;
 			co.waitStart = Time.frameCount;
 		}

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; private set; }
 
@@ -17,14 +16,13 @@ namespace UnityEngine
 			deltaTime = EngineHost.FrameStep * timeScale;
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
-			realtimeSinceStartup += unscaledDeltaTime;
 			frameCount++;
 		}
 
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = timeSinceLevelLoad = 0f;
+			deltaTime = unscaledDeltaTime = time = timeSinceLevelLoad = 0f;
 		}
 	}
 }

@@ -83,7 +83,7 @@ public class iTween : MonoBehaviour
 		running = true;
 		// As in iTween, a tween that starts takes over from a running one of the same kind on this
 		// object; an exact repeat of that running one gives way to it instead.
-		foreach (iTween other in GetComponents<iTween>())
+		foreach (iTween other in gameObject.GetComponents<iTween>())
 		{
 			if (other == this || !other.running || other.stopped || other.type != type) continue;
 			if (SameArgs(other.args, args))
