@@ -5,18 +5,12 @@ namespace UnityEngine
 {
 	public static class ColorUtility
 	{
-		// Reads "#RGB", "#RGBA", "#RRGGBB" or "#RRGGBBAA".
+		// Reads "#RRGGBB" or "#RRGGBBAA".
 		public static bool TryParseHtmlString(string htmlString, out Color color)
 		{
 			color = new Color(0f, 0f, 0f, 1f);
 			if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
 			string hex = htmlString.Substring(1);
-			if (hex.Length == 3 || hex.Length == 4)
-			{
-				string wide = "";
-				foreach (char ch in hex) wide += new string(ch, 2);
-				hex = wide;
-			}
 			if (hex.Length != 6 && hex.Length != 8) return false;
 			if (!uint.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint value)) return false;
 			if (hex.Length == 6) value = (value << 8) | 0xFF;

@@ -1,19 +1,5 @@
 // Stand-in for the Unity engine's Rect (the engine is not available here).
 namespace UnityEngine
 {
-	public struct Rect
-	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
-
-		public Rect(float x, float y, float width, float height)
-		{
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
-	}
+	public struct Rect { }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
 		static string FindFile(string path)
 		{
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
-
 		internal TextAsset(byte[] bytes)
 		{
 			data = bytes;

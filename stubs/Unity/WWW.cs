@@ -16,7 +16,6 @@ namespace UnityEngine
 		byte[] body = new byte[0];
 		string failure;
 
-		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, WWWForm form)
 		{
@@ -44,7 +43,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public bool isDone { get { return done; } }
 		public string error { get { return done ? failure : null; } }
-		public byte[] bytes { get { return done ? body : new byte[0]; } }
 		public string text { get { return done ? Encoding.UTF8.GetString(body) : ""; } }
 
 		public override bool keepWaiting { get { return !done; } }
@@ -85,6 +83,5 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Java side of the game's Android plugin (the alert dialog, the LINE and Twitter apps): it prints what it is asked to show or share (Java is not available here).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,9 +7,6 @@ namespace UnityEngine
 	{
 		/// <summary>Whether the LINE and Twitter apps are on the device; a test may take them away.</summary>
 		public static bool appsInstalled = true;
-
-		/// <summary>Each share the apps were given, as "line: text" or "twitter: text".</summary>
-		public static readonly List<string> shared = new List<string>();
 
 		static readonly string[] known = { "com.obveza.utility.Dialog", "com.obveza.utility.Line", "com.obveza.utility.Twitter" };
 
@@ -51,7 +47,6 @@ namespace UnityEngine
 		// The app posts the text and hands back to the game, which hears it as UnitySendMessage(object, method, result).
 		static void Share(string app, object[] args)
 		{
-			shared.Add(app + ": " + args[0]);
 			Console.WriteLine("Share " + app + ": " + args[0]);
 			GameObject go = EngineHost.Find((string)args[1], true);
 			if (go != null) go.SendMessage((string)args[2], "success", SendMessageOptions.DontRequireReceiver);

@@ -9,7 +9,6 @@ namespace CF.User
 	public class UserInfo
 	{
 		public string GenerateId;
-		public int userId;
 	}
 
 	public class UserJson
@@ -92,7 +91,7 @@ namespace CF.User
 				JsonElement user = root.GetProperty("user");
 				return new UserJson
 				{
-					user = new UserInfo { GenerateId = user.GetProperty("GenerateId").GetString(), userId = user.GetProperty("userId").GetInt32() },
+					user = new UserInfo { GenerateId = user.GetProperty("GenerateId").GetString() },
 					serverDateTime = root.GetProperty("serverDateTime").GetString(),
 				};
 			}
