@@ -7,13 +7,10 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType { easeInOutCubic, easeOutBounce, easeInBounce, easeInBack, easeOutBack, linear }
 
-	public enum LoopType { none, loop, pingPong }
-
 	// "move", "scale" or "rotate".
 	public string type;
 	public float time = 1f;
 	public float delay;
-	public LoopType loopType = LoopType.none;
 
 	Hashtable args;
 	float elapsed;
@@ -37,11 +34,6 @@ public class iTween : MonoBehaviour
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, "scale"); }
 	public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, "rotate"); }
 
-	public static void Stop(GameObject target)
-	{
-		foreach (iTween tween in target.GetComponents<iTween>()) tween.Dispose();
-	}
-
 	static void Launch(GameObject target, Hashtable args, string type)
 	{
 		// The caller may change and reuse its table, so the tween keeps its own copy, with the
@@ -53,7 +45,6 @@ public class iTween : MonoBehaviour
 		tween.args = copy;
 		if (copy.Contains("time")) tween.time = Number(copy["time"]);
 		if (copy.Contains("delay")) tween.delay = Number(copy["delay"]);
-		if (copy.Contains("looptype")) tween.loopType = copy["looptype"] is LoopType l ? l : (LoopType)Enum.Parse(typeof(LoopType), copy["looptype"].ToString(), true);
 	}
 
 	static float Number(object value) { return Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture); }
@@ -66,15 +57,8 @@ public class iTween : MonoBehaviour
 		if (!stopped && running && elapsed >= delay + time)
 		{
 			Apply(target);
-			if (loopType != LoopType.none)
-			{
-				// A looping tween never ends: it stays at its end value until it is stopped.
-				running = false;
-				stopped = true;
-				return;
-			}
 			Dispose();
-			Send("oncomplete", "oncompletetarget", "oncompleteparams");
+			Send("oncomplete", "oncompletetarget");
 		}
 	}
 
@@ -93,14 +77,7 @@ public class iTween : MonoBehaviour
 			}
 			other.Dispose();
 		}
-		Vector3 from = Current();
-		target = Target(from);
-		if (!args.Contains("time") && args.Contains("speed"))
-		{
-			float speed = Number(args["speed"]);
-			time = speed > 0f ? (target - from).magnitude / speed : 0f;
-		}
-		Send("onstart", "onstarttarget", "onstartparams");
+		target = Target(Current());
 	}
 
 	static bool SameArgs(Hashtable a, Hashtable b)
@@ -123,21 +100,12 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	// A whole-vector argument ("position", "scale", "rotation": a Vector3 or a Transform) wins;
+	// A whole-vector argument ("position", "scale", "rotation") wins;
 	// otherwise "x", "y", "z" replace those axes of the current value.
 	Vector3 Target(Vector3 from)
 	{
 		string whole = type == "move" ? "position" : type == "scale" ? "scale" : "rotation";
 		if (args[whole] is Vector3 v) return v;
-		if (args[whole] is Transform t)
-		{
-			switch (type)
-			{
-				case "move": return IsLocal ? t.localPosition : t.position;
-				case "scale": return t.localScale;
-				default: return IsLocal ? t.localEulerAngles : t.eulerAngles;
-			}
-		}
 		Vector3 to = from;
 		if (args.Contains("x")) to.x = Number(args["x"]);
 		if (args.Contains("y")) to.y = Number(args["y"]);
@@ -163,13 +131,13 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	void Send(string method, string targetKey, string paramsKey)
+	void Send(string method, string targetKey)
 	{
 		if (!(args[method] is string name)) return;
 		GameObject receiver = args[targetKey] as GameObject;
 		if (!args.Contains(targetKey)) receiver = gameObject;
 		if (receiver == null) return;
-		receiver.SendMessage(name, args[paramsKey], SendMessageOptions.DontRequireReceiver);
+		receiver.SendMessage(name, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void Dispose()
