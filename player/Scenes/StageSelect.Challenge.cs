@@ -21,7 +21,11 @@ namespace Player
 			var rankingbase = Add<ChallengeRankingIndex>(Child(info.gameObject, "rankingbase"));
 			rankingbase.profileWindow = ClosedWindow(menu.window, "profileWindow");
 			rankingbase.profile = Add<MyPage>(Child(rankingbase.profileWindow.window, "profile"));
+			SettingsProfile(rankingbase.profile);
+			SettingsButton(rankingbase.profileWindow.window, "closeButton", rankingbase.profileWindow.gameObject, "Close");
 			rankingbase.errorWindow = ClosedWindow(menu.window, "errorWindow");
+			// A row's tap loads that player's profile, as the group ranking's rows do.
+			SettingsButton(rankingbase.gameObject, null, rankingbase.gameObject, "LoadProfile");
 			info.rankingbase = rankingbase;
 
 			var roulette = Add<ChallengeRoulette>(Child(menu.window, "ChallengeRoulette"));
