@@ -157,7 +157,8 @@ namespace Player
 			var contact = Add<ContactManager>(Child(body, "ContactManager"));
 			var popupList = Add<UIPopupList>(Child(body, "popupList"));
 			Set(contact, "popupList", popupList);
-			Set(contact, "popupLabel", Add<UILabel>(Child(popupList.gameObject, "popupLabel")));
+			popupList.textLabel = Add<UILabel>(Child(popupList.gameObject, "popupLabel"));
+			Set(contact, "popupLabel", popupList.textLabel);
 			var gmailInput = Add<UIInput>(Child(body, "gmailInput"));
 			gmailInput.label = Add<UILabel>(Child(gmailInput.gameObject, "gmailLabel"));
 			gmailInput.label.text = MainManager.Japanese(true) ? "例：etc@gmail.com" : "e.g.：etc@gmail.com";
