@@ -9,6 +9,8 @@ namespace Player
 		{
 			Add<TitleManager>(Root("TitleManager"));
 			Add<TitleAdOpner>(Root("TitleAdOpner"));
+			// The quit button asks in the device's dialog; its yes calls Positive on the button.
+			Add<Cross.Android.AndroidButtonDialogQuitCustom>(Root("quitButton"));
 		}
 	}
 }
