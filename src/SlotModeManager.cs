@@ -24,4 +24,13 @@ public class SlotModeManager : MonoBehaviour
 	{
 		noCoinWindow.SetActive(SaveData2.instance.data.point2 <= 0);
 	}
+
+	void Update()
+	{
+		// The last credit can go in play; the window's UpdateTimer2 loads Slot again once credits come back.
+		if(SaveData2.instance.data.point2 <= 0)
+		{
+			noCoinWindow.SetActive(true);
+		}
+	}
 }

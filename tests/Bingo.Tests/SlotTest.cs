@@ -59,6 +59,18 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
+		public void BettingTheLastCreditShowsTheNoCreditScreen()
+		{
+			Boot();
+			SaveData2.instance.data.point2 = 1;
+			Game.Load("Slot");
+			Assert.Null(Game.Find("noCoinWindow"));
+			Game.Tap("betButton");
+			Assert.Equal(0, SaveData2.instance.data.point2);
+			Assert.NotNull(Game.Find("noCoinWindow"));
+		}
+
+		[Fact]
 		public void WithoutCreditsTheTimerWaitsUntilCreditsComeBack()
 		{
 			Boot();
