@@ -7,7 +7,7 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The map's reward objects. Buttons as the scene wires them: loginBonusCloseButton,
+		/// The map's reward objects. Buttons as the scene wires them: loginBonusCloseButton, dailyMissionButton,
 		/// rouletteButton / rouletteStartButton (the daily spin), ticketRouletteButton /
 		/// ticketRouletteStartButton, rivalIcon, rival1-3, rivalMovieButton, missionButton, mission1-7,
 		/// giftButton, giftTab, recordTab, and each row's getButton.
@@ -45,6 +45,7 @@ namespace Player
 			bonus.continueLabel = Add<UILabel>(Child(body, "continueLabel"));
 			bonus.itemLabel = Add<UILabel>(Child(body, "itemLabel"));
 			bonus.dailyChallengeObj = Hidden(body, "dailyChallengeObj");
+			Button(bonus.dailyChallengeObj, "dailyMissionButton", root, "DailyMissionPlay");
 			bonus.itemPackManager = InScene<ItemPackManager>();
 
 			// One row of days, the day's cell copied from bonusBase.

@@ -143,6 +143,7 @@ public partial class GameServer
 		new object[] { 125, "", "battle coins 3 and 4", "", 30, 20, "", "", "", 0, 0 },
 		new object[] { 126, "", "bingo card price", "", 0, 50, "", "", "", 0, 0 },
 		new object[] { 127, "", "bingo seconds", "", 30, 300, "", "", "", 0, 0 },
+		new object[] { 145, "", "daily mission: on, from 2 to 3000 cleared stages", "", 1, 2, "3000", "", "", 0, 0 },
 		new object[] { 146, "", "vip bronze", "1day", 27, 1, "5", "10", "1", 0, 0 },
 		new object[] { 147, "", "vip silver", "3day", 24, 2, "10", "20", "1", 0, 0 },
 		new object[] { 148, "", "vip gold", "7day", 21, 3, "15", "30", "2", 0, 0 },

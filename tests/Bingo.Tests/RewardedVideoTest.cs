@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -20,6 +21,7 @@ namespace Bingo.Tests
 		public override void Dispose()
 		{
 			Advertisement.nextResult = ShowResult.Finished;
+			NewStageModeManager.dailyMission = NewStageModeManager.dailyMissionRetry = false;
 			base.Dispose();
 		}
 
@@ -114,6 +116,37 @@ namespace Bingo.Tests
 			Game.Tap("bonusUnityAds");
 			Game.Wait(2f);
 			Assert.Single(Histories("history/insertUserAction"));
+			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
+		/// <summary>
+		/// With the server's settings kept from the first day and two cleared stages, the next day's login bonus
+		/// offers the daily mission; it costs no life, and when it is lost its video restarts it, again without one.
+		/// </summary>
+		[Fact]
+		public void DailyMissionStartsFromTheLoginBonusAndItsVideoRestartsItWithoutALife()
+		{
+			Save.stageStars.AddRange(new[] { 3, 3 });
+			server.Now = () => DateTime.Now.AddDays(1);
+			Game.Load("StageSelect000");
+			Game.Wait(2f);
+			int lives = Save.chancePoint;
+			Assert.True(Game.Tap("dailyMissionButton"));
+			Game.Wait(3f);
+			Assert.Equal("NewStage", Game.Scene);
+			Assert.True(NewStageModeManager.dailyMission);
+			Assert.Equal(lives, Save.chancePoint);
+
+			for (int i = 0; i < 600 && NewStageModeManager.gameMode != NewStageModeManager.GameMode.End; i++) Game.Wait(0.5f);
+			Assert.True(Game.Tap("continueCloseButton"));
+			Game.Wait(5f);
+			Assert.True(Game.Tap("dailyMissionRetryButton"));
+			Game.Wait(3f);
+			Assert.Equal("NewStage", Game.Scene);
+			Assert.True(NewStageModeManager.dailyMissionRetry);
+			Assert.Null(Game.Find("resultWindow"));
+			Assert.Equal(lives, Save.chancePoint);
+			Assert.Equal("126", Histories("history/insertUserAction").Single().fields["action_category"]);
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 
