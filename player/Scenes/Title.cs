@@ -8,7 +8,8 @@ namespace Player
 		static void BuildTitle()
 		{
 			Add<TitleManager>(Root("TitleManager"));
-			Add<TitleAdOpner>(Root("TitleAdOpner"));
+			GameObject ad = Root("TitleAdOpner");
+			Add<TitleAdOpner>(ad).adController = Add<Cross.Android.Ad.AdController>(Child(ad, "adController"));
 		}
 	}
 }

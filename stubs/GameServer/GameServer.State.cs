@@ -136,6 +136,7 @@ public partial class GameServer
 	};
 	public readonly List<object[]> others = new List<object[]>()
 	{
+		new object[] { 108, "", "ad stage: ads once 1 stage is cleared", "", 2, 0, "", "", "", 0, 0 },
 		new object[] { 109, "", "event button", "", 1, 0, "", "", "", 0, 0 },
 		new object[] { 110, "", "weekly event button", "", 1, 0, "", "", "", 0, 0 },
 		new object[] { 111, "", "hard stage button", "", 1, 0, "", "", "", 0, 0 },
