@@ -260,7 +260,7 @@ public class MainManager : MonoBehaviour
 		Debug.Log("PlaySpecialAd : " + index);
 		if(specialAd != null)
 		{
-			specialAd.Show();
+			specialAd.Show(delegate(bool shown) { specialAd.Load(); });
 		}
 	}
 

@@ -17,6 +17,7 @@ namespace Player
 			sceneManager.fadeTime = 0.5f;
 
 			var mainManager = Add<MainManager>(Root("MainManager"));
+			mainManager.specialAd = Add<Cross.Android.Ad.AdController>(Child(mainManager.gameObject, "specialAd"));
 
 			GameObject db = Root("DBManagerBasic");
 			Add<DBManagerBasic>(db);
