@@ -18,6 +18,11 @@ namespace Player
 
 			var mainManager = Add<MainManager>(Root("MainManager"));
 			mainManager.specialAd = Add<Cross.Android.Ad.AdController>(Child(mainManager.gameObject, "specialAd"));
+			// The server's notices open in a small or a big window, as each notice's size says.
+			var info = Add<InfomationManager>(Child(mainManager.gameObject, "infomanager"));
+			Set(info, "smallWindow", NoticeWindow(info.gameObject, "smallWindow"));
+			Set(info, "bigWindow", NoticeWindow(info.gameObject, "bigWindow"));
+			mainManager.infomanager = info;
 
 			GameObject db = Root("DBManagerBasic");
 			Add<DBManagerBasic>(db);
@@ -51,6 +56,15 @@ namespace Player
 			Add<Cross.Android.Ad.AdController>(banner);
 			Add<BannerObject>(banner);
 			Object.DontDestroyOnLoad(banner);
+		}
+
+		static MessageWindow NoticeWindow(GameObject parent, string name)
+		{
+			MessageWindow window = Window(parent, name);
+			window.titleLabel = Add<UILabel>(Child(window.window, name + "Title"));
+			window.textMesh = Add<UILabel>(Child(window.window, name + "Text"));
+			Message(Child(window.window, name + "CloseButton"), window.gameObject, "Close");
+			return window;
 		}
 
 		static SimpleSQLManager Database(GameObject holder, string file)

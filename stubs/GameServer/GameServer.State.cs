@@ -108,7 +108,7 @@ public partial class GameServer
 	/// </summary>
 	public readonly List<Notice> notices = new List<Notice>()
 	{
-		new Notice() { id = 1, type = 3, condition = 0, size = 0, title_jp = "ようこそ", title_en = "Welcome", description_jp = "ビンゴを楽しんでね！", description_en = "Enjoy bingo!" },
+		new Notice() { id = 1, type = 3, condition = 0, size = 1, title_jp = "ようこそ", title_en = "Welcome", description_jp = "ビンゴを楽しんでね！", description_en = "Enjoy bingo!" },
 		new Notice() { id = 2, type = 1, condition = 0, size = 2, title_jp = "お知らせ", title_en = "News", description_jp = "今週のイベント開催中！", description_en = "This week's events are on!" },
 		new Notice() { id = 3, type = 2, condition = -1, size = 1, title_jp = "パーティー更新", title_en = "Party update", description_jp = "新しいパーティーが始まりました。", description_en = "A new party has started." },
 	};
