@@ -18,6 +18,7 @@ namespace Player
 
 			var mainManager = Add<MainManager>(Root("MainManager"));
 			mainManager.specialAd = Add<Cross.Android.Ad.AdController>(Child(mainManager.gameObject, "specialAd"));
+			mainManager.admobVideoManager = Add<AdmobVideoManager>(Child(mainManager.gameObject, "admobVideoManager"));
 			// The server's notices open in a small or a big window, as each notice's size says.
 			var info = Add<InfomationManager>(Child(mainManager.gameObject, "infomanager"));
 			Set(info, "smallWindow", NoticeWindow(info.gameObject, "smallWindow"));
