@@ -108,7 +108,7 @@ public partial class GameServer
 	/// </summary>
 	public readonly List<Notice> notices = new List<Notice>()
 	{
-		new Notice() { id = 1, type = 3, condition = 0, size = 0, title_jp = "ようこそ", title_en = "Welcome", description_jp = "ビンゴを楽しんでね！", description_en = "Enjoy bingo!" },
+		new Notice() { id = 1, type = 3, condition = 0, size = 1, title_jp = "ようこそ", title_en = "Welcome", description_jp = "ビンゴを楽しんでね！", description_en = "Enjoy bingo!" },
 		new Notice() { id = 2, type = 1, condition = 0, size = 2, title_jp = "お知らせ", title_en = "News", description_jp = "今週のイベント開催中！", description_en = "This week's events are on!" },
 		new Notice() { id = 3, type = 2, condition = -1, size = 1, title_jp = "パーティー更新", title_en = "Party update", description_jp = "新しいパーティーが始まりました。", description_en = "A new party has started." },
 	};
@@ -136,6 +136,7 @@ public partial class GameServer
 	};
 	public readonly List<object[]> others = new List<object[]>()
 	{
+		new object[] { 108, "", "ad stage: ads once 1 stage is cleared", "", 2, 0, "", "", "", 0, 0 },
 		new object[] { 109, "", "event button", "", 1, 0, "", "", "", 0, 0 },
 		new object[] { 110, "", "weekly event button", "", 1, 0, "", "", "", 0, 0 },
 		new object[] { 111, "", "hard stage button", "", 1, 0, "", "", "", 0, 0 },
@@ -143,6 +144,7 @@ public partial class GameServer
 		new object[] { 125, "", "battle coins 3 and 4", "", 30, 20, "", "", "", 0, 0 },
 		new object[] { 126, "", "bingo card price", "", 0, 50, "", "", "", 0, 0 },
 		new object[] { 127, "", "bingo seconds", "", 30, 300, "", "", "", 0, 0 },
+		new object[] { 145, "", "daily mission: on, from 2 to 3000 cleared stages", "", 1, 2, "3000", "", "", 0, 0 },
 		new object[] { 146, "", "vip bronze", "1day", 27, 1, "5", "10", "1", 0, 0 },
 		new object[] { 147, "", "vip silver", "3day", 24, 2, "10", "20", "1", 0, 0 },
 		new object[] { 148, "", "vip gold", "7day", 21, 3, "15", "30", "2", 0, 0 },
