@@ -22,7 +22,7 @@ namespace Player
 			select.cageManager = cage;
 			select.window = Window(select.gameObject, "window");
 			select.iconBase = CageIcon(select.window.window, cage);
-			CageLeaveEmpty(select.iconBase, "catSkillSelectWindow", "catSkillUnlockWindow");
+			LeaveEmpty(select.iconBase, "catSkillSelectWindow", "catSkillUnlockWindow");
 			select.catBuyButton = Add<Cross.Android.BillingControllerCustom>(Child(openBody, "catBuyButton"));
 			select.diamondButton = Add<BuyDiamondButton>(Child(openBody, "diamondButton"));
 			select.diamondButton.buyDiamondWindow = buyWindow;
@@ -71,35 +71,6 @@ namespace Player
 			var icon = Add<CatIcon>(Child(parent, "iconBase"));
 			icon.cageManager = cage;
 			return icon;
-		}
-
-		/// <summary>
-		/// References that the scene file leaves empty. The engine stand-in fills every empty
-		/// reference after the builder, so these are emptied again (and their new objects removed)
-		/// when the object wakes, before any Start.
-		/// </summary>
-		static void CageLeaveEmpty(Component target, params string[] fields)
-		{
-			var empty = Add<CageEmptyFields>(target.gameObject);
-			empty.target = target;
-			empty.fields = fields;
-		}
-
-		class CageEmptyFields : MonoBehaviour
-		{
-			internal Component target;
-			internal string[] fields;
-
-			void Awake()
-			{
-				foreach (string name in fields)
-				{
-					var field = target.GetType().GetField(name);
-					var value = field.GetValue(target) as Component;
-					if (value != null && value.transform.parent == target.transform) DestroyImmediate(value.gameObject);
-					field.SetValue(target, null);
-				}
-			}
 		}
 	}
 }

@@ -102,6 +102,36 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>
+		/// References that the scene file leaves empty unless the builder sets them. The engine stand-in
+		/// fills every empty reference after the builder, so the objects it made for these are removed
+		/// again when the object wakes, before any Start.
+		/// </summary>
+		static void LeaveEmpty(Component target, params string[] fields)
+		{
+			var empty = Add<EmptyFields>(target.gameObject);
+			empty.target = target;
+			empty.fields = fields;
+		}
+
+		class EmptyFields : MonoBehaviour
+		{
+			internal Component target;
+			internal string[] fields;
+
+			void Awake()
+			{
+				foreach (string name in fields)
+				{
+					var field = target.GetType().GetField(name);
+					var value = field.GetValue(target) as Component;
+					if (value == null || value.transform.parent != target.transform) continue;
+					DestroyImmediate(value.gameObject);
+					field.SetValue(target, null);
+				}
+			}
+		}
+
 		/// <summary>Sets a private [SerializeField] field (its own or a base class's), as the scene file does.</summary>
 		static void Set(object component, string field, object value)
 		{

@@ -14,10 +14,10 @@ namespace Player
 		{
 			GameObject go = Child(parent, "NewPartyBattleInfoManager");
 			var lobby = Add<NewPartyBattleInfoManager>(go);
-			// The map's shops when it has them.
+			// The header's shops: with no ticket the lobby opens the diamond shop on its tickets.
 			lobby.itemPackManager = InScene<ItemPackManager>();
-			lobby.diamondshopWindow = Window(go, "diamondshopWindow");
-			lobby.diamondshop = InScene<DiamondShop>() ?? Shop(lobby.diamondshopWindow.window);
+			lobby.diamondshopWindow = InScene<Header>().diamondShopWindow;
+			lobby.diamondshop = InScene<DiamondShop>();
 
 			lobby.descriptionWindow = Window(go, "descriptionWindow");
 			// The window's open tween ends in OpenEnd: the weekly reward or the daily tickets.
@@ -43,21 +43,6 @@ namespace Player
 			lobby.reward2.SetActive(false);
 			lobby.pinch_of_relegation = Hidden(go, "pinch_of_relegation");
 			lobby.partyLoginCheck = Hidden(go, "partyLoginCheck");
-		}
-
-
-		static DiamondShop Shop(GameObject parent)
-		{
-			GameObject go = Child(parent, "diamondshop");
-			var coinShop = Add<CoinShop>(Child(go, "coinShop"));
-			coinShop.CoinShopItemBase = Add<DiamondShopItem>(Child(coinShop.gameObject, "CoinShopItemBase"));
-			coinShop.CoinShopItemBase.coinShop = coinShop;
-			var shop = Add<DiamondShop>(go);
-			shop.diamondShopItemBase = Add<DiamondShopItem>(Child(go, "diamondShopItemBase"));
-			shop.diamondShopItemBase.coinShop = coinShop;
-			shop.itemPack = Add<DiamondShopItem>(Child(go, "itemPack"));
-			shop.itemPack.coinShop = coinShop;
-			return shop;
 		}
 	}
 

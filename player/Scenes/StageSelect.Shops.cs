@@ -8,20 +8,19 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The shops under parent (the header; one root "Shops" when null), named after the Header fields
-		/// that hold them: coinShopWindow (CoinShop inside), diamondShopWindow (DiamondShop inside, tabs
-		/// diamondTab/vipTab/ticketTab), lifePointBuyButton (a life for diamonds through buyDiamondWindow,
-		/// whose yesButton buys), the header's plusButton and coinButton that open the diamond and coin
-		/// shops, and ItemPackManager (the item-pack sale).
+		/// The header's shops, under it and in its fields: coinShopWindow (CoinShop inside), diamondShopWindow
+		/// (DiamondShop inside, tabs diamondTab/vipTab/ticketTab), lifePointBuyButton (a life for diamonds
+		/// through buyDiamondWindow, whose yesButton buys), the plusButton and coinButton that open the
+		/// diamond and coin shops through the header, and ItemPackManager (the item-pack sale).
 		/// </summary>
-		public static void BuildShops(GameObject parent)
+		static void BuildShops(Header header)
 		{
-			GameObject go = parent == null ? Root("Shops") : parent;
+			GameObject go = header.gameObject;
 
-			MessageWindow coinShopWindow = Window(go, "coinShopWindow");
-			MessageWindow diamondShopWindow = Window(go, "diamondShopWindow");
-			GameObject plusButton = Button(go, "plusButton", diamondShopWindow.gameObject, "Open");
-			GameObject coinButton = Button(go, "coinButton", coinShopWindow.gameObject, "Open");
+			MessageWindow coinShopWindow = header.coinShopWindow = Window(go, "coinShopWindow");
+			MessageWindow diamondShopWindow = header.diamondShopWindow = Window(go, "diamondShopWindow");
+			GameObject plusButton = Button(go, "plusButton", go, "OpenDiamondShopWindow");
+			GameObject coinButton = header.coinButton = Button(go, "coinButton", go, "OpenCoinShopWindow");
 
 			// Coin shop: the template row is copied once per pack; a row's button sends BuyCoin to its row.
 			var coinShop = Add<CoinShop>(Child(coinShopWindow.window, "CoinShop"));
@@ -94,9 +93,7 @@ namespace Player
 			buyDiamondWindow.coinButton = coinButton;
 			Button(buyWindow.window, "noButton", buyWindow.gameObject, "Close");
 
-			var lifePointBuyButton = Add<BuyDiamondButton>(Child(go, "lifePointBuyButton"));
-			lifePointBuyButton.itemType = BuyDiamondButton.ItemType.LifeUp;
-			lifePointBuyButton.buyDiamondWindow = buyDiamondWindow;
+			header.lifePointBuyButton = LifeButton(go, "lifePointBuyButton", buyDiamondWindow);
 
 			// The item-pack sale: layout k shows k items; its button is a store purchase of the sale's product.
 			var itemPackManager = Add<ItemPackManager>(Child(go, "ItemPackManager"));

@@ -17,11 +17,8 @@ namespace Player
 			manager.targetStageIcon = Empty<StageIcon>();
 			manager.stageIcon = Empty<StageIcon>();
 
-			var header = Add<Header>(Root("Header"));
+			Header header = BuildHeader();
 			Set(manager, "header", header);
-			// The header's go-home button: its tap loads the scene the header names (Cage).
-			header.sceneMoveButton = Child(header.gameObject, "sceneMoveButton");
-			header.SceneMoveButtonMessage = Add<TouchMessage>(header.sceneMoveButton);
 
 			// The window that opens on Play with no life left: the life purchase window.
 			GameObject noLife = Root("NoLifeWindow");
@@ -43,11 +40,9 @@ namespace Player
 			header.noLifeWindow = noLifeWindow;
 			manager.lifePointBuyButton = LifeButton(root, "lifePointBuyButton", noLifeBuy);
 
-			// The header's shops and the life purchase it opens.
-			BuildShops(header.gameObject);
-			header.coinShopWindow = header.transform.Find("coinShopWindow").GetComponent<MessageWindow>();
-			header.diamondShopWindow = header.transform.Find("diamondShopWindow").GetComponent<MessageWindow>();
-			header.lifePointBuyButton = header.transform.Find("lifePointBuyButton").GetComponent<BuyDiamondButton>();
+			// Short of diamonds, the map's buy windows and items open the header's diamond shop.
+			ShopButtons(noLifeBuy, header);
+			manager.diamondShopWindow = header.diamondShopWindow;
 			Set(manager, "itemPackManager", header.transform.Find("ItemPackManager").GetComponent<ItemPackManager>());
 			BuildSettings(root);
 			header.helpManager = root.transform.Find("HelpManager").GetComponent<HelpManager>();
@@ -88,6 +83,7 @@ namespace Player
 			GameObject itemWindow = Root("diamondItemInfoWindow");
 			manager.diamondItemInfoWindow = Add<BuyDiamondWindow>(itemWindow);
 			manager.diamondItemInfoWindow.window = Window(itemWindow);
+			ShopButtons(manager.diamondItemInfoWindow, header);
 			Set(manager, "doubleCard", Item(body.gameObject, "doubleCard", BuyDiamondButton.ItemType.DoubleCard, manager));
 			manager.rainbowBlock = Item(body.gameObject, "rainbowBlock", BuyDiamondButton.ItemType.Rainbow, manager);
 			manager.bombBlock = Item(body.gameObject, "bombBlock", BuyDiamondButton.ItemType.Bomb, manager);
@@ -135,6 +131,28 @@ namespace Player
 			button.itemType = BuyDiamondButton.ItemType.LifeUp;
 			button.buyDiamondWindow = window;
 			return button;
+		}
+
+		/// <summary>
+		/// The header of the map and the cage: the go-home button (go-out in the cage), whose scene the
+		/// header sets, and the shops. Only the map gives it a no-life window.
+		/// </summary>
+		public static Header BuildHeader()
+		{
+			var header = Add<Header>(Root("Header"));
+			header.sceneMoveButton = Child(header.gameObject, "sceneMoveButton");
+			header.SceneMoveButtonMessage = Add<TouchMessage>(header.sceneMoveButton);
+			BuildShops(header);
+			LeaveEmpty(header, "noLifeWindow");
+			return header;
+		}
+
+		/// <summary>A buy window short of diamonds or coins opens the header's shop, as the header's buttons do.</summary>
+		static void ShopButtons(BuyDiamondWindow window, Header header)
+		{
+			BuyDiamondWindow shop = header.lifePointBuyButton.buyDiamondWindow;
+			window.plusButton = shop.plusButton;
+			window.coinButton = shop.coinButton;
 		}
 
 		static GameObject PageButton(GameObject root, string name, string method)

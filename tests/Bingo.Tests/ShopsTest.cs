@@ -6,13 +6,13 @@ using Xunit;
 
 namespace Bingo.Tests
 {
-	/// <summary>The header's shops, built under a temporary root as the map builds them under its header.</summary>
+	/// <summary>The header's shops, built under a header of their own as the map and the cage build theirs.</summary>
 	public class ShopsTest : ServerTest
 	{
 		public ShopsTest()
 		{
 			Boot();
-			EngineHost.RegisterScene("ShopsTest", () => Scenes.BuildShops(null));
+			EngineHost.RegisterScene("ShopsTest", () => Scenes.BuildHeader());
 			Game.Load("ShopsTest");
 		}
 
@@ -33,6 +33,7 @@ namespace Bingo.Tests
 			Save.diamondPoint = diamonds;
 			Save.coinNum = 500;
 			Assert.True(Game.Tap("coinButton"));
+			Game.Wait(0.1f);
 			Assert.True(Game.Tap("CoinShopItem_3/button"));
 			Game.Wait(0.1f);
 
@@ -92,11 +93,37 @@ namespace Bingo.Tests
 			Assert.Equal(0, server.HistoryCount(Global.deviceId, "history/insertUserItems"));
 		}
 
+		/// <summary>On the map, the life purchase and the double card short of diamonds open the header's diamond shop.</summary>
+		[Fact]
+		public void MapShortOfDiamondsOpensTheHeadersDiamondShop()
+		{
+			Save.stageStars.Add(3);
+			Game.Load("StageSelect000");
+			Game.Wait(1f);
+			Save.diamondPoint = 4;
+			DiamondShop.DoubleCardType = 2;
+			PlayerPrefs.SetInt("FirstDoubleCardPlay", 1);
+			Game.Tap("StageIcon2");
+			Game.Wait(0.5f);
+			Assert.True(Game.Tap("doubleCard"));
+			Assert.True(IsOpen("Header/diamondShopWindow"));
+			Game.Send("Header/diamondShopWindow", "Close");
+
+			Save.chancePoint = 0;
+			Game.Tap("playButton");
+			Assert.True(Game.Tap("NoLifeWindow"));
+			Assert.True(IsOpen("Header/diamondShopWindow"));
+			Assert.True(Game.Find("DiamondShopItem_1/button").activeInHierarchy);
+			Assert.Equal(4, Save.diamondPoint);
+			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
 		[Fact]
 		public void StorePurchaseAnsweredUnpaidGrantsNothing()
 		{
 			Save.diamondPoint = 3;
 			Game.Tap("plusButton");
+			Game.Wait(0.1f);
 			Assert.True(Game.Tap("DiamondShopItem_1/button"));
 			Game.Send("DiamondShop", "OpenShop", "ticket");
 			Assert.True(Game.Tap("TicketItem_1/button"));
@@ -114,6 +141,7 @@ namespace Bingo.Tests
 		{
 			PurchaseManager.paid = true;
 			Game.Tap("plusButton");
+			Game.Wait(0.1f);
 			Game.Tap("DiamondShopItem_2/button");
 			Assert.Equal(65, Save.diamondPoint);
 
@@ -149,6 +177,7 @@ namespace Bingo.Tests
 			Save.diamondPoint = 25;
 
 			Game.Tap("coinButton");
+			Game.Wait(0.1f);
 			Assert.Equal("x3000", Game.Get<UILabel>("CoinShopItem_1/addNumLabel").text);
 			Assert.Equal("20", Game.Get<UILabel>("CoinShopItem_1/velueLabel").text);
 			Assert.True(Game.Find("CoinShopItem_1/saleSprite").activeSelf);
@@ -157,6 +186,7 @@ namespace Bingo.Tests
 			Assert.Equal(3000, Save.coinNum);
 
 			Game.Tap("plusButton");
+			Game.Wait(0.1f);
 			Assert.Equal("x30", Game.Get<UILabel>("DiamondShopItem_1/addNumLabel").text);
 			Assert.Equal("￥240", Game.Get<UILabel>("DiamondShopItem_1/velueLabel").text);
 			PurchaseManager.paid = true;
