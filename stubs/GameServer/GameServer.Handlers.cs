@@ -192,7 +192,8 @@ public partial class GameServer
 			p.renzoku = p.lastBonusDay == today.AddDays(-1) ? 1 : 0;
 			p.lastBonusDay = today;
 		}
-		JsonObject o = Obj("bonus_flg", bonus, "is_renzoku", p.renzoku, "eof", true, "vip_id", 0, "vip_remaining_time", 0, "roulette_haba_type", 1);
+		int vipTime = Math.Max(0, (int)(p.vipEnd - Now()).TotalSeconds);
+		JsonObject o = Obj("bonus_flg", bonus, "is_renzoku", p.renzoku, "eof", true, "vip_id", vipTime > 0 ? p.vipId : 0, "vip_remaining_time", vipTime, "roulette_haba_type", 1);
 		o["roulette_list"] = Node(roulette.Select(x => Obj("id", x[0], "r_id", x[1], "name", x[2], "weight", x[3], "e_cat", x[4], "e_id", x[5], "e_vol", x[6])));
 
 		List<JsonObject> rivals = new List<JsonObject>();
@@ -661,11 +662,19 @@ public partial class GameServer
 	}
 
 	/// <summary>
-	/// Purchases are recorded but never reflected: the stand-in answers unpaid.
+	/// Purchases are recorded; a VIP pass (vipN) is kept for its days (the settings' rows 146-149), which
+	/// user/checkUtil2 answers. The answer, which the game doesn't read, stays "not reflected".
 	/// </summary>
 	private JsonObject ReflectPurchase(Request r)
 	{
 		Record(r);
+		string product = r.Get("product_id") ?? string.Empty;
+		if (product.StartsWith("vip")) {
+			Player p = GetPlayer(r.DeviceId);
+			p.vipId = int.Parse(product.Substring(3));
+			string days = (string)others.First(x => (int)x[0] == 145 + p.vipId)[3];
+			p.vipEnd = Now().AddDays(int.Parse(days.Replace("day", string.Empty)));
+		}
 		return Obj("result", false, "isComplete", false, "errorCode", 1, "eof", true);
 	}
 

@@ -55,6 +55,8 @@ public partial class GameServer
 		public DateTime changeCodeExpiry;
 		public int rivalEventId;
 		public int renzoku;
+		public int vipId;
+		public DateTime vipEnd;
 		public int partyRank;
 		public int partyScore;
 		public int partyWeek;
