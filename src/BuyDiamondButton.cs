@@ -210,11 +210,8 @@ public class BuyDiamondButton : MonoBehaviour
 		{
 			itemId = item.addNum;
 			itemNum = 1;
-			MainManager.instance.GetCatGift(ORMAccess.CategoryType.Cat, itemId, 100);
-			SaveData.instance.LoadUserCat();
-			SaveData.instance.Save();
+			GetCat(itemId);
 			hasNum = 1;
-			SceneManager2.instance.Load(Application.loadedLevelName);
 		}
 		else if(item.IsOwnedThing())
 		{
@@ -233,6 +230,17 @@ public class BuyDiamondButton : MonoBehaviour
 		BuyDiamondWindow.SendUserItemsData((int)item.category, itemId, WorldManager.GetStageNumberAsServer()
 		                                   , itemNum, hasNum - itemNum, hasNum
 		                                   , price, balance + price, balance);
+	}
+
+	/// <summary>
+	/// A new dog, grown, joins the cage (bought for diamonds or in the store); the scene reloads to show it.
+	/// </summary>
+	public static void GetCat(int catNo)
+	{
+		MainManager.instance.GetCatGift(ORMAccess.CategoryType.Cat, catNo, 100);
+		SaveData.instance.LoadUserCat();
+		SaveData.instance.Save();
+		SceneManager2.instance.Load(Application.loadedLevelName);
 	}
 
 	public static int GetPriceButton(ItemType itemType)

@@ -1657,9 +1657,10 @@ public class DiamondShop : MonoBehaviour {
 
 	/// <summary>
 	/// Grants a store product after its purchase completed: the item-pack sale's contents, a
-	/// diamond pack's diamonds, a VIP pass (its tier and days) or a ticket pack's tickets.
+	/// diamond pack's diamonds, the shop's item pack (ItemPackNum diamonds), a store dog, a VIP
+	/// pass (its tier and days) or a ticket pack's tickets.
 	/// </summary>
-	public static void BuySuccess(string productId)
+	public static void BuySuccessDiamond(string productId)
 	{
 		if(productId == ItemPackManager.SaleProductId){
 			ItemPackManager.GetItem();
@@ -1669,6 +1670,10 @@ public class DiamondShop : MonoBehaviour {
 		DiamondInfo diamondInfo = GetDiamondInfo(productId);
 		if(diamondInfo != null){
 			BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.Diamond, 0, diamondInfo.num);
+		}else if(productId == "starterpack"){
+			BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.Diamond, 0, ItemPackNum);
+		}else if(productId.StartsWith("cat")){
+			BuyDiamondButton.GetCat(int.Parse(productId.Substring(3)));
 		}else if(productId.StartsWith("vip")){
 			int vipId = int.Parse(productId.Substring(3));
 			string[] days = { VipBronzeday, VipSilverday, VipGoldday, VipPlatinumday };

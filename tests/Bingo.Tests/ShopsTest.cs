@@ -153,15 +153,32 @@ namespace Bingo.Tests
 			Assert.Equal(75, Save.ticket);
 			Assert.Equal(2, Save.buyticket);
 
+			Game.Send("DiamondShop", "OpenShop", "diamond");
+			Save.firstPlayTimer = 60;
+			Game.Get<DiamondShop>("DiamondShop").itemPack.gameObject.SetActive(true);
+			Game.Tap("itemPack/button");
+			Assert.Equal(65 + DiamondShop.ItemPackNum, Save.diamondPoint);
+
 			Game.Send("DiamondShop", "OpenShop", "vip");
 			Game.Tap("VipItem_3/button");
 			Assert.Equal(3, Save.vip_id);
 			Assert.Equal(7 * 24 * 60 * 60, SaveData.instance.vip_remaining_time, 0);
 			Assert.Equal(5 + DiamondShop.VipGoldLifeLimit, Save.chancePoint);
-			Game.Wait(1.5f);
+			Game.Wait(3f);
+			// The map's login check takes the VIP from the server, which keeps the one bought.
 			Assert.Equal("StageSelect000", Game.Scene);
+			Assert.Equal(3, Save.vip_id);
+			Assert.InRange(SaveData.instance.vip_remaining_time, 7 * 24 * 60 * 60 - 60, 7 * 24 * 60 * 60);
+			Assert.Equal(DiamondShop.VipGoldLifeLimit, Save.addChance);
 
-			Assert.Equal(new[] { "diamond2", "ticket1", "ticket1", "vip3" }, server.histories.Where(h => h.path.EndsWith("billing/reflectPurchase")).Select(h => h.fields["product_id"]));
+			// The cage's store dog joins the cage.
+			Game.Load("Cage");
+			Game.Tap("CatListButton");
+			Game.Send("CatIcon22", "SelectCat");
+			Assert.True(Game.Tap("catBuyButton"));
+			Assert.NotNull(SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Cat, 22, 0));
+
+			Assert.Equal(new[] { "diamond2", "ticket1", "ticket1", "starterpack", "vip3", "cat22" }, server.histories.Where(h => h.path.EndsWith("billing/reflectPurchase")).Select(h => h.fields["product_id"]));
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 

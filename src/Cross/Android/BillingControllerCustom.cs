@@ -28,7 +28,7 @@ namespace Cross.Android {
 				, "device_id", Global.deviceId
 				, "product_id", productId
 			).Start();
-			DiamondShop.BuySuccess(productId);
+			DiamondShop.BuySuccessDiamond(productId);
 		}
 	}
 }
