@@ -16,12 +16,6 @@ public class ShopWindow : MonoBehaviour
 	// 行の間隔
 	public float itemSpace = 120f;
 
-	public void Open()
-	{
-		window.Open();
-		CreateShopitemList();
-	}
-
 	/// <summary>
 	/// Shows a category's tab (a button's message with the category's name, for example "Bed").
 	/// </summary>
@@ -34,7 +28,8 @@ public class ShopWindow : MonoBehaviour
 
 	/// <summary>
 	/// Builds the rows of the tab from what the player has: owned, placed, and locked (a dog
-	/// above the player's level, or a grade whose grade below is not owned).
+	/// above the player's level, or a grade whose grade below is not owned). The header's furniture
+	/// shop button sends it as it opens the window (Header.OpenFurnitureShopWindow).
 	/// </summary>
 	public void CreateShopitemList()
 	{

@@ -15,7 +15,10 @@ namespace Player
 			GameObject openBody = cage.catOpenWindow.window;
 			cage.catStatusWindow = Add<CatStatusWindow>(Root("CatStatusWindow"));
 
+			// The map's header, with its cage branch: the go-out button, the furniture shop's button, the dog count.
+			Header header = BuildHeader();
 			var buyWindow = CageBuyWindow();
+			ShopButtons(buyWindow, header);
 
 			var select = Add<CatSelectWindow>(Root("CatSelectWindow"));
 			cage.catSelectWindow = select;
@@ -47,22 +50,23 @@ namespace Player
 			item.buyDiamondButton.buyDiamondWindow = buyWindow;
 			item.useButton = Child(item.gameObject, "useButton");
 			Message(item.useButton, item.gameObject, "Click");
+			// One tab a category: the dogs (Cat) and each furniture (Bed to Hurdle).
+			for (var category = BuyDiamondWindow.Category.Cat; category <= BuyDiamondWindow.Category.Hurdle; category++)
+				Button(shop.window.window, category + "Tab", shop.gameObject, "SelectTab", category.ToString());
+			header.furnitureShopWindow = shop.window;
+			header.furnitureShopButton = Button(header.gameObject, "furnitureShopButton", header.gameObject, "OpenFurnitureShopWindow");
+			Send(header.furnitureShopButton.GetComponent<TouchMessage>(), shop.gameObject, "CreateShopitemList");
 
 			Message(Root("CatListButton"), select.window.gameObject, "Open");
 			Message(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
-			Message(Root("ShopButton"), shop.gameObject, "Open");
-			Add<TouchMessage>(Root("HomeButton")).nextSceneName = "StageSelect000";
+			Message(Root("CouplingCancelButton"), select.gameObject, "SetCouplingMode", "0");
 		}
 
-		/// <summary>The window the scene's BuyDiamondButtons share; a tap on it buys.</summary>
+		/// <summary>The window the scene's BuyDiamondButtons share; a tap on it buys, short of the price it opens the header's shop.</summary>
 		static BuyDiamondWindow CageBuyWindow()
 		{
 			var buyWindow = Add<BuyDiamondWindow>(Root("BuyDiamondWindow"));
 			buyWindow.window = Add<MessageWindow>(Child(buyWindow.gameObject, "window"));
-			buyWindow.plusButton = Child(buyWindow.gameObject, "plusButton");
-			Add<TouchMessage>(buyWindow.plusButton);
-			buyWindow.coinButton = Child(buyWindow.gameObject, "coinButton");
-			Add<TouchMessage>(buyWindow.coinButton);
 			return buyWindow;
 		}
 

@@ -13,7 +13,7 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
-		public void MapsGoHomeButtonOpensTheCage()
+		public void GoHomeAndGoOutButtonsMoveBetweenTheMapAndTheCage()
 		{
 			Boot();
 			SaveData.instance.data.stageStars.Add(3);
@@ -23,6 +23,10 @@ namespace Bingo.Tests
 			Assert.True(Game.Tap("sceneMoveButton"));
 			Game.Wait(3f);
 			Assert.Equal("Cage", Game.Scene);
+			// The same header's go-out button, in the cage, returns to the map.
+			Assert.True(Game.Tap("sceneMoveButton"));
+			Game.Wait(3f);
+			Assert.Equal("StageSelect000", Game.Scene);
 		}
 
 		[Fact]
@@ -57,6 +61,8 @@ namespace Bingo.Tests
 			foreach (string icon in new[] { "CatIcon1", "CatIcon2", "CatIcon3" }) Game.Send(icon, "SelectCat");
 			Assert.Equal(new[] { "CatIcon1", "CatIcon2" }, cage.catSelectWindow.couplingCatList.Select(x => x.name));
 			Assert.Equal("Up to two cats!", cage.catOpenWindow.text);
+			Assert.True(Game.Tap("CouplingCancelButton"));
+			Assert.All(cage.catSelectWindow.couplingCatList, Assert.Null);
 
 			Game.Send("CatSkillSelectWindow/window", "Open");
 			Game.Send("SkillIcon1", "SelectCatSkill");
@@ -69,19 +75,26 @@ namespace Bingo.Tests
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 
+		/// <summary>A cage with coins, once a stage is cleared (the header shows its buttons from then on).</summary>
+		void OpenCage(int coins)
+		{
+			Boot();
+			SaveData.instance.data.stageStars.Add(3);
+			SaveData.instance.data.coinNum = coins;
+			Game.Load("Cage");
+		}
+
 		[Fact]
 		public void PlacingFurnitureReplacesTheOneOfItsCategory()
 		{
-			Boot();
-			SaveData.instance.data.coinNum = 1100;
-			Game.Load("Cage");
+			OpenCage(1100);
 			foreach (string bed in new[] { "Bed1", "Bed2" })
 			{
-				Game.Tap("ShopButton");
+				Game.Tap("furnitureShopButton");
 				Assert.True(Game.Tap(bed + "/buyDiamondButton"));
 				Assert.True(Game.Tap("BuyDiamondWindow"));
 				Game.Wait(2f);
-				Game.Tap("ShopButton");
+				Game.Tap("furnitureShopButton");
 				Assert.True(Game.Tap(bed + "/useButton"));
 			}
 			Assert.Equal(0, SaveData.instance.data.coinNum);
@@ -90,9 +103,24 @@ namespace Bingo.Tests
 			Assert.Equal("bed_2", Object.FindObjectOfType<CageManager>().bedSprite.spriteName);
 
 			// The ground must always have one placed: its button does not take it away.
-			Game.Send("ShopWindow", "SelectTab", "Ground");
+			Game.Tap("GroundTab");
 			Game.Tap("Garden1/useButton");
 			Assert.Equal((int)ORMAccess.UseFlagType.Cage1, Row((ORMAccess.CategoryType)5, 1).use_flag);
+			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
+		/// <summary>The cage's header counts the dogs; a furniture short of coins opens its coin shop and costs nothing.</summary>
+		[Fact]
+		public void FurnitureShortOfCoinsOpensTheHeadersCoinShop()
+		{
+			OpenCage(299);
+			Assert.Equal("0/5", Game.Get<UILabel>("Header/catNum").text);
+			Assert.True(Game.Tap("furnitureShopButton"));
+			Assert.True(Game.Tap("Bed1/buyDiamondButton"));
+			Assert.True(Game.Tap("BuyDiamondWindow"));
+			Assert.True(Game.Get<MessageWindow>("Header/coinShopWindow").GetWindowActiveInHierarchy());
+			Assert.Equal(299, SaveData.instance.data.coinNum);
+			Assert.Null(Row((ORMAccess.CategoryType)2, 1));
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 	}
