@@ -62,7 +62,7 @@ public class UnlockManager : MonoBehaviour {
 	public void CheckUnlockItem()
 	{
 		// ワールドモードでなければ以下処理は飛ばす.
-		if( WorldManager.worldMode != WorldManager.Mode.Normal )
+		if( WorldManager.worldMode != WorldManager.WorldMode.WORLD_MODE )
 			return;
 
 		int stageNo = WorldManager.GetStageNumber ();
@@ -92,7 +92,7 @@ public class UnlockManager : MonoBehaviour {
 	public void CheckUnlockCat()
 	{
 		// ワールドモードでなければ以下処理は飛ばす.
-		if( WorldManager.worldMode != WorldManager.Mode.Normal )
+		if( WorldManager.worldMode != WorldManager.WorldMode.WORLD_MODE )
 			return;
 
 		int stageNo = WorldManager.GetStageNumber ();
