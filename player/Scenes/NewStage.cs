@@ -55,9 +55,10 @@ namespace Player
 			Button(mode.continueWindow.window, "continueCloseButton", root, "ModeResult");
 			Add<ContinueFilter>(Child(mode.continueWindow.window, "continueFilter"));
 
-			mode.buyItemWindow = Window(root, "buyItemWindow");
+			// Closing the skill shop, after a purchase or a cancel, resumes the play.
+			mode.buyItemWindow = Window(root, "buyItemWindow", root, "CloseMenu");
 			Button(mode.buyItemWindow.window, "buyButton", root, "BuySkill");
-			Send(Message(Child(mode.buyItemWindow.window, "buyCancelButton"), root, "CloseMenu"), mode.buyItemWindow.gameObject, "Close");
+			Button(mode.buyItemWindow.window, "buyCancelButton", mode.buyItemWindow.gameObject, "Close");
 			mode.freeSprite = Add<UISprite>(Button(root, "freeSkillButton", root, "FreeSkill"));
 			mode.searchSprite = Add<UISprite>(Button(root, "searchSkillButton", root, "SearchSkill"));
 			mode.timeSprite = Add<UISprite>(Button(root, "timeSkillButton", root, "TimeSkill"));
