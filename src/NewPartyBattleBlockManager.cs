@@ -125,6 +125,7 @@ public class NewPartyBattleBlockManager : MonoBehaviour
 			{
 				NewPartyBattleModeManager.gameMode = NewPartyBattleModeManager.GameMode.Bingo;
 			}
+			stageModeManager.gameObject.SendMessage("checkEndBingoCard");
 		}
 	}
 
