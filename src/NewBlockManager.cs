@@ -57,10 +57,8 @@ public class NewBlockManager : MonoBehaviour {
 		if (NewStageModeManager.gameMode != NewStageModeManager.GameMode.Ready || pushNum == 0) {
 			return;
 		}
-		// The time skill holds the clock for the ball on show.
-		if (!stageModeManager.timeSkillFlag) {
-			pushTimer += Time.deltaTime;
-		}
+		// The time skill slows the clock to half speed for the ball on show.
+		pushTimer += stageModeManager.timeSkillFlag ? Time.deltaTime / 2 : Time.deltaTime;
 		if (timeGauge != null && timeGauge.gauge != null) {
 			timeGauge.gauge.fillAmount = 1f - Mathf.Clamp01(pushTimer / pushTime);
 		}
