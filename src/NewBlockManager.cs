@@ -36,9 +36,8 @@ public class NewBlockManager : MonoBehaviour {
 	// スキルゲージの1マス分
 	public float skillAdd = 0.1f;
 
-	// 盤のない行で使う盤とボールの出方
+	// 盤のない行で使う盤
 	public string defaultBlocks = "000000000000f000000000000";
-	public int defaultLevel = 3;
 
 
 	public bool TutorialFlg {
@@ -78,9 +77,7 @@ public class NewBlockManager : MonoBehaviour {
 	void InitStage(int cardNum) {
 		int stageIndex = WorldManager.GetStageNumber() - 1;
 		string board = GetData(stageIndex, StageData.DataOffset.Blocks);
-		int level = defaultLevel;
 		if (board.Length == 25) {
-			level = int.Parse(GetData(stageIndex, StageData.DataOffset.Level));
 			stageModeManager.maxball = int.Parse(GetData(stageIndex, StageData.DataOffset.TouchTotal));
 			SetTarget(1, GetData(stageIndex, StageData.DataOffset.Star1Type), GetData(stageIndex, StageData.DataOffset.Star1Value));
 			SetTarget(2, GetData(stageIndex, StageData.DataOffset.Star2Type), GetData(stageIndex, StageData.DataOffset.Star2Value));
@@ -92,7 +89,6 @@ public class NewBlockManager : MonoBehaviour {
 		stageModeManager.maxNum10.spriteName = "n_num_" + stageModeManager.maxball / 10;
 		stageModeManager.maxNum1.spriteName = "n_num_" + stageModeManager.maxball % 10;
 
-		List<int> cardNumbers = new List<int>();
 		for (int c = 0; c < cardNum; c++) {
 			NewBlock[,] card = new NewBlock[5, 5];
 			Transform cardTransform = cardList[c].transform;
@@ -106,11 +102,11 @@ public class NewBlockManager : MonoBehaviour {
 					card[y, x] = block;
 				}
 			}
-			DealCard(card, board, cardNumbers);
+			DealCard(card, board);
 			blocksList.Add(card);
 		}
 		blocks = blocksList[0];
-		ary2 = MakeCallOrder(cardNumbers, level);
+		ary2 = BingoNumbers.CallOrder();
 		stageModeManager.InitClearLabel(clearMathMax);
 	}
 
@@ -143,7 +139,7 @@ public class NewBlockManager : MonoBehaviour {
 	/// Column x holds numbers from 15x+1 to 15x+15, as on a bingo card. Upper-case letters and '1'
 	/// are clear cells; 'f' is the open free cell.
 	/// </summary>
-	void DealCard(NewBlock[,] card, string board, List<int> cardNumbers) {
+	void DealCard(NewBlock[,] card, string board) {
 		for (int x = 0; x < 5; x++) {
 			List<int> column = BingoNumbers.Shuffle(BingoNumbers.Range(x * 15 + 1, 15));
 			for (int y = 0; y < 5; y++) {
@@ -161,10 +157,8 @@ public class NewBlockManager : MonoBehaviour {
 					continue;
 				}
 				block.BlockNum = column[y];
-				AddNumber(cardNumbers, block.BlockNum);
 				if (block.type == NewBlock.BlockType.Double) {
 					block.BlockNum2 = column[5 + y];
-					AddNumber(cardNumbers, block.BlockNum2);
 				}
 				block.gameObject.name = "Block" + block.BlockNum;
 			}
@@ -190,34 +184,6 @@ public class NewBlockManager : MonoBehaviour {
 		case 'w': return NewBlock.BlockType.Worm;
 		}
 		return NewBlock.BlockType.Normal;
-	}
-
-	static void AddNumber(List<int> list, int num) {
-		if (!list.Contains(num)) {
-			list.Add(num);
-		}
-	}
-
-	/// <summary>
-	/// All 75 numbers. The stage's level sets how often a card number comes: every level-th ball
-	/// while card numbers remain, so a higher level is harder.
-	/// </summary>
-	static int[] MakeCallOrder(List<int> cardNumbers, int level) {
-		List<int> onCard = BingoNumbers.Shuffle(new List<int>(cardNumbers));
-		List<int> offCard = new List<int>();
-		for (int n = 1; n <= BingoNumbers.BallMax; n++) {
-			if (!cardNumbers.Contains(n)) {
-				offCard.Add(n);
-			}
-		}
-		BingoNumbers.Shuffle(offCard);
-		int[] order = new int[BingoNumbers.BallMax];
-		for (int i = 0; i < BingoNumbers.BallMax; i++) {
-			List<int> from = (i % Mathf.Max(1, level) == 0 && onCard.Count > 0) || offCard.Count == 0 ? onCard : offCard;
-			order[i] = from[0];
-			from.RemoveAt(0);
-		}
-		return order;
 	}
 
 	/// <summary>
