@@ -70,6 +70,25 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
+		public void ThePartyEndsWhenAllThePlayersCardsHaveTheirBingo()
+		{
+			UnityEngine.Random.InitState(3);
+			SaveData.instance.data.ticket = 2;
+			NewPartyBattleInfoManager.ticketLoginBonusFlag = 0;
+			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
+			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "2");
+			Game.Wait(7f);
+			Assert.Equal("NewPartyBattle", Game.Scene);
+
+			PlayToResult();
+			var mode = Game.Get<NewPartyBattleModeManager>("NewPartyBattleModeManager");
+			Assert.All(mode.blockManager.bingoCardList, card => Assert.True(card.bingoFlag));
+			// The rivals are still playing and balls are left.
+			Assert.True(mode.currentBingoNumber < mode.totalBingoNumber);
+			Assert.True(mode.zanki > 0);
+		}
+
+		[Fact]
 		public void TooFewTicketsIsRefusedAndCostsNothing()
 		{
 			SaveData.instance.data.ticket = 1;

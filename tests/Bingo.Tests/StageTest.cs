@@ -101,6 +101,42 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
+		public void ASkillBoughtForDiamondsIsUsedAndTheBallsGoOn()
+		{
+			SaveData.instance.data.diamondPoint = 100;
+			StartStage(WorldManager.Mode.Normal, 1);
+			Assert.True(Game.Tap("freeSkillButton"));
+			Assert.True(Mode.buyItemWindow.openFlag);
+			Assert.True(Game.Tap("buyButton"));
+			Assert.Equal(100 - Mode.freePrice, SaveData.instance.data.diamondPoint);
+
+			// The free skill opens a cell whose number was not called.
+			int[] called = Blocks.ary2.Take(Blocks.pushNum).ToArray();
+			NewBlock cell = Blocks.blocks.Cast<NewBlock>().First(b => !b.hole && !called.Contains(b.BlockNum));
+			Game.Tap(cell.name);
+			Assert.True(cell.hole);
+			int pushed = Blocks.pushNum;
+			Game.Wait(1.5f);
+			Assert.True(Blocks.pushNum > pushed);
+		}
+
+		[Fact]
+		public void TheTimeSkillEndsWithTheNextBallAndTheStageReachesItsResult()
+		{
+			SaveData.instance.data.bombPoint = 1;
+			StartStage(WorldManager.Mode.Normal, 1);
+			int pushed = Blocks.pushNum;
+			Assert.True(Game.Tap("timeSkillButton"));
+			Assert.True(Mode.timeSkillFlag);
+			for (int i = 0; i < 100 && Blocks.pushNum == pushed; i++) Game.Wait(0.1f);
+			Assert.Equal(pushed + 1, Blocks.pushNum);
+			Assert.False(Mode.timeSkillFlag);
+
+			PlayOut(false);
+			Assert.Equal(NewStageModeManager.GameMode.GameOver, NewStageModeManager.gameMode);
+		}
+
+		[Fact]
 		public void ADifficultStageReadsItsBoardAndGoals()
 		{
 			StartStage(WorldManager.Mode.Difficult, 1);
