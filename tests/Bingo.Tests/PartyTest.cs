@@ -32,6 +32,16 @@ namespace Bingo.Tests
 			Game.Wait(2f);
 		}
 
+		// With the given tickets and no free play of the day, asks for a party with two cards.
+		static void PlayTwoCards(int tickets)
+		{
+			SaveData.instance.data.ticket = tickets;
+			NewPartyBattleInfoManager.ticketLoginBonusFlag = 0;
+			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
+			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "2");
+			Game.Wait(7f);
+		}
+
 		[Fact]
 		public void BattleSendsTheRankPointsAndTheLobbyShowsThem()
 		{
@@ -73,11 +83,7 @@ namespace Bingo.Tests
 		public void ThePartyEndsWhenAllThePlayersCardsHaveTheirBingo()
 		{
 			UnityEngine.Random.InitState(3);
-			SaveData.instance.data.ticket = 2;
-			NewPartyBattleInfoManager.ticketLoginBonusFlag = 0;
-			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
-			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "2");
-			Game.Wait(7f);
+			PlayTwoCards(2);
 			Assert.Equal("NewPartyBattle", Game.Scene);
 
 			PlayToResult();
@@ -91,11 +97,7 @@ namespace Bingo.Tests
 		[Fact]
 		public void TooFewTicketsIsRefusedAndCostsNothing()
 		{
-			SaveData.instance.data.ticket = 1;
-			NewPartyBattleInfoManager.ticketLoginBonusFlag = 0;
-			Game.Send("NewPartyBattleInfoManager", "OpenCardSelect");
-			Game.Send("NewPartyBattleInfoManager", "PlayBattle", "2");
-			Game.Wait(7f);
+			PlayTwoCards(1);
 			Assert.Equal("StageSelect000", Game.Scene);
 			Assert.True(Lobby.diamondshopWindow.openFlag);
 			Assert.False(Lobby.matchingWindow.openFlag);
