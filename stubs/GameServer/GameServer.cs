@@ -120,7 +120,11 @@ public partial class GameServer
 				Answer(context);
 			} catch (Exception e) {
 				Console.Error.WriteLine("GameServer: " + context.Request.Url.AbsolutePath + ": " + e.Message);
-				Write(context.Response, 500, Obj("result", false, "error", e.Message));
+				try {
+					Write(context.Response, 500, Obj("result", false, "error", e.Message));
+				} catch (Exception) {
+					// the answer could not be written (the connection is gone): go on with the next request
+				}
 			}
 		}
 	}

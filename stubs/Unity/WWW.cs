@@ -9,7 +9,8 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		// Each request on a connection of its own: the server may close an idle kept-alive one as it is reused.
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30), DefaultRequestHeaders = { ConnectionClose = true } };
 		static readonly List<Task> pending = new List<Task>();
 
 		volatile bool done;

@@ -42,6 +42,13 @@ namespace Bingo.Tests
 		protected ServerTest()
 		{
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+			server.Now = () => OutOfTallyHour(DateTime.Now);
+		}
+
+		/// <summary>The server's week closes its party from Sunday 23:00 to 24:00; the tests' clock keeps an hour earlier then.</summary>
+		static DateTime OutOfTallyHour(DateTime t)
+		{
+			return t.DayOfWeek == DayOfWeek.Sunday && t.Hour == 23 ? t.AddHours(-1) : t;
 		}
 
 		public override void Dispose()

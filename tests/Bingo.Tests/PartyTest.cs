@@ -108,7 +108,7 @@ namespace Bingo.Tests
 		[Fact]
 		public void LastWeeksRankRewardIsGivenOnce()
 		{
-			DateTime now = DateTime.Now;
+			DateTime now = server.Now();
 			var player = server.FindPlayer(Global.deviceId);
 			player.partyRank = 8;
 			player.party[server.WeekId(now)] = new GameServer.EventEntry() { point = 100 };
