@@ -17,7 +17,8 @@ namespace Player
 
 			// The map's header, with its cage branch: the go-out button, the furniture shop's button, the dog count.
 			Header header = BuildHeader();
-			var buyWindow = CageBuyWindow();
+			// The window the scene's BuyDiamondButtons share; short of the price it opens the header's shop.
+			BuyDiamondWindow buyWindow = BuyWindow(Root("BuyDiamondWindow"));
 			ShopButtons(buyWindow, header);
 
 			var select = Add<CatSelectWindow>(Root("CatSelectWindow"));
@@ -60,14 +61,6 @@ namespace Player
 			Message(Root("CatListButton"), select.window.gameObject, "Open");
 			Message(Root("CouplingButton"), select.gameObject, "SetCouplingMode", "1");
 			Message(Root("CouplingCancelButton"), select.gameObject, "SetCouplingMode", "0");
-		}
-
-		/// <summary>The window the scene's BuyDiamondButtons share; a tap on it buys, short of the price it opens the header's shop.</summary>
-		static BuyDiamondWindow CageBuyWindow()
-		{
-			var buyWindow = Add<BuyDiamondWindow>(Root("BuyDiamondWindow"));
-			buyWindow.window = Add<MessageWindow>(Child(buyWindow.gameObject, "window"));
-			return buyWindow;
 		}
 
 		static CatIcon CageIcon(GameObject parent, CageManager cage)

@@ -75,23 +75,10 @@ namespace Player
 			diamondShop.vipHelp.gold = Add<VipHelpItem>(Child(help, "gold"));
 			diamondShop.vipHelp.platinum = Add<VipHelpItem>(Child(help, "platinum"));
 
-			// The buy window for diamonds or coins; BuyDiamondWindow sits on its Yes button.
-			MessageWindow buyWindow = Window(go, "buyDiamondWindow");
-			GameObject yesButton = Child(buyWindow.window, "yesButton");
-			var buyDiamondWindow = Add<BuyDiamondWindow>(yesButton);
-			buyDiamondWindow.window = buyWindow;
-			buyDiamondWindow.yesButton = yesButton;
-			buyDiamondWindow.title = Add<UILabel>(Child(buyWindow.window, "title"));
-			buyDiamondWindow.itemSprite = Add<UISprite>(Child(buyWindow.window, "itemSprite"));
-			buyDiamondWindow.text = Add<UILabel>(Child(buyWindow.window, "text"));
-			buyDiamondWindow.text2 = Add<UILabel>(Child(buyWindow.window, "text2"));
-			buyDiamondWindow.diamondText = Add<UILabel>(Child(buyWindow.window, "diamondText"));
-			buyDiamondWindow.faceBookButton = Child(buyWindow.window, "faceBookButton");
-			buyDiamondWindow.lineButton = Child(buyWindow.window, "lineButton");
-			buyDiamondWindow.facebookButtonLabel = Add<UILabel>(Child(buyDiamondWindow.faceBookButton, "facebookButtonLabel"));
+			// The buy window for diamonds or coins.
+			BuyDiamondWindow buyDiamondWindow = BuyWindow(Child(go, "buyDiamondWindow"));
 			buyDiamondWindow.plusButton = plusButton;
 			buyDiamondWindow.coinButton = coinButton;
-			Button(buyWindow.window, "noButton", buyWindow.gameObject, "Close");
 
 			header.lifePointBuyButton = LifeButton(go, "lifePointBuyButton", buyDiamondWindow);
 
@@ -110,6 +97,29 @@ namespace Player
 				Set(itemPackManager, "contentsObject" + k, contents);
 				Set(itemPackManager, "contentsList" + k, slots);
 			}
+		}
+
+		/// <summary>
+		/// A buy window on go: BuyDiamondWindow sits on its Yes button (yesButton buys), beside the
+		/// labels it writes and the share buttons; noButton closes it where the window has one.
+		/// </summary>
+		static BuyDiamondWindow BuyWindow(GameObject go, bool noButton = true)
+		{
+			MessageWindow window = Window(go);
+			GameObject yesButton = Child(window.window, "yesButton");
+			var buy = Add<BuyDiamondWindow>(yesButton);
+			buy.window = window;
+			buy.yesButton = yesButton;
+			buy.title = Add<UILabel>(Child(window.window, "title"));
+			buy.itemSprite = Add<UISprite>(Child(window.window, "itemSprite"));
+			buy.text = Add<UILabel>(Child(window.window, "text"));
+			buy.text2 = Add<UILabel>(Child(window.window, "text2"));
+			buy.diamondText = Add<UILabel>(Child(window.window, "diamondText"));
+			buy.faceBookButton = Child(window.window, "faceBookButton");
+			buy.lineButton = Child(window.window, "lineButton");
+			buy.facebookButtonLabel = Add<UILabel>(Child(buy.faceBookButton, "facebookButtonLabel"));
+			if (noButton) Button(window.window, "noButton", go, "Close");
+			return buy;
 		}
 
 		/// <summary>

@@ -22,16 +22,8 @@ namespace Player
 
 			// The window that opens on Play with no life left: the life purchase window.
 			GameObject noLife = Root("NoLifeWindow");
-			MessageWindow noLifeMessage = Window(noLife);
-			GameObject noLifeBody = noLifeMessage.window;
-			var noLifeBuy = Add<BuyDiamondWindow>(noLife);
-			noLifeBuy.window = noLifeMessage;
-			noLifeBuy.title = Add<UILabel>(Child(noLifeBody, "title"));
-			noLifeBuy.itemSprite = Add<UISprite>(Child(noLifeBody, "itemSprite"));
-			noLifeBuy.text = Add<UILabel>(Child(noLifeBody, "text"));
-			noLifeBuy.text2 = Add<UILabel>(Child(noLifeBody, "text2"));
-			noLifeBuy.diamondText = Add<UILabel>(Child(noLifeBody, "diamondText"));
-			noLifeBuy.yesButton = Child(noLifeBody, "yesButton");
+			BuyDiamondWindow noLifeBuy = BuyWindow(noLife, false);
+			GameObject noLifeBody = noLifeBuy.window.window;
 			var noLifeWindow = Add<NoLifeWindow>(noLife);
 			noLifeWindow.noLifeWindow = noLifeBody;
 			noLifeWindow.timerLabel = Add<UILabel>(Child(noLifeBody, "timerLabel"));
@@ -79,10 +71,9 @@ namespace Player
 			manager.playLock = Child(body.gameObject, "playLock");
 			manager.playLockSprite = Add<UISprite>(Child(manager.playLock, "playLockSprite"));
 			manager.playLockCollider = Add<BoxCollider>(manager.playLock);
+			BuildPlayLock(root, manager);
 			// The stage items, bought through the scene's item window.
-			GameObject itemWindow = Root("diamondItemInfoWindow");
-			manager.diamondItemInfoWindow = Add<BuyDiamondWindow>(itemWindow);
-			manager.diamondItemInfoWindow.window = Window(itemWindow);
+			manager.diamondItemInfoWindow = BuyWindow(Root("diamondItemInfoWindow"));
 			ShopButtons(manager.diamondItemInfoWindow, header);
 			Set(manager, "doubleCard", Item(body.gameObject, "doubleCard", BuyDiamondButton.ItemType.DoubleCard, manager));
 			manager.rainbowBlock = Item(body.gameObject, "rainbowBlock", BuyDiamondButton.ItemType.Rainbow, manager);
@@ -111,6 +102,45 @@ namespace Player
 			GameObject difficultButton = Child(header.gameObject, "difficultButton");
 			Set(header, "difficultButton", difficultButton);
 			Message(difficultButton, header.gameObject, "SetDifficultWorld").nextSceneName = "StageSelect000";
+		}
+
+		/// <summary>
+		/// The stage lock's window, opened by a tap on the lock: a row a way to unlock (time, diamonds,
+		/// stars, battles, invitation, the sale), each with the labels UpdatePlayLock writes and a
+		/// button that sends its method to the manager, and the window of the "Short of star" messages.
+		/// </summary>
+		static void BuildPlayLock(GameObject root, StageSelectManager manager)
+		{
+			MessageWindow window = manager.playLockWindow = Window(root, "playLockWindow");
+			Message(manager.playLock, window.gameObject, "Open");
+			GameObject body = window.window;
+			manager.unlockTitleLabel = Add<UILabel>(Child(body, "unlockTitleLabel"));
+			manager.unlockTimeObject = LockRow(body, "unlockTimeObject", root, "StageUnlockTimeButton", out manager.unlockTimeTitleLabel, out manager.unlockTimeLabel);
+			manager.unlockDiamondObject = LockRow(body, "unlockDiamondObject", root, "StageUnlockDiamondButton", out manager.unlockDiamondTitleLabel, out manager.unlockDiamondLabel);
+			manager.unlockStarObject = LockRow(body, "unlockStarObject", root, "StageUnlockStarButton", out manager.unlockStarTitleLabel, out manager.unlockStarLabel);
+			manager.unlockStrokeObject = LockRow(body, "unlockStrokeObject", root, "StageUnlockStrokeButton", out manager.unlockStrokeTitleLabel, out manager.unlockStrokeLabel);
+			manager.unlockFacebookObject = LockRow(body, "unlockFacebookObject", root, "StageUnlockFacebookButton", out manager.unlockFacebookTitleLabel, out manager.unlockFacebookLabel);
+			manager.unlockBuyObject = LockRow(body, "unlockBuyObject", root, "GotoSale", out manager.unlockSaleTitleLabel, out manager.unlockSaleLabel);
+			manager.unlockSaleFrame = Add<UISprite>(Child(manager.unlockBuyObject, "unlockSaleFrame"));
+			GameObject ticket = Child(body, "unlockTicketObject");
+			manager.unlockTicketTitleLabel = Add<UILabel>(Child(ticket, "unlockTicketTitleLabel"));
+			manager.unlockTicketLabel = Add<UILabel>(Child(ticket, "unlockTicketLabel"));
+			Button(body, "closeButton", window.gameObject, "Close");
+
+			manager.playLockTextWindow = Window(root, "playLockTextWindow");
+			manager.playLockTextWindow.textMesh = Add<UILabel>(Child(manager.playLockTextWindow.window, "text"));
+			Button(manager.playLockTextWindow.window, "closeButton", manager.playLockTextWindow.gameObject, "Close");
+		}
+
+		/// <summary>A row of the lock window: its title and value labels, and its button (the row's name, Button for Object).</summary>
+		static GameObject LockRow(GameObject body, string name, GameObject root, string method, out UILabel title, out UILabel label)
+		{
+			GameObject row = Child(body, name);
+			string prefix = name.Replace("Object", "");
+			title = Add<UILabel>(Child(row, prefix + "TitleLabel"));
+			label = Add<UILabel>(Child(row, prefix + "Label"));
+			Button(row, prefix + "Button", root, method);
+			return row;
 		}
 
 		static StageItem Item(GameObject parent, string name, BuyDiamondButton.ItemType type, StageSelectManager manager)

@@ -151,6 +151,7 @@ public partial class GameServer
 		new object[] { 147, "", "vip silver", "3day", 24, 2, "10", "20", "1", 0, 0 },
 		new object[] { 148, "", "vip gold", "7day", 21, 3, "15", "30", "2", 0, 0 },
 		new object[] { 149, "", "vip platinum", "15day", 18, 4, "20", "40", "3", 0, 0 },
+		new object[] { 150, "", "double card: type 1, stages 2 to 3000", "", 1, 2, "3000", "", "", 0, 0 },
 		new object[] { 118, "", "video hearts: any time, 3 videos a life", "", 3, 1, "", "3", "", 0, 0 },
 		new object[] { 137, "", "video coin bonus: after 1 stage play, interest 10", "", 1, 1, "1", "10", "", 0, 0 },
 	};

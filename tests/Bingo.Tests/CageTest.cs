@@ -92,7 +92,7 @@ namespace Bingo.Tests
 			{
 				Game.Tap("furnitureShopButton");
 				Assert.True(Game.Tap(bed + "/buyDiamondButton"));
-				Assert.True(Game.Tap("BuyDiamondWindow"));
+				Assert.True(Game.Tap("BuyDiamondWindow/window/yesButton"));
 				Game.Wait(2f);
 				Game.Tap("furnitureShopButton");
 				Assert.True(Game.Tap(bed + "/useButton"));
@@ -117,7 +117,7 @@ namespace Bingo.Tests
 			Assert.Equal("0/5", Game.Get<UILabel>("Header/catNum").text);
 			Assert.True(Game.Tap("furnitureShopButton"));
 			Assert.True(Game.Tap("Bed1/buyDiamondButton"));
-			Assert.True(Game.Tap("BuyDiamondWindow"));
+			Assert.True(Game.Tap("BuyDiamondWindow/window/yesButton"));
 			Assert.True(Game.Get<MessageWindow>("Header/coinShopWindow").GetWindowActiveInHierarchy());
 			Assert.Equal(299, SaveData.instance.data.coinNum);
 			Assert.Null(Row((ORMAccess.CategoryType)2, 1));

@@ -111,7 +111,7 @@ namespace Bingo.Tests
 
 			Save.chancePoint = 0;
 			Game.Tap("playButton");
-			Assert.True(Game.Tap("NoLifeWindow"));
+			Assert.True(Game.Tap("NoLifeWindow/window/yesButton"));
 			Assert.True(IsOpen("Header/diamondShopWindow"));
 			Assert.True(Game.Find("DiamondShopItem_1/button").activeInHierarchy);
 			Assert.Equal(4, Save.diamondPoint);

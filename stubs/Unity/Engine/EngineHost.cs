@@ -147,9 +147,16 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The object at a name or a path "A/B"; a plain name is searched in the whole tree.</summary>
+		/// <summary>
+		/// The object at a name or a path "A/B"; a plain name is searched in the whole tree. A "#N" at
+		/// the end picks the Nth of the objects that match (from 1), for rows that share one name.
+		/// </summary>
 		public static GameObject Find(string path, bool activeOnly)
 		{
+			int nth = 1;
+			int hash = path.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+			else nth = 1;
 			string[] parts = path.Split('/');
 			foreach (GameObject go in AllObjects())
 			{
@@ -161,7 +168,7 @@ namespace UnityEngine
 					t = t.parent;
 					match = t != null && t.gameObject.name == parts[i];
 				}
-				if (match) return go;
+				if (match && --nth == 0) return go;
 			}
 			return null;
 		}
