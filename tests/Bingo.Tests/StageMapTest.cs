@@ -77,6 +77,37 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
+		public void TheLockWindowAsksForMoreStarsAndDiamondsUnlockTheNextStages()
+		{
+			Boot();
+			int lockStage = SaveData.instance.data.playLockStage;
+			for (int i = 1; i < lockStage; i++) SaveData.instance.data.stageStars.Add(1);
+			SaveData.instance.data.diamondPoint = 1;
+			Game.Tap("TitleManager");
+			Game.Wait(3f);
+			Game.Tap("StageIcon" + lockStage);
+			Game.Wait(0.1f);
+
+			Assert.True(Game.Tap("playLock"));
+			Game.Wait(0.1f);
+			Assert.Equal("15/34", Game.Get<UILabel>("unlockStarLabel").text);
+			Assert.True(Game.Tap("unlockStarButton"));
+			Assert.Equal("Short of star", Game.Get<UILabel>("playLockTextWindow/window/text").text);
+			Assert.Equal(lockStage, SaveData.instance.data.playLockStage);
+
+			Assert.True(Game.Tap("unlockDiamondButton"));
+			Game.Wait(2f);
+			Assert.Equal(0, SaveData.instance.data.diamondPoint);
+			Assert.Equal(lockStage + SaveData.playLockStageSpan, SaveData.instance.data.playLockStage);
+			Assert.Null(Game.Find("playLockWindow/window"));
+			Assert.True(Game.Tap("playButton"));
+			Game.Wait(2f);
+			Assert.Equal("NewStage", Game.Scene);
+			Assert.Equal(lockStage, WorldManager.GetStageNumber());
+			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
+		[Fact]
 		public void TheSwitchLoadsTheDifficultWorldsMap()
 		{
 			Boot();

@@ -153,10 +153,8 @@ namespace UnityEngine
 		/// </summary>
 		public static GameObject Find(string path, bool activeOnly)
 		{
-			int nth = 1;
-			int hash = path.LastIndexOf('#');
-			if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
-			else nth = 1;
+			int nth = 1, hash = path.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n)) { nth = n; path = path.Substring(0, hash); }
 			string[] parts = path.Split('/');
 			foreach (GameObject go in AllObjects())
 			{
