@@ -339,9 +339,9 @@ public class MainManager : MonoBehaviour
 			return;
 		}
 		SaveData.instance.data.playLockTimer -= seconds;
-		if(SaveData.instance.data.playLockTimer < 0)
+		if(SaveData.instance.data.playLockTimer <= 0)
 		{
-			SaveData.instance.data.playLockTimer = 0;
+			SaveData.instance.AddPlayLockStage(SaveData.PlayUnlockType.Time);
 		}
 		SaveData.instance.Save();
 	}

@@ -358,6 +358,11 @@ public class SaveData : MonoBehaviour
 		}
 
 		data.freeLifeTimer = CountDown(data.freeLifeTimer, seconds);
+		if (data.playLockTimer > 0f && data.playLockTimer <= seconds)
+		{
+			// The lock's count ran out: the stages open as the time row opens them.
+			AddPlayLockStage(PlayUnlockType.Time);
+		}
 		data.playLockTimer = CountDown(data.playLockTimer, seconds);
 		data.challengeRewardTimer = CountDown(data.challengeRewardTimer, seconds);
 		data.rivalChallengeTimer = CountDown(data.rivalChallengeTimer, seconds);
@@ -815,7 +820,8 @@ public class SaveData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the locked stages up to the next lock. A battle unlock raises the next battle target.
+	/// Opens the locked stages up to the next lock. A battle unlock raises the next battle target; a
+	/// diamond unlock gives 3 lives.
 	/// </summary>
 	public void AddPlayLockStage(PlayUnlockType type)
 	{
@@ -823,6 +829,10 @@ public class SaveData : MonoBehaviour
 		if (type == PlayUnlockType.Stroke)
 		{
 			data.unlockBattle++;
+		}
+		else if (type == PlayUnlockType.Diamond)
+		{
+			data.chancePoint += 3;
 		}
 		data.playLockTimer = 0f;
 		playUnlockFlag = true;

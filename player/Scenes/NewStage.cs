@@ -54,6 +54,9 @@ namespace Player
 			mode.continueDiamondButton = Button(mode.continueWindow.window, "continueDiamondButton", root, "Continue");
 			Button(mode.continueWindow.window, "continueCloseButton", root, "ModeResult");
 			Add<ContinueFilter>(Child(mode.continueWindow.window, "continueFilter"));
+			// Short of diamonds for a skill or a continue.
+			mode.diamondWindow = Window(root, "diamondWindow");
+			Button(mode.diamondWindow.window, "diamondCloseButton", mode.diamondWindow.gameObject, "Close");
 
 			// Closing the skill shop, after a purchase or a cancel, resumes the play.
 			mode.buyItemWindow = Window(root, "buyItemWindow", root, "CloseMenu");

@@ -101,9 +101,9 @@ namespace Player
 
 		/// <summary>
 		/// A buy window on go: BuyDiamondWindow sits on its Yes button (yesButton buys), beside the
-		/// labels it writes and the share buttons; noButton closes it where the window has one.
+		/// labels it writes and the share buttons; noButton closes it.
 		/// </summary>
-		static BuyDiamondWindow BuyWindow(GameObject go, bool noButton = true)
+		static BuyDiamondWindow BuyWindow(GameObject go)
 		{
 			MessageWindow window = Window(go);
 			GameObject yesButton = Child(window.window, "yesButton");
@@ -118,7 +118,7 @@ namespace Player
 			buy.faceBookButton = Child(window.window, "faceBookButton");
 			buy.lineButton = Child(window.window, "lineButton");
 			buy.facebookButtonLabel = Add<UILabel>(Child(buy.faceBookButton, "facebookButtonLabel"));
-			if (noButton) Button(window.window, "noButton", go, "Close");
+			Button(window.window, "noButton", go, "Close");
 			return buy;
 		}
 

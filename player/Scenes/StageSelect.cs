@@ -22,7 +22,7 @@ namespace Player
 
 			// The window that opens on Play with no life left: the life purchase window.
 			GameObject noLife = Root("NoLifeWindow");
-			BuyDiamondWindow noLifeBuy = BuyWindow(noLife, false);
+			BuyDiamondWindow noLifeBuy = BuyWindow(noLife);
 			GameObject noLifeBody = noLifeBuy.window.window;
 			var noLifeWindow = Add<NoLifeWindow>(noLife);
 			noLifeWindow.noLifeWindow = noLifeBody;
@@ -127,9 +127,19 @@ namespace Player
 			manager.unlockTicketLabel = Add<UILabel>(Child(ticket, "unlockTicketLabel"));
 			Button(body, "closeButton", window.gameObject, "Close");
 
-			manager.playLockTextWindow = Window(root, "playLockTextWindow");
-			manager.playLockTextWindow.textMesh = Add<UILabel>(Child(manager.playLockTextWindow.window, "text"));
-			Button(manager.playLockTextWindow.window, "closeButton", manager.playLockTextWindow.gameObject, "Close");
+			manager.playLockTextWindow = TextWindow(root, "playLockTextWindow");
+			// The lock's help: how battles, challenges and parties shorten the time, and the diamond unlock's lives.
+			manager.lockHelpWindow = TextWindow(root, "lockHelpWindow");
+			Button(body, "helpButton", manager.lockHelpWindow.gameObject, "Open");
+		}
+
+		/// <summary>A window of one text label, closed by its closeButton.</summary>
+		static MessageWindow TextWindow(GameObject root, string name)
+		{
+			MessageWindow window = Window(root, name);
+			window.textMesh = Add<UILabel>(Child(window.window, "text"));
+			Button(window.window, "closeButton", window.gameObject, "Close");
+			return window;
 		}
 
 		/// <summary>A row of the lock window: its title and value labels, and its button (the row's name, Button for Object).</summary>

@@ -95,9 +95,11 @@ namespace Bingo.Tests
 			Assert.Equal("Short of star", Game.Get<UILabel>("playLockTextWindow/window/text").text);
 			Assert.Equal(lockStage, SaveData.instance.data.playLockStage);
 
+			int lives = SaveData.instance.data.chancePoint;
 			Assert.True(Game.Tap("unlockDiamondButton"));
 			Game.Wait(2f);
 			Assert.Equal(0, SaveData.instance.data.diamondPoint);
+			Assert.Equal(lives + 3, SaveData.instance.data.chancePoint);
 			Assert.Equal(lockStage + SaveData.playLockStageSpan, SaveData.instance.data.playLockStage);
 			Assert.Null(Game.Find("playLockWindow/window"));
 			Assert.True(Game.Tap("playButton"));
@@ -105,6 +107,21 @@ namespace Bingo.Tests
 			Assert.Equal("NewStage", Game.Scene);
 			Assert.Equal(lockStage, WorldManager.GetStageNumber());
 			Assert.Equal(0, EngineHost.exceptionCount);
+		}
+
+		[Fact]
+		public void ALockCountThatRunsOutOpensTheStages()
+		{
+			Boot();
+			int lockStage = SaveData.instance.data.playLockStage;
+			// A battle shortens the count to 0, then the next count runs out between frames.
+			SaveData.instance.data.playLockTimer = 60f;
+			MainManager.instance.DecreaseStagePlayLockTime(DiamondShop.unlockTimeBattle);
+			Assert.Equal(lockStage + SaveData.playLockStageSpan, SaveData.instance.data.playLockStage);
+			SaveData.instance.data.playLockTimer = 0.5f;
+			Game.Wait(1f);
+			Assert.Equal(lockStage + 2 * SaveData.playLockStageSpan, SaveData.instance.data.playLockStage);
+			Assert.Equal(0f, SaveData.instance.data.playLockTimer);
 		}
 
 		[Fact]
