@@ -226,12 +226,12 @@ public class BegginerMissionManager : MonoBehaviour
 
     /// <summary>
     /// This repeats the mission 6 and mission 7 checks from Start for a login that happens while
-    /// the scene is running. It does nothing unless mission 6 has just moved from 0 to 1, and it
-    /// does not check the 7-entry guard.
+    /// the scene is running. It does nothing unless mission 6 has just moved from 0 to 1, and like
+    /// Start it does nothing without a 7-entry incentive list.
     /// </summary>
     public void CheckLogin()
     {
-        if (SaveData.instance.data.begginer_mission6 == 0)
+        if (missionIncentiveList != null && missionIncentiveList.Count == 7 && SaveData.instance.data.begginer_mission6 == 0)
         {
             if (SaveData.instance.data.totalLoginDay >= 2)
             {
