@@ -1013,6 +1013,7 @@ public class BuyDiamondWindow : MonoBehaviour
 			SaveData.instance.AddPlayLockStage(SaveData.PlayUnlockType.Buy);
 			break;
 		}
+		case Category.Cat:
 		case Category.Bed:
 		case Category.Bowl:
 		case Category.Pool:
