@@ -115,8 +115,9 @@ public class ChallengeBlock : MonoBehaviour
         }
         else
         {
-            num1.color = Color.black;
-            num10.color = Color.black;
+            bool keepAlpha = type == BlockType.Close || type == BlockType.Memory;
+            num1.color = keepAlpha ? new Color(0, 0, 0, num1.alpha) : Color.black;
+            num10.color = keepAlpha ? new Color(0, 0, 0, num10.alpha) : Color.black;
             sprite.spriteName = "n_bingo_card";
         }
         if (skillsprite != null)
@@ -600,7 +601,7 @@ public class ChallengeBlock : MonoBehaviour
         // number matching, so the same tap can punch the cell or count as a miss.
         if (type == BlockType.Bee)
         {
-            if (!closeflag)
+            if (!closeflag && !animeflag)
             {
                 animeflag = true;
                 gimmickSprite.depth = 10;
