@@ -368,8 +368,8 @@ public class ChallengeInfo : MonoBehaviour
         }
 
         //残り時間のセット
-        DateTime dateTime = DateTime.ParseExact(this.eventInfoCheck.eventInfoBean.ttlEndDatetime, "MM-dd HH:mm", null);
-        DateTime serverTime = DateTime.ParseExact(this.eventInfoCheck.eventInfoBean.ServerTime, "MM-dd HH:mm", null);
+        DateTime dateTime = DateTime.ParseExact(this.eventInfoDto.ttlEndDatetime, "MM-dd HH:mm", null);
+        DateTime serverTime = DateTime.ParseExact(this.eventInfoDto.ServerTime, "MM-dd HH:mm", null);
 
         TimeSpan a = dateTime - serverTime;
 
@@ -506,7 +506,10 @@ public class ChallengeInfo : MonoBehaviour
         }
 
         // This runs after condition is settled and needs a non-empty numeric condition.
-        InitConditions();
+        if (!string.IsNullOrEmpty(condition))
+        {
+            InitConditions();
+        }
 
     }
 
