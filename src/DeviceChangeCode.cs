@@ -81,12 +81,13 @@ public class DeviceChangeCode : MonoBehaviour
   }
 
   /// <summary>
-  /// The load flag is not cleared here, so after a failed save this object ignores further taps.
+  /// The load flag is cleared here, so after a failed save the player can tap again.
   /// </summary>
   private void SaveUserStatusFailure(JsonOperation jo) {
 
     MainManager.instance.SaveUserStatusFailure(jo);
     Debug.Log ("セーブ失敗");
+    load = false;
   }
 
   private void DeviceLoadChangeCodeSuccess (JsonOperation jo)
