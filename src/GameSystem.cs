@@ -253,10 +253,13 @@ public class GameSystem : MonoBehaviour
 	private void Bet()
 	{
 
-		pay = 0f;
-		wonLabel.text = string.Empty;
+		if( won <= 0f )
+		{
+			pay = 0f;
+			wonLabel.text = string.Empty;
+		}
 
-		if( bet < 3 && SaveData2.instance.data.point2 > 0 && won <= 0f )
+		if( bet < 3 && !spinFlg && !stayFlg && SaveData2.instance.data.point2 > 0 && won <= 0f )
 		{
 			bet += 1;
 			animationCoin -= 1;
@@ -273,7 +276,7 @@ public class GameSystem : MonoBehaviour
 	{
 		if( SaveData2.instance.data.point2 > 0 || bet > 0 )
 		{
-			if( won <= 0f )
+			if( won <= 0f && !spinFlg && !stayFlg )
 			{
 				pay = 0f;
 				wonLabel.text = string.Empty;
