@@ -146,12 +146,11 @@ public class GiftWinodw : MonoBehaviour {
 		jsonOperation.Start ();
 	}
 	/// <summary>
-	/// Reads from the field jsonOperation, not jo, so a later request started before this callback
-	/// would be the one parsed.
+	/// Reads from jo, the operation that completed, so a later request does not affect this parse.
 	/// </summary>
 	void GetListSuccess(JsonOperation jo) {
 		// 初期化
-		Data dt = jsonOperation.GetJson<Data>();
+		Data dt = jo.GetJson<Data>();
 		// インデックスを作成
 		CreateIndex (dt, indexList);
 		// Received gifts show no claim time yet, so the label is cleared.
@@ -204,7 +203,7 @@ public class GiftWinodw : MonoBehaviour {
 	}
 	void GetHistorySuccess(JsonOperation jo) {
 		// 初期化
-		Data dt = jsonOperation.GetJson<Data>();
+		Data dt = jo.GetJson<Data>();
 		// インデックスを作成
 		CreateIndex (dt, indexHistoryList);
 		// History rows are hidden per row and their insert time is cleared, leaving the claim
