@@ -20,8 +20,8 @@ public class GroupRankingIndex : MonoBehaviour {
     public MessageWindow errorWindow;
 
     /// <summary>
-    /// Trophy labels are reset to zero first because the profile string may hold fewer fields and
-    /// leave old values.
+    /// Profile labels are reset first because the profile string may hold fewer fields and leave
+    /// old values.
     /// </summary>
     void LoadProfile() {
         profile.challengeGoldBigTrophyLabel.text = "0";
@@ -34,6 +34,10 @@ public class GroupRankingIndex : MonoBehaviour {
         profile.challengeBronzeMiddleTrophyLabel.text = "0";
         profile.challengeBronzeSmallTrophyLabel.text = "0";
         profile.challengeMaxSheetLabel.text = "0";
+        profile.collectionNumLabel.text = "0";
+        profile.avatar.spriteName = "Avatar_1";
+        profile.partyRanking1NumLabel.text = "0";
+        profile.partyNumLabel.text = "0";
 	    JsonOperation jo = JsonManager.Create("https://server.example/user/loadUserProfile", success, failed, null, "user_id", userid.ToString());
         jo.Start();
     }
