@@ -73,7 +73,6 @@ public class LevelUpManager : MonoBehaviour{
 				SaveData.instance.data.chancePoint = 5;
 			}
 
-			// Saves before level++, so the increment below is not part of this save.
 			SaveData.instance.Save();
 		} else {
 			itemNumText.text = "x 0";
@@ -81,6 +80,7 @@ public class LevelUpManager : MonoBehaviour{
 		}
 		
 		SaveData.instance.data.level++;
+		SaveData.instance.Save();
 		// Reloaded so nextLevel now describes the following level.
 		SaveData.instance.LoadLevel();
 		
