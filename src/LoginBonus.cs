@@ -254,7 +254,7 @@ public class LoginBonus : MonoBehaviour {
             }
 
 
-            if (loginBonusFlag.rival_list.Count > 0) {
+            if (loginBonusFlag != null && loginBonusFlag.rival_list.Count > 0) {
                 SerializeRivalList(loginBonusFlag.rival_list);
                 SaveData.instance.data.rivalChallengeTimer = loginBonusFlag.rival_EndTime / 1000f;
                 SaveData.instance.data.rivalEventId = loginBonusFlag.rival_event_id;
@@ -262,6 +262,11 @@ public class LoginBonus : MonoBehaviour {
                 StageMapManager.instance.SetRivalList();
                 RivalEventManager.instance.rivalListWindow.Open();
             }
+        }
+
+        if (loginBonusFlag == null) {
+            vipCheck = true;
+            return;
         }
 
         //------------------
