@@ -218,8 +218,7 @@ public class NameInputWindow : MonoBehaviour {
 	{
 		// The int overload excludes the max, giving 0 to 9; both name arrays must keep 10 entries.
 		int index = Random.Range(0,10);
-		nameWork = MainManager.instance.GetLanguageIsJapanese() ? japaneseName[index] : englishName[index] ;
-		inputName.text = nameWork;
-		SaveData.instance.data.userName = nameWork;
+		inputName.text = MainManager.instance.GetLanguageIsJapanese() ? japaneseName[index] : englishName[index] ;
+		SaveData.instance.data.userName = inputName.text;
 	}
 }
