@@ -206,6 +206,7 @@ public class NewPartyBattleInfoManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (remainingFlag) {
+			remainingTime -= Time.deltaTime;
 			if (remainingTime <= 0) {
 				newPartyButton.color = Color.gray;
 				timeLimitObj.SetActive(false);
@@ -243,6 +244,9 @@ public class NewPartyBattleInfoManager : MonoBehaviour {
 			DateTime notificationDatetime = DateTime.ParseExact(partyInfoJson.eventEndDatetime,"MM-dd HH:mm",null);
 
 			DateTime serverTime = DateTime.ParseExact(partyInfoJson.serverTime,"MM-dd HH:mm",null);
+			if(serverTime.Month == 12 && notificationDatetime.Month == 1){
+				notificationDatetime = notificationDatetime.AddYears(1);
+			}
 			if(serverTime > notificationDatetime){
 				// 終了
 				newPartyButton.color = Color.gray;
@@ -713,6 +717,7 @@ public class NewPartyBattleInfoManager : MonoBehaviour {
 	}
 	private void FailedGetUser(JsonOperation json){
 		errorGetUser = true;
+		playBattkeflag = false;
 		matchingWindow.Close();
 		errorLabel.text = "ConnectionError";
 		errorWindow.Open();
