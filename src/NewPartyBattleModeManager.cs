@@ -239,7 +239,7 @@ public class NewPartyBattleModeManager : MonoBehaviour
 		{
 			logoutTime = System.DateTime.Now.Ticks;
 		}
-		else
+		else if (logoutTime > 0)
 		{
 			// Ticks are divided as longs before the conversion to float, so only whole seconds
 			// count. 5.9 s away gives 5 and does nothing, while 6 s opens the error window.
