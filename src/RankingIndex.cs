@@ -34,7 +34,7 @@ public class RankingIndex : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Trophy labels are reset first, because MyPage is shared and a shorter profile string would
+	/// Profile labels are reset first, because MyPage is shared and a shorter profile string would
 	/// leave the previous player's values.
 	/// </summary>
 	private void LoadProfile()
@@ -51,6 +51,10 @@ public class RankingIndex : MonoBehaviour
 		profile.challengeBronzeMiddleTrophyLabel.text = "0";
 		profile.challengeBronzeSmallTrophyLabel.text = "0";
 		profile.challengeMaxSheetLabel.text = "0";
+		profile.collectionNumLabel.text = "0";
+		profile.avatar.spriteName = "Avatar_1";
+		profile.partyRanking1NumLabel.text = "0";
+		profile.partyNumLabel.text = "0";
 		#endregion
 
 		//APIの実行先URL
