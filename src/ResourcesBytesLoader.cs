@@ -8,6 +8,7 @@ public class ResourcesBytesLoader : MonoBehaviour{
 	public UIPanel uiPanel;
   
 	[SerializeField] private Renderer _renderer;
+	private Material _materialCopy;
 	
     void Start(){
         if (init){
@@ -28,7 +29,12 @@ public class ResourcesBytesLoader : MonoBehaviour{
 
         if (asset != null){
             // Each Set creates a new material copy.
-            GetComponent<Renderer>().sharedMaterial = Instantiate(material) as Material;
+            if (_materialCopy != null){
+                if (_materialCopy.mainTexture != null) Destroy(_materialCopy.mainTexture);
+                Destroy(_materialCopy);
+            }
+            _materialCopy = Instantiate(material) as Material;
+            GetComponent<Renderer>().sharedMaterial = _materialCopy;
             GetComponent<Renderer>().sharedMaterial.mainTexture = TextureCustom.ToTexture2D(asset, FilterMode.Bilinear);
 
 			gameObject.SetActive(true);
