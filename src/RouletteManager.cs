@@ -618,6 +618,7 @@ public class RouletteManager : MonoBehaviour {
         rotPrizeZ += 230 + board.transform.localEulerAngles.z;
         rotTotal = 0f;
         minusStart = false;
+        rewardFlag = false;
     }
 
 	void Change3D()
