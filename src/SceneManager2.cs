@@ -30,7 +30,7 @@ public class SceneManager2 : MonoBehaviour
 	{
 		//既にインスタンスが存在する場合は消す
 		if(instance){
-			Destroy(this);
+			Destroy(this.gameObject);
 			return;
 		}
 		//静的プロパティにインスタンスを設定
