@@ -52,6 +52,9 @@ public class ScratchObject : MonoBehaviour {
 
 	void OnClick()
 	{
+		if (animation) {
+			return;
+		}
 		if (SaveData.instance.data.coinNum >= CollectionManager.ScratchPrice) {
 			// Coins are taken before the animation and the log.
 			SaveData.instance.data.coinNum -= CollectionManager.ScratchPrice;
