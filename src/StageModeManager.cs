@@ -423,7 +423,7 @@ public class StageModeManager : MonoBehaviour
 
 	private void GameOver()
 	{
-		if (SaveData.instance.data.muteFlag == false)
+		if (gameOverFlg == false && SaveData.instance.data.muteFlag == false)
 		{
 			gameOver.Play ();
 		}
