@@ -680,7 +680,9 @@ public class StageSelectManager : MonoBehaviour {
 					}
 					if (PlayerPrefs.GetInt ("FirstDoubleCardPlay", 0) == 0) {
 						doubleCard.priceLabel.text = "Free";
+						if (!doubleCard.checkSprite.gameObject.activeSelf) {
 							UseItem ("DoubleCard");
+						}
 					}
 					doubleCard.gameObject.SetActive (true);
 				} else {
