@@ -230,8 +230,8 @@ public class UnityAdsButton : MonoBehaviour
 			if (this.loadWindow != null) {
 				this.loadWindow.gameObject.SetActive(false);
 			}
-			// Skipped and finished results both grant a heart; only Failed does not.
-			if (r != ShowResult.Failed) {
+			// Only a finished result grants a heart; Skipped and Failed do not.
+			if (r == ShowResult.Finished) {
 				SaveData.instance.data.unityAdsHeartNum++;
 
 				string[] request = new string[] {
