@@ -34,9 +34,9 @@ public class UnityAdsButtonChallenge : MonoBehaviour
 
 	private void PlayVideo() {
 
-		// The check is on the bonus-coin flag, so this button also stops working once that bonus
+		// The check is on the challenge reward flag, so this button stops working once that reward
 		// has been granted.
-		if (DiamondShop.VideoRewardBonus) {
+		if (DiamondShop.VideoRewardChallenge != 0) {
 			return;
 		}
 
