@@ -653,7 +653,7 @@ public class NewBlock : MonoBehaviour {
 			return;
 
 		} else if (type == BlockType.Bee) {
-			if (!closeflag) {
+			if (!closeflag && !animeflag) {
 				animeflag = true;
 				
 				gimmickSprite.depth = 10;
