@@ -46,6 +46,10 @@ public class ChallengeRankingIndex : MonoBehaviour {
         profile.challengeBronzeMiddleTrophyLabel.text = "0";
         profile.challengeBronzeSmallTrophyLabel.text = "0";
         profile.challengeMaxSheetLabel.text = "0";
+        profile.collectionNumLabel.text = "0";
+        profile.avatar.spriteName = "Avatar_1";
+        profile.partyRanking1NumLabel.text = "0";
+        profile.partyNumLabel.text = "0";
 
         string[] parameters = new string[] { "user_id", userid.ToString() };
         JsonOperation op = JsonManager.Create("https://api.example/user/loadUserProfile", success, failed, null, parameters);
