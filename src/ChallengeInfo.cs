@@ -370,6 +370,10 @@ public class ChallengeInfo : MonoBehaviour
         //残り時間のセット
         DateTime dateTime = DateTime.ParseExact(this.eventInfoDto.ttlEndDatetime, "MM-dd HH:mm", null);
         DateTime serverTime = DateTime.ParseExact(this.eventInfoDto.ServerTime, "MM-dd HH:mm", null);
+        if (serverTime.Month == 12 && dateTime.Month == 1)
+        {
+            dateTime = dateTime.AddYears(1);
+        }
 
         TimeSpan a = dateTime - serverTime;
 

@@ -197,10 +197,13 @@ public class GroupManager : MonoBehaviour {
                 dragPanel.clipOffset = new Vector2(0, -offset);
             }
 
-            // Both times lack a year, so both parse into the same year; an end that crosses into a
-            // new year gives a negative span.
+            // Both times lack a year, so both parse into the same year; an end in January seen
+            // from December is moved into the next year.
             DateTime endTime = System.DateTime.ParseExact(grjson.eventEndDatetime, "MM-dd HH:mm", null);
             DateTime presentTime = System.DateTime.ParseExact(grjson.ServerTime, "MM-dd HH:mm", null);
+            if (presentTime.Month == 12 && endTime.Month == 1) {
+                endTime = endTime.AddYears(1);
+            }
             TimeSpan remaining = endTime - presentTime;
 
             string limitTime = MainManager.instance.GetLanguageIsJapanese(false) ? "残り " : "Last ";
