@@ -78,8 +78,8 @@ public class UnityAdsButtonRoulet : MonoBehaviour
 			if (this.loadWindow != null) {
 				this.loadWindow.gameObject.SetActive(false);
 			}
-			// As in UnityAdsButton, a skipped video still counts; only Failed grants nothing.
-			if (r != ShowResult.Failed) {
+			// As in UnityAdsButton, only a finished video grants the spin.
+			if (r == ShowResult.Finished) {
 
 				this.rouletteManager.TwitterSuccsess();
 			}
