@@ -81,6 +81,18 @@ namespace Bingo.Tests
 			Assert.Equal(100, SaveData.instance.data.coinNum);
 		}
 
+		[Fact]
+		public void AFailedSaveLetsTheCodeBeAskedAgain()
+		{
+			Action serverUp = ServerDown();
+			var change = IssueCode();
+			Assert.False(change.codeWindow.GetWindowActiveInHierarchy());
+			serverUp();
+			Assert.True(Game.Tap("issueCodeButton"));
+			Game.Wait(0.2f);
+			Assert.True(change.codeWindow.GetWindowActiveInHierarchy());
+		}
+
 		public override void Dispose()
 		{
 			base.Dispose();

@@ -51,6 +51,15 @@ namespace Bingo.Tests
 			return t.DayOfWeek == DayOfWeek.Sunday && t.Hour == 23 ? t.AddHours(-1) : t;
 		}
 
+		/// <summary>Points the game at a server that has stopped, so its requests fail, until the returned call points it back.</summary>
+		protected Action ServerDown()
+		{
+			GameServer down = GameServer.Start(null);
+			down.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", down.BaseUrl);
+			return () => Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+		}
+
 		public override void Dispose()
 		{
 			base.Dispose();

@@ -106,6 +106,20 @@ namespace Bingo.Tests
 		}
 
 		[Fact]
+		public void AFailedMatchingCostsNothingAndCanBeTriedAgain()
+		{
+			Action serverUp = ServerDown();
+			PlayTwoCards(2);
+			Assert.Equal("StageSelect000", Game.Scene);
+			Assert.Equal("ConnectionError", Lobby.errorLabel.text);
+			Assert.Equal(2, SaveData.instance.data.ticket);
+			serverUp();
+			PlayTwoCards(2);
+			Assert.Equal("NewPartyBattle", Game.Scene);
+			Assert.Equal(0, SaveData.instance.data.ticket);
+		}
+
+		[Fact]
 		public void LastWeeksRankRewardIsGivenOnce()
 		{
 			DateTime now = server.Now();

@@ -20,10 +20,12 @@ namespace Bingo.Tests
 		[Fact]
 		public void ScratchingACardPaysAndAddsItsItemToTheCollection()
 		{
-			BootWithPanels(CollectionManager.ScratchPrice + 50);
+			BootWithPanels(2 * CollectionManager.ScratchPrice + 50);
 			ScratchObject card = Object.FindObjectOfType<ScratchManager>().scratchList[0];
 			Assert.True(Game.Tap("ScratchPanel/scratchBase(Clone)"));
-			Assert.Equal(50, SaveData.instance.data.coinNum);
+			// A second tap while the seal comes off pays nothing.
+			Game.Tap("ScratchPanel/scratchBase(Clone)");
+			Assert.Equal(CollectionManager.ScratchPrice + 50, SaveData.instance.data.coinNum);
 			Game.Wait(2f);
 
 			var manager = Object.FindObjectOfType<ScratchManager>();

@@ -38,6 +38,21 @@ namespace Bingo.Tests
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 
+		[Fact]
+		public void ARandomNameIsSavedAndSent()
+		{
+			Map();
+			Game.Tap("settingButton");
+			Game.Tap("nameInputButton");
+			Assert.True(Game.Tap("randomNameButton"));
+			Game.Tap("okButton");
+			Game.Wait(0.2f);
+
+			Assert.NotEqual("", SaveData.instance.data.userName);
+			Assert.Equal(SaveData.instance.data.userName, server.FindPlayer(Global.deviceId).userName);
+			Assert.True(NameInputWindow.AlreadyNameInputFlag);
+		}
+
 		[Theory]
 		[InlineData(4, "", false)]
 		[InlineData(5, "", true)]

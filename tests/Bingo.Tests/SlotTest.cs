@@ -29,7 +29,10 @@ namespace Bingo.Tests
 				for (int i = 0; i < 4; i++) Game.Tap("betButton");
 				Assert.Equal(before - 3, SaveData2.instance.data.point2);
 				Game.Tap("spinButton");
-				Game.Wait(6f);
+				for (int frame = 0; frame < 180 && game.pay <= 0f; frame++) Game.Wait(0f);
+				// A bet tapped while a win counts up changes nothing.
+				if (game.pay > 0f) Game.Tap("betButton");
+				Game.Wait(3f);
 				Assert.Equal(ReelLeft.Mode.Stop, game.reelLeft.mode);
 				Assert.Equal(ReelCenter.Mode.Stop, game.reelCenter.mode);
 				Assert.Equal(ReelRight.Mode.Stop, game.reelRight.mode);
