@@ -442,8 +442,8 @@ public class PartyBattleModeManager : MonoBehaviour {
 			if(missNum > 0){
 				resultWindow.indexList[resultWindow.indexList.Count-1].SetRank("Avatar_"+SaveData.instance.data.my_Avatar,Global.country.ToUpper(),SaveData.instance.data.userName, (currentBingoNumber+1) * 0.1f, true);
 			}else{
-				// With no rival finished, currentBingoNumber is 0 and this index is -1, so it
-				// relies on at least one rival having finished first.
+				// The block manager has already counted the player in currentBingoNumber, so this
+				// is the row after the rivals already finished.
 				resultWindow.indexList[currentBingoNumber-1].SetRank("Avatar_"+SaveData.instance.data.my_Avatar,Global.country.ToUpper(),SaveData.instance.data.userName, (currentBingoNumber) * 0.1f, true);
 			}
 			GameResult();

@@ -257,8 +257,8 @@ public class RouletteManager : MonoBehaviour {
             if (!minusStart)
             {
                 minusStart = true;
-                // On the first frame past rotPrizeZ the overshoot is taken back, so the slowdown
-                // always starts exactly at rotPrizeZ.
+                // On the first frame past rotPrizeZ the overshoot is taken back, so this frame's
+                // step starts exactly at rotPrizeZ and the slowdown follows it.
                 board.transform.localEulerAngles += Vector3.back * (rotSpeed - (rotTotal - rotPrizeZ));
             }
             rotSpeed += minusSpeed;
