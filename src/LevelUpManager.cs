@@ -72,8 +72,6 @@ public class LevelUpManager : MonoBehaviour{
 			if (SaveData.instance.data.chancePoint < 5){
 				SaveData.instance.data.chancePoint = 5;
 			}
-
-			SaveData.instance.Save();
 		} else {
 			itemNumText.text = "x 0";
 			itemSprite.gameObject.SetActive(false);
