@@ -185,9 +185,9 @@ public class BegginerMissionIndex : MonoBehaviour
         switch (num)
         {
             case 0:
-                // The local stays null, so only the window close runs and the loop below is
-                // skipped. The state stays 0.
-                TouchMessage touhMess = null;
+                // Go: a mission whose second goal is a mode opens it (2 battle, 4 challenge, 5
+                // party). The others only close the window onto the map. The state stays 0.
+                TouchMessage touhMess = missionID == 2 ? battleOpen : missionID == 4 ? challengeOpen : missionID == 5 ? partyOpen : null;
                 missionwindow.Close();
                 if (touhMess != null)
                 {
@@ -201,10 +201,9 @@ public class BegginerMissionIndex : MonoBehaviour
                             }
                             try
                             {
-                                // The method name and parameter come from battleOpen at the same
-                                // index i. Exceptions are swallowed so that one bad receiver does
-                                // not stop the others.
-                                touhMess.sendObjects[i].sendObject.SendMessage(battleOpen.sendObjects[i].methodName, battleOpen.sendObjects[i].stringParam, SendMessageOptions.DontRequireReceiver);
+                                // Exceptions are swallowed so that one bad receiver does not stop
+                                // the others.
+                                touhMess.sendObjects[i].sendObject.SendMessage(touhMess.sendObjects[i].methodName, touhMess.sendObjects[i].stringParam, SendMessageOptions.DontRequireReceiver);
                             }
                             catch
                             {

@@ -220,6 +220,11 @@ namespace Player
 			UISprite getSprite = Add<UISprite>(Child(getWindow.window, "missionGetSprite"));
 			Message(Child(getWindow.window, "missionGetCloseButton"), getWindow.gameObject, "Close");
 
+			// A Go opens its mission's mode as the map does: the battle button, the challenge menu, the party lobby.
+			TouchMessage battleOpen = root.transform.Find("battleButton").GetComponent<TouchMessage>();
+			TouchMessage challengeOpen = Message(Child(go, "challengeOpen"), root.transform.Find("ChallengeMenu").gameObject, "Open");
+			TouchMessage partyOpen = Message(Child(go, "partyOpen"), root.transform.Find("NewPartyBattleInfoManager").gameObject, "Open");
+
 			missions.indexList = new List<BegginerMissionIndex>();
 			for (int i = 0; i < 7; i++) {
 				GameObject row = Child(missions.missionWindow.window, "mission" + (i + 1));
@@ -227,6 +232,9 @@ namespace Player
 				index.missionID = i + 1;
 				index.missionwindow = missions.missionWindow;
 				index.itemGetwindow = getWindow;
+				index.battleOpen = battleOpen;
+				index.challengeOpen = challengeOpen;
+				index.partyOpen = partyOpen;
 				index.missionwindowSprite = getSprite;
 				index.textLabel = Add<UILabel>(Child(row, "textLabel"));
 				index.textLabel.text = missionTexts[i];

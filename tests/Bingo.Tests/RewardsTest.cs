@@ -190,6 +190,11 @@ namespace Bingo.Tests
 			Assert.True(Game.Tap("mission3"));
 			Assert.Equal(coins + 500, Save.coinNum);
 			Assert.Equal(0, Save.begginer_mission3);
+
+			// Mission 2 (ten bingos) is in progress: its Go opens the battle window.
+			Game.Send("missionWindow", "Open");
+			Assert.True(Game.Tap("mission2"));
+			Assert.True(IsOpen("battleWindow"));
 			Assert.Equal(0, EngineHost.exceptionCount);
 		}
 
