@@ -147,6 +147,11 @@ namespace Bingo.Tests
 			Assert.Equal(board.Count(c => c == '1' || char.IsUpper(c)), Blocks.clearMathMax);
 			Assert.Equal(board.Count(c => c == 'f'), Blocks.blocks.Cast<NewBlock>().Count(b => b.free && b.hole));
 			Assert.Equal(NewBlock.BlockType.Double, Blocks.blocks[0, 2].type);
+
+			// Stage 574 plays its own board and ball count too.
+			StartStage(WorldManager.Mode.Difficult, 574);
+			Assert.Equal(47, Mode.maxball);
+			Assert.Equal(NewBlock.BlockType.Close, Blocks.blocks[0, 2].type);
 		}
 
 		[Fact]
